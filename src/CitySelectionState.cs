@@ -500,9 +500,7 @@ public class CitySelectionState : MenuState
                 && Global.isChallangedtimerEnd[Global.preCityIDForEnableChallenge]
                 && Global.challangeTimer[Global.preCityIDForEnableChallenge] != string.Empty)
         {
-            // This clears the entry for Global.cityID, the street currently selected, and not the
-            // entry for the previous carnival street.
-            Global.challangeTimer[Global.cityID] = string.Empty;
+            Global.challangeTimer[Global.preCityIDForEnableChallenge] = string.Empty;
             Global.SaveChallangeTimer();
             GetCityIDForEnableChallenge();
             CalculateTimeForEnableCookOffButton();
@@ -2720,9 +2718,7 @@ public class CitySelectionState : MenuState
 
                     if (completedChallengeLevels >= 15)
                     {
-                        // The flag is set for Global.cityID, the selected street, not for the
-                        // cityID parameter.
-                        Global.isChallangeCompleted[Global.cityID] = true;
+                        Global.isChallangeCompleted[cityID] = true;
                         AnalyticsManager.instance.SendAnalyticsEvent(AnalyticsManager.AnalyticsEventName.challenge_completed);
                     }
                     else
@@ -2773,9 +2769,9 @@ public class CitySelectionState : MenuState
                 Global.IsChallengeTimerStarted = false;
                 Global.isChallengeEnabled[Global.cityIDForEnableChallenge] = false;
                 Global.isChallangeUnlocked[Global.cityIDForEnableChallenge] = false;
-                if (cities[Global.cityID].challangeButton.activeSelf)
+                if (cities[Global.cityIDForEnableChallenge].challangeButton.activeSelf)
                 {
-                    cities[Global.cityID].challangeButton.SetActive(false);
+                    cities[Global.cityIDForEnableChallenge].challangeButton.SetActive(false);
                 }
                 Global.isChallangedtimerEnd[Global.cityIDForEnableChallenge] = true;
                 Global.SaveChallangedtimerEnd(Global.cityIDForEnableChallenge);

@@ -630,7 +630,7 @@ public class LevelSelection : MenuState
 			Global.tipEarnedInCurrentLevel = 0;
 			GetComponent<InGameState>().bgOverlay.SetActive(true);
 			
-			if (Global.isChallengeEnabled [Global.cityID] && Global.isChallengeEnabled [Global.cityID]) {
+			if (Global.isChallengeEnabled [Global.cityID] && Global.isChallangeUnlocked [Global.cityID]) {
 				Global.challangeLevelNumber = levelNo + 1;
 				Debug.Log ("Global.cityID :" + Global.cityID);
 				GameManager.challangeLevelNumber = levelNo + (Global.cityID * Global.totalChallengeLevelsPerCity [Global.cityID]);

@@ -909,6 +909,7 @@ public class SettingScript : MonoBehaviour
 		else if (languageSelectPopup.activeSelf)
 		{
 			OnCloseLanguageSelectionPopUp();
+			return;
 		}
 		if (this.resetConfirmScreen.activeInHierarchy)
 		{

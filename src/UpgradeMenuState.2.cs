@@ -536,16 +536,13 @@ public partial class UpgradeMenuState : MenuState
 				case 5:
 						InGameState.instance.refillPopup.transform.localPosition = InGameState.instance.refillPopupPos.localPosition;
 						InGameState.instance.refillButton.SetActive (true);
-						// City 5 reads its price from the cookies table, while city 5's
-						// RefillSpecialItem2 case calls RefillPudding.
-						InGameState.instance.refillButtonGemCostText.text = UpgradeManager.refillCostCookies [UpgradeManager.productUpgradePerCity [Global.cityID].productUpgrade [2].upgradeLevel].ToString ();
+						InGameState.instance.refillButtonGemCostText.text = UpgradeManager.refillCostAsianPudding [UpgradeManager.productUpgradePerCity [Global.cityID].productUpgrade [2].upgradeLevel].ToString ();
 						SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP);
 						break;
 				case 6:
 						InGameState.instance.refillPopup.transform.localPosition = InGameState.instance.refillPopupPos.localPosition;
 						InGameState.instance.refillButton.SetActive (true);
-						// City 6 reads slot 0 from the cookies table.
-						InGameState.instance.refillButtonGemCostText.text = UpgradeManager.refillCostCookies [UpgradeManager.productUpgradePerCity [Global.cityID].productUpgrade [0].upgradeLevel].ToString ();
+						InGameState.instance.refillButtonGemCostText.text = UpgradeManager.refillCostBBQ_KeyLime [UpgradeManager.productUpgradePerCity [Global.cityID].productUpgrade [0].upgradeLevel].ToString ();
 						SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP);
 						break;
 				case 7:
