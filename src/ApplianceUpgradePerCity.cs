@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ApplianceUpgradePerCity
+{
+    public ApplianceUpgrade[] applianceUpgrade;
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class CustomAchievement
+{
+	public bool isUnlocked;
+	public bool isClaimed;
+	public string title;
+	public int currentProgress;
+	public int targetProgress;
+}

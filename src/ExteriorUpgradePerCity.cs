@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ExteriorUpgradePerCity
+{
+    public InteriorUpgrade[] interiorUpgrade;
+}

@@ -1,0 +1,4 @@
+public static class FirebaseAnalyticsEvents
+{
+	public static string FirebaseToken = string.Empty;
+}

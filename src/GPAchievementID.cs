@@ -1,0 +1,5 @@
+// The Google Play achievements.
+public enum GPAchievementID
+{
+	playFor1HourStraight, loseALevel3TimesInARow, complete5LevelsWithoutBurningDishInARow, complete15LevelsWithoutBurningDishInARow, complete30LevelsWithoutBurningDishInARow, Complete200Levels, complete20LevelsInADay, completeEveryLevelInPastaStreetWith3Stars, CompleteAllLevelsInBakerStreetWith3Stars, CompleteAllLevelsinSandwichStreetWith3Stars, CompleteAllLevelsInAsianStreetWith3Stars, spend50Gems, Spend2000diamonds
+}

@@ -1,0 +1,83 @@
+using System;
+using GooglePlayGames;
+using UnityEngine;
+
+// Google Play sign-in, achievements UI and the cloud-load timer; GoogleCloudSave reads its flags.
+// "Signed in before" is the PlayerPrefs int loggedInOnceKey (mirrored in Global.isGoogleplayLoggedinOnce).
+public class GooglePlayServices : MonoBehaviour
+{
+	public const string loggedInOnceKey = "isGoogleplayLoggedinOnce";
+	public static GooglePlayServices instance;
+	public static bool isiCloudLoadingFail, isLoadCalled, isLastCloudCalloutCompleted, isResetDone, isNoSyncClicked, userClickNoSave, syncSuccessShown;
+	public static string cloudStatus = string.Empty;
+	public float cloudLoadTimeOut = 15f;
+
+	void Awake()
+	{
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+	}
+
+	public void LogIn(Action<bool> done = null)
+	{
+		PlayGamesPlatform.Activate();
+		Social.localUser.Authenticate(success =>
+		{
+			if (success)
+			{
+				SetLoggedInOnce(true);
+			}
+			if (done != null)
+			{
+				done(success);
+			}
+		});
+	}
+
+	public void SignOut()
+	{
+		PlayGamesPlatform.Instance.SignOut();
+		SetLoggedInOnce(false);
+	}
+
+	public static void SetLoggedInOnce(bool value)
+	{
+		Global.isGoogleplayLoggedinOnce = value;
+		PlayerPrefs.SetInt(loggedInOnceKey, value ? 1 : 0);
+	}
+
+	public void DisplayAchievement()
+	{
+		if (Social.localUser.authenticated)
+		{
+			Social.ShowAchievementsUI();
+		}
+		else if (MenuSystem.CheckInternetConnection())
+		{
+			LogIn();
+		}
+		else
+		{
+			MainMenuState.instance.ShowNoInternetPopup();
+		}
+	}
+
+	public void StartGoogleCloudTimer()
+	{
+		isLastCloudCalloutCompleted = false;
+		Invoke("GoogleCloudTimerEnd", cloudLoadTimeOut);
+	}
+
+	public void CancelGoogleCloudTimer()
+	{
+		CancelInvoke("GoogleCloudTimerEnd");
+	}
+
+	// The cloud did not answer in time: the cloud save is given up for this run and the menu opens.
+	void GoogleCloudTimerEnd()
+	{
+		isiCloudLoadingFail = true;
+		cloudStatus = "Cloud load timed out";
+		ServerDataHandler.instance.LoadNextScene();
+	}
+}

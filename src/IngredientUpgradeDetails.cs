@@ -1,0 +1,8 @@
+using System;
+
+// The upgrade shop's ingredient cards.
+[Serializable]
+public class IngredientUpgradeDetails
+{
+	public UpgradeItemDetails[] upgradeDetailsForIngredients;
+}

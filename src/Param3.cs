@@ -1,0 +1,4 @@
+public static class Param3
+{
+	public static string nextAction;
+}

@@ -1,0 +1,4 @@
+public static class Param8
+{
+	public static int earnedXP;
+}

@@ -1,0 +1,4 @@
+public static class Param9
+{
+	public static int earnedStars;
+}

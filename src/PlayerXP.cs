@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class PlayerXP
+{
+    public int[] target;
+    public int initialTarget;
+}

@@ -1,0 +1,10 @@
+using System;
+
+// One upgrade item of a street in the cloud save.
+[Serializable]
+public class SaveKitchenAppliances
+{
+	public int level;
+	public string name;
+	public bool isUnlocked;
+}

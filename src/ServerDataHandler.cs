@@ -1,0 +1,62 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// The "Splash" start-up: a player who signed in to Google Play before and is online is signed in again
+// and the cloud save is restored (under GooglePlayServices' cloud-load timer); otherwise, or when that
+// ends, the main menu opens.
+public class ServerDataHandler : MonoBehaviour
+{
+	public static ServerDataHandler instance;
+	public static bool isPermissionGranted;
+	public string buildVersionNumber = "1.0.0";
+	public int applicationCurrentVersionCode = 1;
+
+	void Awake()
+	{
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+	}
+
+	void Start()
+	{
+		Global.isRateEnabledFromServer = GameServer.Server.Setting("isRateEnabled", "true") == "true";
+		GoogleCloudSave.instance.InitGameState();
+		if (PlayerPrefs.GetInt(GooglePlayServices.loggedInOnceKey, 0) == 1 && MenuSystem.CheckInternetConnection())
+		{
+			StartCoroutine(RestoreFromCloud());
+		}
+		else
+		{
+			LoadNextScene();
+		}
+	}
+
+	IEnumerator RestoreFromCloud()
+	{
+		GooglePlayServices.instance.StartGoogleCloudTimer();
+		int signedIn = 0;
+		GooglePlayServices.instance.LogIn(ok => signedIn = ok ? 1 : 2);
+		yield return new WaitUntil(() => signedIn != 0);
+		if (signedIn == 2)
+		{
+			LoadNextScene();
+			yield break;
+		}
+		GoogleCloudSave.instance.OnClickLoadDataButton();
+		// An empty cloud file ends the load with nothing on screen: the menu opens then.
+		yield return new WaitUntil(() => GooglePlayServices.isLastCloudCalloutCompleted);
+		yield return null;
+		GoogleCloudSave cloud = GoogleCloudSave.instance;
+		if (SceneManager.GetActiveScene().name == "Splash" && !cloud.resetSyncPopUp.activeSelf && !cloud.resetSyncSuccessPopUp.activeSelf && !cloud.cloudConfirmationPopUp.activeSelf)
+		{
+			LoadNextScene();
+		}
+	}
+
+	public void LoadNextScene()
+	{
+		GooglePlayServices.instance.CancelGoogleCloudTimer();
+		SceneManager.LoadScene("MainMenu");
+	}
+}
