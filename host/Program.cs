@@ -20,8 +20,9 @@ namespace Host
                     return 2;
                 }
             }
+            Console.SetError(System.IO.TextWriter.Null);
             Session session = new Session(prefs, saves, offline);
-            Console.WriteLine("Street menus (engine stand-in). Commands: tap <Component>.<Method> [arg], set <Component>.<field path> <value>, back, wait <seconds>, show, quit");
+            Console.Write("Street menus on the engine stand-in; " + Session.Help);
             Console.Write(session.Started);
             string line;
             while (!session.Ended && (line = Console.ReadLine()) != null)

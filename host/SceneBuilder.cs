@@ -1,43 +1,71 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Host
 {
-    // Builds the scenes a Unity editor would have saved: the game's components on their objects and
-    // every inspector field filled with a fresh object named after its field path.
+    // Builds the scenes as the Unity editor would have saved them: the game's components on their
+    // objects, and every inspector field filled with a fresh object named after its field path.
     public static class SceneBuilder
     {
         public static readonly Assembly Game = typeof(GoogleCloudSave).Assembly;
-        static readonly string[] SplashManagers = { "GoogleCloudSave", "GameData", "GooglePlayServices", "ServerDataHandler" };
+        static readonly string[][] Splash = { new[] { "GoogleCloudSave", "GameData" }, new[] { "GooglePlayServices" }, new[] { "ServerDataHandler" } };
         static readonly string[] Screens = { "MenuSystem", "MainMenuState", "CitySelectionState", "LevelSelection", "UpgradeMenuState",
             "LevelResultState", "SettingScript", "StoreMenuState", "CareerState", "AchievementsState", "PauseMenuState", "InGameState" };
         static readonly string[] Kitchens = { "KitchenManager", "PizzaKitchenManager", "MaxiconKitchenManager", "BakeryKitchenManager",
             "SandwichKitchenManager", "AsianKitchenManager", "BBQKitchenManager" };
         static readonly string[] KitchenOnly = { "CustomerHandler", "SpecialItem2" };
-        // Objects of fields whose names hold one of these start inactive (popups, panels, hints...).
+        // GameObject fields named with one of these start inactive (popups, panels, hints...).
         static readonly string[] HiddenWords = { "popup", "panel", "screen", "hint", "onboarding", "highlight", "glow", "indicator",
-            "arrow", "effect", "overlay", "callout", "loading", "cloud", "lock" };
-        // Array lengths other than 12, by field name or "Type.field"; a field name holding "star" gets 3.
+            "arrow", "effect", "overlay", "callout", "loading", "cloud", "lock", "challange", "pack", "pause", "refill", "success" };
+        // Array lengths other than 12, by field name or "Type.field"; a name holding "star" gets 3.
         static readonly Dictionary<string, Func<int>> Lengths = new Dictionary<string, Func<int>>
         {
-            ["levelDetails"] = () => MaxOf("Global", "totalLevelsPerCity") + 1,
-            ["challengeLevelDetails"] = () => MaxOf("Global", "totalChallengeLevelsPerCity") + 1,
-            ["FbFriendUI.name"] = () => 120,
-            ["FbFriendUI.profilePics"] = () => 120,
-            ["challangeStatRoadImg"] = () => 15,
+            ["levelDetails"] = () => Max("Global.totalLevelsPerCity") + 1, ["challengeLevelDetails"] = () => Max("Global.totalChallengeLevelsPerCity") + 1,
+            ["FbFriendUI.name"] = () => 120, ["FbFriendUI.profilePics"] = () => 120, ["challangeStatRoadImg"] = () => 15,
+            ["ingredientUpgradeDetails"] = () => 1, ["productUpgradeDetails"] = () => 1, ["kitchenUpgradeDetails"] = () => 1,
+            ["upgradeDetailsForIngredients"] = () => Count("UpgradeManager.ingredientUpgardePerCity[0].ingredientUpgrade"),
+            ["upgradeDetailsForProduct"] = () => Count("UpgradeManager.productUpgradePerCity[0].productUpgrade"),
+            ["upgradeDetailsForKitchen"] = () => Count("UpgradeManager.applianceUpgradePerCity[0].applianceUpgrade"),
         };
-        // Children some objects need: field name -> child name, tag, count.
-        static readonly Dictionary<string, (string name, string tag, Func<int> count)> Kids = new Dictionary<string, (string, string, Func<int>)>
+        // Fields the scene nests in another field's object: a screen's content in its root, a popup's in
+        // the popup, the street card's two faces. "*": all but GameObjects and the game's components.
+        // The roots ("*") start inactive.
+        static readonly Dictionary<string, string> Inside = new[]
         {
-            ["itemInfo"] = ("Faster Text", null, () => 1),
-            ["levelSelectScreen"] = ("levelButtons", "Level Button City 1", () => MaxOf("Global", "totalLevelsPerCity") + 1),
-            ["levelSelectChallangeScreen"] = ("levelButtonsChallenge", "Challange Level Button City 1", () => MaxOf("Global", "totalChallengeLevelsPerCity") + 1),
+            "CitySelectionState.citySelectionObj: *", "LevelSelection.levelSelectScreen: *", "LevelResultState.resultScreen: *",
+            "UpgradeMenuState.upgradeScreen: *", "SettingScript.settingScreen: *", "CityUnlockInfoObjects.cityLockedPopUp: *", "Stat.statScreen: *",
+            "Cities.itemUnlocked: nameText allStarsAchievedText totalLevelsText unlockedCityName unlockedStreetName",
+            "Cities.itemLocked: lockedNameText lockedCityName lockedStreetName lockImage lockedCityBG truckForSaleText forsaleText",
+            "Cities.challangeButton: challengeText carnivalText carnivalChallangeText1 carnivalChallangeText2",
+            "Cities.challangeModepopup: coincost gemcost coinreward gemreward complete15LevelText TimeText challangeModeParticipateButtonEnabled challangeModeParticipateButtonDisabled",
+            "MainMenuState.textPopUp: popupText", "MainMenuState.notificationPopUp: notificationText notificationTitleText",
+            "MainMenuState.playerLevelUpScreen: playerLevelUpText", "MainMenuState.newCityUnlockLevelUpScreen: newCityUnlockLevelUpText",
+            "CitySelectionState.allLevelsCompletedPopUp: allLevelsCompletePopUpText", "CitySelectionState.cruiseRoyaleInfoPopUp: cruiseRoyaleUnlockInfo",
+            "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
+            "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
+        }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
+        // Children the code reads by index or name, by field name.
+        static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>
+        {
+            ["itemInfo"] = new[] { "Faster Text", "affordableMark", "levelZeroMark" }, ["indicators"] = new[] { "countText" },
+        };
+        // Objects the code finds by tag (LevelSelection's level buttons): parent field -> name, tag, count.
+        static readonly Dictionary<string, (string name, string tag, Func<int> count)> Tagged = new Dictionary<string, (string, string, Func<int>)>
+        {
+            ["levelSelectScreen"] = ("levelButtons", "Level Button City 1", () => Max("Global.totalLevelsPerCity") + 1),
+            ["levelSelectChallangeScreen"] = ("levelButtonsChallenge", "Challange Level Button City 1", () => Max("Global.totalChallengeLevelsPerCity") + 1),
+        };
+        // Inspector values the code needs, by field path (a component's object name first): the street names.
+        static readonly (string path, Func<int, string> value)[] Values =
+        {
+            (@"^cities\[(\d+)\]\.name$", i => (string)T("Localization").GetMethod("Get").Invoke(null, new object[] { CityKey(i) })),
+            (@"^cities\[(\d+)\]\.(un)?lockedCityName\.key$", CityKey),
         };
 
         static List<Component> added;
@@ -50,73 +78,70 @@ namespace Host
             added = new List<Component>();
             made = new Dictionary<(GameObject, string), GameObject>();
             if (scene == "Splash")
-            {
-                foreach (string n in SplashManagers)
+                foreach (string[] names in Splash.Where(x => T(x[0]) != null && Live(T(x[0])) == null))
                 {
-                    Component c = Own(T(n));
-                    if (c != null) Object.DontDestroyOnLoad(c.gameObject);
+                    GameObject g = new GameObject(names[0]);
+                    foreach (string n in names.Where(n => T(n) != null)) added.Add(g.AddComponent(T(n)));
+                    Object.DontDestroyOnLoad(g);
                 }
-            }
             else
             {
                 GameObject menu = new GameObject("MenuSystem");
-                foreach (string n in Screens)
-                    if (T(n) != null) added.Add(menu.AddComponent(T(n)));
-                foreach (Type t in Game.GetTypes().Where(IsSingleton).OrderBy(t => t.Name))
-                    if (!Screens.Contains(t.Name) && !SplashManagers.Contains(t.Name) && !Kitchens.Contains(t.Name) && !KitchenOnly.Contains(t.Name)
-                        && !T("MenuState").IsAssignableFrom(t))
-                        Own(t);
+                foreach (string n in Screens.Where(n => T(n) != null)) added.Add(menu.AddComponent(T(n)));
+                string[] skip = Screens.Concat(Splash.SelectMany(x => x)).Concat(Kitchens).Concat(KitchenOnly).ToArray();
+                foreach (Type t in Game.GetTypes().Where(t => IsSingleton(t) && !skip.Contains(t.Name) && !T("MenuState").IsAssignableFrom(t)).OrderBy(t => t.Name))
+                    Own(t);
                 if (scene.StartsWith("City") && int.TryParse(scene.Substring(4), out int k) && k >= 1 && k <= Kitchens.Length)
-                {
-                    Own(T(Kitchens[k - 1]));
-                    foreach (string n in KitchenOnly) Own(T(n));
-                }
+                    foreach (string n in KitchenOnly.Append(Kitchens[k - 1])) Own(T(n));
             }
-            for (int i = 0; i < added.Count; i++)
-                Fill(added[i], added[i].GetType(), added[i].gameObject, "", 0);
+            for (int i = 0; i < added.Count; i++) Fill(added[i], added[i].GetType(), added[i].gameObject, "", 0);
         }
 
+        // A MonoBehaviour with a static "instance" (or "info") of its own type.
         public static bool IsSingleton(Type t) =>
             t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.ContainsGenericParameters &&
-            t.GetMembers(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Any(m => (m.Name == "instance" || m.Name == "info") && (m as FieldInfo)?.FieldType == t | (m as PropertyInfo)?.PropertyType == t);
+            new[] { "instance", "info" }.Any(n => t.GetField(n, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.FieldType == t
+                || t.GetProperty(n, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.PropertyType == t);
 
+        // Named like a popup, or a screen's root (its OnEnter shows it).
         public static bool IsHidden(string path)
         {
-            string n = path.Substring(path.LastIndexOf('.') + 1).Split('[')[0].ToLowerInvariant().Replace("unlock", "");
-            return HiddenWords.Any(w => n.Contains(w));
+            string field = path.Substring(path.LastIndexOf('.') + 1).Split('[')[0], n = field.ToLowerInvariant().Replace("unlock", "");
+            return HiddenWords.Any(w => n.Contains(w)) || Inside.Any(x => x.Key.EndsWith(".*") && x.Value == field);
         }
 
+        // The live component of that type, one on an active object first.
         public static Component Live(Type t) =>
-            EngineHost.AllObjects.Select(g => Get(g, t)).Where(c => c != null).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
+            EngineHost.AllObjects.Select(g => g.GetComponent(t)).Where(c => c != null).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
 
-        public static Component Get(GameObject g, Type t) =>
-            (Component)typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(t).Invoke(g, null);
-
-        static Component Own(Type t)
+        static void Own(Type t)
         {
-            if (t == null || Live(t) != null) return null;
-            Component c = new GameObject(t.Name).AddComponent(t);
-            added.Add(c);
-            return c;
+            if (t != null && Live(t) == null) added.Add(new GameObject(t.Name).AddComponent(t));
         }
 
-        static int MaxOf(string type, string field)
-        {
-            try { return ((int[])T(type).GetField(field).GetValue(null)).Max(); }
-            catch (Exception) { return 40; }
-        }
+        static string CityKey(int i) => ((string[])Session.Value("CitySelectionState.cityNames"))[i];
+        static int Max(string path) => ((int[])Session.Value(path)).Max();
+        static int Count(string path) => ((Array)Session.Value(path)).Length;
 
         static void Fill(object target, Type type, GameObject owner, string prefix, int depth)
         {
             if (depth > 8) return;
             for (Type t = type; t != null && t.Assembly == Game; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.GetCustomAttributes().Any(a => a.GetType().Name == "SerializeFieldAttribute")) && !f.IsNotSerialized && !f.IsInitOnly)
-                    {
-                        object v = Make(f.FieldType, f.GetValue(target), prefix + f.Name, t.Name + "." + f.Name, owner, depth);
-                        if (v != null) f.SetValue(target, v);
-                    }
+                {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.IsInitOnly) continue;
+                    Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    bool own = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) && et.Assembly == Game;
+                    GameObject home = owner;
+                    if ((Inside.TryGetValue(t.Name + "." + f.Name, out string box) || !own && Inside.TryGetValue(t.Name + ".*", out box)) && box != f.Name)
+                        home = Plain(prefix + box, owner, IsHidden(box));
+                    object v = Make(f.FieldType, f.GetValue(target), prefix + f.Name, t.Name + "." + f.Name, home, depth);
+                    string full = (target is Component c ? c.gameObject.name + "." : "") + prefix + f.Name;
+                    foreach (var (path, value) in Values.Where(x => Equals(v, "") && Regex.IsMatch(full, x.path)))
+                        try { v = value(int.Parse(Regex.Match(full, path).Groups[1].Value)); }
+                        catch (Exception) { }
+                    if (v != null) f.SetValue(target, v);
+                }
         }
 
         static object Make(Type ft, object v, string path, string key, GameObject owner, int depth)
@@ -127,9 +152,9 @@ namespace Host
                 if (ft.GetArrayRank() != 1) return v;
                 Type et = ft.GetElementType();
                 Array a = (Array)v ?? Array.CreateInstance(et, Length(key));
+                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)) owner = Obj(path, owner, false);
                 if (!et.IsValueType)
-                    for (int i = 0; i < a.Length; i++)
-                        a.SetValue(Make(et, a.GetValue(i), path + "[" + i + "]", key, owner, depth), i);
+                    for (int i = 0; i < a.Length; i++) a.SetValue(Make(et, a.GetValue(i), path + "[" + i + "]", key, owner, depth), i);
                 return a;
             }
             if (v is Object o ? o != null : v != null)
@@ -137,14 +162,16 @@ namespace Host
                 if (ft.Assembly == Game && ft.IsClass && !(v is Object)) Fill(v, v.GetType(), owner, path + ".", depth + 1);
                 return v;
             }
-            if (ft == typeof(GameObject)) return Obj(path, owner);
+            if (ft == typeof(GameObject)) return Plain(path, owner, IsHidden(path));
             if (typeof(Component).IsAssignableFrom(ft))
             {
-                if (IsSingleton(ft) && Live(ft) != null) return Live(ft);
+                Component live = IsSingleton(ft) ? Live(ft) : null;
+                if (live != null || ft.IsAbstract && ft.Assembly == Game) return live;
                 Type ct = ft.IsAbstract ? ft.Assembly.GetTypes().First(x => ft.IsAssignableFrom(x) && !x.IsAbstract) : ft;
-                GameObject g = Obj(path, owner);
-                Component c = Get(g, ct);
-                if (c == null) c = g.AddComponent(ct);
+                // A text or an image sits in a holder of its own: the code shows, hides and moves its parent.
+                if (typeof(Graphic).IsAssignableFrom(ct) && !path.EndsWith("]")) owner = Obj(path + "Holder", owner, false);
+                GameObject g = typeof(Transform).IsAssignableFrom(ct) ? Plain(path, owner, false) : Obj(path, owner, false);
+                Component c = g.GetComponent(ct) ?? g.AddComponent(ct);
                 if (ct.Assembly == Game) added.Add(c);
                 return c;
             }
@@ -154,7 +181,7 @@ namespace Host
                 catch (Exception) { return null; }
             }
             if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
-            if (ft.IsClass && ft.Assembly == Game && ft.IsSerializable && !ft.IsAbstract && !typeof(Delegate).IsAssignableFrom(ft))
+            if (ft.IsClass && ft.Assembly == Game && ft.Attributes.HasFlag(TypeAttributes.Serializable) && !ft.IsAbstract && !typeof(Delegate).IsAssignableFrom(ft))
             {
                 object d = Activator.CreateInstance(ft, true);
                 Fill(d, ft, owner, path + ".", depth + 1);
@@ -166,27 +193,33 @@ namespace Host
         static int Length(string key)
         {
             string field = key.Substring(key.IndexOf('.') + 1);
-            if (Lengths.TryGetValue(key, out Func<int> n) || Lengths.TryGetValue(field, out n)) return n();
+            if (Lengths.TryGetValue(key, out Func<int> n) || Lengths.TryGetValue(field, out n))
+                try { return n(); }
+                catch (Exception) { }
             return field.ToLowerInvariant().Contains("star") ? 3 : 12;
         }
 
-        // One object per field path on an owner, so screens on one object share e.g. their menuHUD.
-        static GameObject Obj(string path, GameObject owner)
+        // The object of a GameObject or Transform field: an Image and an Animator, or a Text when named
+        // like one, since the code asks for those; and the children the code reads.
+        static GameObject Plain(string path, GameObject owner, bool hidden)
         {
-            var id = (owner, path);
-            if (made.TryGetValue(id, out GameObject g)) return g;
-            g = made[id] = new GameObject(path);
-            g.transform.SetParent(owner.transform);
+            GameObject g = Obj(path, owner, hidden);
+            foreach (Type part in Regex.IsMatch(path, @"(?i)(text|label|lable)\d*(\[\d+\])?$") ? new[] { typeof(Text) } : new[] { typeof(Image), typeof(Animator) })
+                if (g.GetComponent(part) == null) g.AddComponent(part);
             string field = path.Substring(path.LastIndexOf('.') + 1).Split('[')[0];
-            if (Kids.TryGetValue(field, out var k))
-                for (int i = 0, n = k.count(); i < n; i++)
-                {
-                    GameObject kid = new GameObject(n == 1 ? k.name : k.name + "[" + i + "]");
-                    kid.transform.SetParent(g.transform);
-                    kid.AddComponent<Image>();
-                    if (k.tag != null) kid.tag = k.tag;
-                }
-            if (IsHidden(path)) g.SetActive(false);
+            foreach (string kid in Kids.GetValueOrDefault(field, new string[0])) Plain(kid, g, false);
+            if (Tagged.TryGetValue(field, out var tagged))
+                for (int i = 0, n = tagged.count(); i < n; i++) Plain(tagged.name + "[" + i + "]", g, false).tag = tagged.tag;
+            return g;
+        }
+
+        // One object per field path and owner, so the screens on one object share e.g. their menuHUD.
+        static GameObject Obj(string path, GameObject owner, bool hidden)
+        {
+            if (made.TryGetValue((owner, path), out GameObject g)) return g;
+            g = made[(owner, path)] = new GameObject(path);
+            g.transform.SetParent(owner.transform);
+            if (hidden) g.SetActive(false);
             return g;
         }
     }

@@ -1,11 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The device toast: toast (with toastText) shows the message for 3.5 s (long) or 2 s (short).
+// The device toast: toastPopup (with toastText) shows the message for 3.5 s (long) or 2 s (short).
 public class AndroidNative : MonoBehaviour
 {
 	public static AndroidNative instance;
-	public GameObject toast;
+	public GameObject toastPopup;
 	public Text toastText;
 
 	void Awake()
@@ -16,7 +16,7 @@ public class AndroidNative : MonoBehaviour
 	public void ShowToast(string message, bool isLong)
 	{
 		toastText.text = message;
-		toast.SetActive(true);
+		toastPopup.SetActive(true);
 		CancelInvoke("CancelToast");
 		Invoke("CancelToast", isLong ? 3.5f : 2f);
 	}
@@ -24,6 +24,6 @@ public class AndroidNative : MonoBehaviour
 	public void CancelToast()
 	{
 		toastText.text = string.Empty;
-		toast.SetActive(false);
+		toastPopup.SetActive(false);
 	}
 }

@@ -3,10 +3,9 @@ using GooglePlayGames;
 using UnityEngine;
 
 // Google Play sign-in, achievements UI and the cloud-load timer; GoogleCloudSave reads its flags.
-// "Signed in before" is the PlayerPrefs int loggedInOnceKey (mirrored in Global.isGoogleplayLoggedinOnce).
+// "Signed in before" is Global.isGoogleplayLoggedinOnce (saved as PlayerPrefs int "isGoogleplayLoggedinOnce").
 public class GooglePlayServices : MonoBehaviour
 {
-	public const string loggedInOnceKey = "isGoogleplayLoggedinOnce";
 	public static GooglePlayServices instance;
 	public static bool isiCloudLoadingFail, isLoadCalled, isLastCloudCalloutCompleted, isResetDone, isNoSyncClicked, userClickNoSave, syncSuccessShown;
 	public static string cloudStatus = string.Empty;
@@ -25,7 +24,7 @@ public class GooglePlayServices : MonoBehaviour
 		{
 			if (success)
 			{
-				SetLoggedInOnce(true);
+				Global.isGoogleplayLoggedinOnce = true;
 			}
 			if (done != null)
 			{
@@ -37,13 +36,7 @@ public class GooglePlayServices : MonoBehaviour
 	public void SignOut()
 	{
 		PlayGamesPlatform.Instance.SignOut();
-		SetLoggedInOnce(false);
-	}
-
-	public static void SetLoggedInOnce(bool value)
-	{
-		Global.isGoogleplayLoggedinOnce = value;
-		PlayerPrefs.SetInt(loggedInOnceKey, value ? 1 : 0);
+		Global.isGoogleplayLoggedinOnce = false;
 	}
 
 	public void DisplayAchievement()

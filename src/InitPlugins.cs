@@ -9,13 +9,12 @@ public class InitPlugins : MonoBehaviour
 		instance = this;
 	}
 
-	// Keeps the "signed in before" flag saved while the player is signed in (a reset or a cloud
-	// restore wipes PlayerPrefs).
+	// Marks a signed-in player as "signed in before" (a cloud restore may have cleared the flag).
 	public void CheckGoogleplayLoggIn()
 	{
-		if (Social.localUser.authenticated && PlayerPrefs.GetInt(GooglePlayServices.loggedInOnceKey, 0) == 0)
+		if (Social.localUser.authenticated && !Global.isGoogleplayLoggedinOnce)
 		{
-			GooglePlayServices.SetLoggedInOnce(true);
+			Global.isGoogleplayLoggedinOnce = true;
 		}
 	}
 }

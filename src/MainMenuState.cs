@@ -83,8 +83,7 @@ public class MainMenuState : MenuState
 					newCity = true;
 				}
 			}
-			playerLevelUpText.text = PlayerExperience.PL.ToString();
-			newCityUnlockLevelUpText.text = PlayerExperience.PL.ToString();
+			(newCity ? newCityUnlockLevelUpText : playerLevelUpText).text = PlayerExperience.PL.ToString();
 			playerLevelUpScreen.SetActive(!newCity);
 			newCityUnlockLevelUpScreen.SetActive(newCity);
 			SoundManager.instance.PlaySFX(SoundState.SFX_GREAT_WIN);

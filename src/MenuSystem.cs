@@ -95,10 +95,11 @@ public class MenuSystem : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		if (Global.loadLevelResetScreen) {
 			// The reset reloads "MainMenu" itself.
-		} else if (Global.loadCitySelectionStateFromIngame || (!Global.isGamePlayState && SceneManager.GetActiveScene().name != "MainMenu")) {
-			SceneManager.LoadScene("MainMenu");
-		} else if (Global.isGamePlayState) {
+		} else if (Global.isGamePlayState && !Global.loadCitySelectionStateFromIngame) {
 			SceneManager.LoadScene("City" + (Global.cityID + 1));
+		} else if (SceneManager.GetActiveScene().name != "MainMenu") {
+			// Back to the menus: the street map, or the screen the load* flags name (MenuSystem.Start).
+			SceneManager.LoadScene("MainMenu");
 		} else {
 			StateID next = FlaggedState();
 			ClearLoadFlags();

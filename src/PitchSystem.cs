@@ -29,7 +29,6 @@ public class PitchSystem : MonoBehaviour
 			IsOfferAvailable = PlayerPrefsX.GetBool("IsOfferAvailable");
 			PurchasedIAP_ID = PlayerPrefs.GetString("PurchasedIAP_ID", string.Empty);
 			CityIDStr = PlayerPrefs.GetString("CityIDStr", string.Empty);
-			Global.OfferTriggerTime = PlayerPrefs.GetString("OfferTriggerTime", string.Empty);
 		}
 		else
 		{
@@ -61,7 +60,6 @@ public class PitchSystem : MonoBehaviour
 		PlayerPrefsX.SetBool("IsOfferAvailable", IsOfferAvailable);
 		PlayerPrefs.SetString("PurchasedIAP_ID", PurchasedIAP_ID);
 		PlayerPrefs.SetString("CityIDStr", CityIDStr);
-		PlayerPrefs.SetString("OfferTriggerTime", Global.OfferTriggerTime);
 	}
 
 	public void CheckOfferPackTriggerCondition()

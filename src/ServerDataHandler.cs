@@ -22,7 +22,7 @@ public class ServerDataHandler : MonoBehaviour
 	{
 		Global.isRateEnabledFromServer = GameServer.Server.Setting("isRateEnabled", "true") == "true";
 		GoogleCloudSave.instance.InitGameState();
-		if (PlayerPrefs.GetInt(GooglePlayServices.loggedInOnceKey, 0) == 1 && MenuSystem.CheckInternetConnection())
+		if (Global.isGoogleplayLoggedinOnce && MenuSystem.CheckInternetConnection())
 		{
 			StartCoroutine(RestoreFromCloud());
 		}

@@ -1,79 +1,50 @@
-// Stand-in for the Google Play Games plugin (GooglePlayGames, GooglePlayGames.BasicApi): local sign-in that succeeds unless offline.
+// Stand-in for the Google Play Games plugin (GooglePlayGames): a local sign-in that succeeds unless offline, and the saved-games client.
 using System;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-namespace GooglePlayGames
+namespace GooglePlayGames;
+
+public class PlayGamesPlatform : ISocialPlatform
 {
-    public class PlayGamesPlatform : ISocialPlatform
-    {
-        static PlayGamesPlatform instance;
-        public static string SavesDirectory = "saves";
-        public static bool DebugLogEnabled { get; set; }
-        public static PlayGamesPlatform Instance => instance ??= new PlayGamesPlatform();
+	static PlayGamesPlatform instance;
+	public static string SavesDirectory = "saves";
+	public static bool DebugLogEnabled { get; set; }
+	public static PlayGamesPlatform Instance => instance ??= new PlayGamesPlatform();
+	public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
+	internal static void Reset() => instance = null;
 
-        readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
-        public ILocalUser localUser => user;
-        public ISavedGameClient SavedGame { get; } = new FileSavedGameClient();
+	public static PlayGamesPlatform Activate()
+	{
+		Social.Active = Instance;
+		return Instance;
+	}
 
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
+	readonly LocalUser user = new LocalUser();
+	public ILocalUser localUser => user;
+	public ISavedGameClient SavedGame { get; } = new FileSavedGameClient();
+	public bool IsAuthenticated() => user.authenticated;
+	public void Authenticate(Action<bool> callback, bool silent = false) => user.Authenticate(callback);
+	public void SignOut() => user.authenticated = false;
+	public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(Reachable());
+	public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) => callback?.Invoke(Reachable());
+	public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(Reachable());
+	public void ShowAchievementsUI() { }
+	public void ShowLeaderboardUI() { }
+	bool Reachable() => user.authenticated && !EngineHost.Offline;
 
-        public static PlayGamesPlatform Activate()
-        {
-            Social.Active = Instance;
-            return Instance;
-        }
+	class LocalUser : ILocalUser
+	{
+		public bool authenticated { get; set; }
+		public string id => authenticated ? "g01234567890123456789" : "";
+		public string userName => authenticated ? "Player" : "";
 
-        internal static void Reset() => instance = null;
-
-        public bool IsAuthenticated() => user.authenticated;
-        public void Authenticate(Action<bool> callback, bool silent = false) => user.Authenticate(callback);
-        public void SignOut() => user.authenticated = false;
-        public string GetUserId() => user.id;
-        public string GetUserDisplayName() => user.userName;
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(Reachable());
-        public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) => callback?.Invoke(Reachable());
-        public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(Reachable());
-        public void ShowAchievementsUI() { }
-        public void ShowLeaderboardUI() { }
-        bool Reachable() => user.authenticated && !EngineHost.Offline;
-    }
-
-    class PlayGamesLocalUser : ILocalUser
-    {
-        public bool authenticated { get; set; }
-        public string id => authenticated ? "g01234567890123456789" : "";
-        public string userName => authenticated ? "Player" : "";
-
-        public void Authenticate(Action<bool> callback)
-        {
-            if (!EngineHost.Offline) authenticated = true;
-            callback?.Invoke(authenticated);
-        }
-    }
-}
-
-namespace GooglePlayGames.BasicApi
-{
-    public enum DataSource { ReadCacheOrNetwork = 1, ReadNetworkOnly = 2 }
-
-    public struct PlayGamesClientConfiguration
-    {
-        public bool EnableSavedGames { get; private set; }
-
-        public class Builder
-        {
-            bool savedGames;
-
-            public Builder EnableSavedGames()
-            {
-                savedGames = true;
-                return this;
-            }
-
-            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration { EnableSavedGames = savedGames };
-        }
-    }
+		public void Authenticate(Action<bool> callback)
+		{
+			if (!EngineHost.Offline) authenticated = true;
+			callback?.Invoke(authenticated);
+		}
+	}
 }

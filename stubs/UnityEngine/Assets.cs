@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's assets: blank Sprites, textures (real PNG bytes of a blank image), audio clips, text assets, asset bundles and Resources.
+// Stand-in for the Unity engine's assets: blank sprites and textures (PNG bytes of a blank image), audio clips, text assets, asset bundles and Resources.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -6,114 +6,101 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+
+public class Texture : Object
 {
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public int width { get; protected set; }
+	public int height { get; protected set; }
+}
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+public class Texture2D : Texture
+{
+	public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
+	public void ReadPixels(Rect source, int destX, int destY) { }
+	public void Apply() { }
+}
 
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public void Apply() { }
-    }
+public static class ImageConversion
+{
+	public static byte[] EncodeToPNG(this Texture2D tex)
+	{
+		var pixels = new MemoryStream();
+		using (var z = new ZLibStream(pixels, CompressionLevel.Optimal)) z.Write(new byte[(tex.width * 3 + 1) * tex.height]);
+		var header = new byte[13];
+		BinaryPrimitives.WriteInt32BigEndian(header, tex.width);
+		BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), tex.height);
+		header[8] = 8;
+		header[9] = 2;
+		return new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }.Concat(Chunk("IHDR", header)).Concat(Chunk("IDAT", pixels.ToArray())).Concat(Chunk("IEND", new byte[0])).ToArray();
+	}
 
-    public static class ImageConversion
-    {
-        public static byte[] EncodeToPNG(this Texture2D tex)
-        {
-            var pixels = new MemoryStream();
-            using (var z = new ZLibStream(pixels, CompressionLevel.Optimal)) z.Write(new byte[(tex.width * 3 + 1) * tex.height]);
-            var header = new byte[13];
-            BinaryPrimitives.WriteInt32BigEndian(header, tex.width);
-            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), tex.height);
-            header[8] = 8;
-            header[9] = 2;
-            var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            Chunk(png, "IHDR", header);
-            Chunk(png, "IDAT", pixels.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
+	static byte[] Chunk(string type, byte[] data)
+	{
+		var b = new byte[data.Length + 12];
+		BinaryPrimitives.WriteInt32BigEndian(b, data.Length);
+		Encoding.ASCII.GetBytes(type, 0, 4, b, 4);
+		data.CopyTo(b, 8);
+		uint crc = 0xFFFFFFFF;
+		for (int i = 4; i < b.Length - 4; i++)
+		{
+			crc ^= b[i];
+			for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (0 - (crc & 1)));
+		}
+		BinaryPrimitives.WriteUInt32BigEndian(b.AsSpan(b.Length - 4), ~crc);
+		return b;
+	}
+}
 
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            var b = new byte[data.Length + 12];
-            BinaryPrimitives.WriteInt32BigEndian(b, data.Length);
-            Encoding.ASCII.GetBytes(type, 0, 4, b, 4);
-            data.CopyTo(b, 8);
-            uint crc = 0xFFFFFFFF;
-            for (int i = 4; i < b.Length - 4; i++)
-            {
-                crc ^= b[i];
-                for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (0 - (crc & 1)));
-            }
-            BinaryPrimitives.WriteUInt32BigEndian(b.AsSpan(b.Length - 4), ~crc);
-            s.Write(b);
-        }
-    }
+public class Sprite : Object
+{
+	public Texture2D texture { get; private set; }
+	public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+}
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
-    }
+public class AudioClip : Object
+{
+	public float length { get; private set; }
+	public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name, length = (float)lengthSamples / frequency };
+}
 
-    public class AudioClip : Object
-    {
-        public float length { get; private set; }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name, length = (float)lengthSamples / frequency };
-    }
+public class TextAsset : Object
+{
+	public TextAsset() : this("") { }
+	public TextAsset(string text) { this.text = text; }
+	public string text { get; }
+}
 
-    public class TextAsset : Object
-    {
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { this.text = text; bytes = Encoding.UTF8.GetBytes(text); }
-        public string text { get; }
-        public byte[] bytes { get; internal set; }
-    }
+public class AssetBundle : Object
+{
+	public static AssetBundle LoadFromFile(string path) => new AssetBundle { name = Path.GetFileName(path) };
+	public Object LoadAsset(string name) => LoadAsset<Sprite>(name);
+	public T LoadAsset<T>(string name) where T : Object => (T)Resources.Load(name, typeof(T));
+	public T[] LoadAllAssets<T>() where T : Object => new T[0];
+	public void Unload(bool unloadAllLoadedObjects) { }
+}
 
-    public class AssetBundle : Object
-    {
-        public static AssetBundle LoadFromFile(string path) => new AssetBundle { name = Path.GetFileName(path) };
-        public static AssetBundle LoadFromMemory(byte[] binary) => new AssetBundle();
-        public Object LoadAsset(string name) => LoadAsset<Sprite>(name);
-        public T LoadAsset<T>(string name) where T : Object => (T)Resources.Blank(typeof(T), name);
-        public T[] LoadAllAssets<T>() where T : Object => new T[0];
-        public string[] GetAllAssetNames() => new string[0];
-        public void Unload(bool unloadAllLoadedObjects) => destroyed = true;
-    }
+public static class Resources
+{
+	public static Object Load(string path) => Load(path, typeof(TextAsset));
+	public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-    public static class Resources
-    {
-        public static Object Load(string path) => Load(path, typeof(TextAsset));
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object) ? Text(path) : Blank(systemTypeInstance, path);
-
-        static TextAsset Text(string path)
-        {
-            var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
-            var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault() : null;
-            return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
-        }
-
-        internal static Object Blank(Type type, string path)
-        {
-            var name = Path.GetFileName(path);
-            if (type == typeof(TextAsset)) return Text(path);
-            if (type == typeof(GameObject)) return new GameObject(name, true, false);
-            if (typeof(Component).IsAssignableFrom(type)) return null;
-            var o = type == typeof(Texture2D) || type == typeof(Texture) ? new Texture2D(8, 8) : (Object)Activator.CreateInstance(type, true);
-            o.name = name;
-            return o;
-        }
-    }
+	public static Object Load(string path, Type type)
+	{
+		var name = Path.GetFileName(path);
+		if (type == typeof(GameObject)) return new GameObject(name, true, false);
+		if (typeof(Component).IsAssignableFrom(type)) return null;
+		if (type != typeof(TextAsset) && type != typeof(Object))
+		{
+			var o = type == typeof(Texture2D) ? new Texture2D(8, 8) : (Object)Activator.CreateInstance(type, true);
+			o.name = name;
+			return o;
+		}
+		var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+		var file = Directory.Exists(dir) ? Directory.GetFiles(dir, name + ".*").OrderBy(f => f).FirstOrDefault() : null;
+		return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = name };
+	}
 }

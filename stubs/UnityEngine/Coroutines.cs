@@ -1,76 +1,58 @@
-// Stand-in for the Unity engine: coroutine handles, yield instructions and WWW (no network here: every download ends with an error).
+// Stand-in for the Unity engine: coroutine handles, yield instructions and WWW (no network here: a download ends with an error, as offline).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class YieldInstruction { }
+
+public sealed class Coroutine : YieldInstruction
 {
-    public class YieldInstruction { }
+	internal MonoBehaviour owner;
+	internal IEnumerator root;
+	internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+	internal object wait;
+	internal double until;
+	internal int frame, eofFrame;
+	internal bool done;
+}
 
-    public sealed class Coroutine : YieldInstruction
-    {
-        internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;
-        internal double until;
-        internal int frame, eofFrame;
-        internal bool done;
-    }
+public sealed class WaitForSeconds : YieldInstruction
+{
+	internal float seconds;
+	public WaitForSeconds(float seconds) { this.seconds = seconds; }
+}
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
+public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+public abstract class CustomYieldInstruction : IEnumerator
+{
+	public abstract bool keepWaiting { get; }
+	public object Current => null;
+	public bool MoveNext() => keepWaiting;
+	public void Reset() { }
+}
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
+public sealed class WaitUntil : CustomYieldInstruction
+{
+	readonly Func<bool> predicate;
+	public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+	public override bool keepWaiting => !predicate();
+}
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double until;
-        public WaitForSecondsRealtime(float time) { until = EngineHost.realtime + time; }
-        public override bool keepWaiting => EngineHost.realtime + 1e-6 < until;
-    }
-
-    public class WWW : CustomYieldInstruction, IDisposable
-    {
-        readonly int startFrame = EngineHost.frame;
-        public WWW(string url) { this.url = url; }
-        public string url { get; }
-        public bool isDone => EngineHost.frame > startFrame;
-        public float progress => isDone ? 1 : 0;
-        public string error => isDone ? "Cannot resolve destination host" : null;
-        public string text => "";
-        public byte[] bytes => new byte[0];
-        public Texture2D texture => new Texture2D(8, 8);
-        public AssetBundle assetBundle => null;
-        public override bool keepWaiting => !isDone;
-        public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
-        public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-        public void Dispose() { }
-    }
+public class WWW : CustomYieldInstruction, IDisposable
+{
+	readonly int startFrame = EngineHost.frame;
+	public WWW(string url) { this.url = url; }
+	public string url { get; }
+	public bool isDone => EngineHost.frame > startFrame;
+	public string error => isDone ? "Cannot resolve destination host" : null;
+	public string text => "";
+	public byte[] bytes => new byte[0];
+	public Texture2D texture => new Texture2D(8, 8);
+	public override bool keepWaiting => !isDone;
+	public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
+	public void Dispose() { }
 }
