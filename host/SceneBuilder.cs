@@ -22,7 +22,7 @@ namespace Host
         static readonly string[] KitchenOnly = { "CustomerHandler", "SpecialItem2" };
         // GameObject fields named with one of these start inactive (popups, panels, hints...).
         static readonly string[] HiddenWords = { "popup", "panel", "screen", "hint", "onboarding", "highlight", "glow", "indicator",
-            "arrow", "effect", "overlay", "callout", "loading", "cloud", "lock", "challange", "pack", "pause", "refill", "success" };
+            "arrow", "effect", "overlay", "callout", "loading", "cloud", "lock", "challange", "pack", "pause", "refill", "success", "gold", "buttonsparent" };
         // Array lengths other than 12, by field name or "Type.field"; a name holding "star" gets 3.
         static readonly Dictionary<string, Func<int>> Lengths = new Dictionary<string, Func<int>>
         {
@@ -49,6 +49,10 @@ namespace Host
             "CitySelectionState.allLevelsCompletedPopUp: allLevelsCompletePopUpText", "CitySelectionState.cruiseRoyaleInfoPopUp: cruiseRoyaleUnlockInfo",
             "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
             "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
+            // the level map's badges on its two maps (the carnival one with the carnival timer)
+            "LevelSelection.levelSelectChallangeScreen: levelSelectChallangerTimer challangeScrollGrid exteriorChallengeUpgradeButtonHighlightObject",
+            "LevelSelection.levelSelectScreen: exteriorUpgradeButtonHighlightObject", "LevelSelection.exteriorChallengeUpgradeButtonHighlightObject: exteriorChallengeUpgradeButtonHighlightObjectText",
+            "LevelSelection.exteriorUpgradeButtonHighlightObject: exteriorUpgradeButtonHighlightObjectText tutorialExteriorUpgradeButtonHighlightObjectText",
         }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
         // Children the code reads by index or name, by field name.
         static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>
@@ -132,9 +136,7 @@ namespace Host
                     if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.IsInitOnly) continue;
                     Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                     bool own = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) && et.Assembly == Game;
-                    GameObject home = owner;
-                    if ((Inside.TryGetValue(t.Name + "." + f.Name, out string box) || !own && Inside.TryGetValue(t.Name + ".*", out box)) && box != f.Name)
-                        home = Plain(prefix + box, owner, IsHidden(box));
+                    GameObject home = Home(t, f.Name, own, owner, prefix);
                     object v = Make(f.FieldType, f.GetValue(target), prefix + f.Name, t.Name + "." + f.Name, home, depth);
                     string full = (target is Component c ? c.gameObject.name + "." : "") + prefix + f.Name;
                     foreach (var (path, value) in Values.Where(x => Equals(v, "") && Regex.IsMatch(full, x.path)))
@@ -143,6 +145,11 @@ namespace Host
                     if (v != null) f.SetValue(target, v);
                 }
         }
+
+        // The object a field sits in: its box's (itself perhaps in a box), else the component's.
+        static GameObject Home(Type t, string field, bool own, GameObject owner, string prefix) =>
+            (Inside.TryGetValue(t.Name + "." + field, out string box) || !own && Inside.TryGetValue(t.Name + ".*", out box)) && box != field
+                ? Plain(prefix + box, Home(t, box, true, owner, prefix), IsHidden(box)) : owner;
 
         static object Make(Type ft, object v, string path, string key, GameObject owner, int depth)
         {
@@ -209,7 +216,7 @@ namespace Host
             string field = path.Substring(path.LastIndexOf('.') + 1).Split('[')[0];
             foreach (string kid in Kids.GetValueOrDefault(field, new string[0])) Plain(kid, g, false);
             if (Tagged.TryGetValue(field, out var tagged))
-                for (int i = 0, n = tagged.count(); i < n; i++) Plain(tagged.name + "[" + i + "]", g, false).tag = tagged.tag;
+                for (int i = 0, n = tagged.count(); i < n; i++) Plain(tagged.name + "[" + i + "]", Obj(tagged.name + "[" + i + "]Holder", g, false), false).tag = tagged.tag;
             return g;
         }
 

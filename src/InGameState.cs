@@ -26,6 +26,7 @@ public class InGameState : MenuState
 	{
 		Global.isGamePlayState = true;
 		isFromGamePlay = true;
+		MissionSystemManager.instance.missionRelatedToLevelsInPerInGameSession = true;
 		bgOverlay.SetActive(false);
 		inGameHUD.SetActive(true);
 		gamePlay.SetActive(true);

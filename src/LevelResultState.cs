@@ -350,9 +350,6 @@ public class LevelResultState : MenuState
             Global.noOfLevelClearedConsecutivelyWith3Stars = 0;
         }
 
-        // This must run before navigation, because CitySelectionState.levelCompleted is read from
-        // the stars saved for the whole city.
-        CalculateLevelsCompleted();
 
 
         // Saved progress only ever rises. A challenge level stores 1, its only possible value, and
@@ -373,6 +370,9 @@ public class LevelResultState : MenuState
                 Global.SaveStarsAchievedPerLevel();
             }
         }
+        // This must run before navigation, because CitySelectionState.levelCompleted is read from
+        // the stars saved for the whole city.
+        CalculateLevelsCompleted();
 
         // The buttons animate only when the player arrives straight from gameplay. The flag is
         // cleared so the next entry shows them without animation.
@@ -712,6 +712,9 @@ public class LevelResultState : MenuState
                 break;
             case 5:
                 AsianKitchenManager.instance.ResetProgress();                
+                break;
+            case 6:
+                BBQKitchenManager.instance.ResetProgress();
                 break;
         }
 
@@ -1111,6 +1114,9 @@ public class LevelResultState : MenuState
                 break;
             case 5:
                 AsianKitchenManager.instance.ResetProgress();
+                break;
+            case 6:
+                BBQKitchenManager.instance.ResetProgress();
                 break;
         }
 
