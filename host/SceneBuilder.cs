@@ -49,6 +49,7 @@ namespace Host
             "CitySelectionState.allLevelsCompletedPopUp: allLevelsCompletePopUpText", "CitySelectionState.cruiseRoyaleInfoPopUp: cruiseRoyaleUnlockInfo",
             "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
             "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
+            "GoogleCloudSave.resetSyncPopUp: mobileData cloudData", "CitySelectionState.syncSuccess: syncSuccessText",
         }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
         // Children the code reads by index or name, by field name.
         static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>

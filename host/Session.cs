@@ -231,7 +231,8 @@ namespace Host
         }
 
         // Statics start as in a fresh process (cleared, then the type's initializer run again), so each
-        // session is a fresh start of the game. Types with readonly statics are left alone.
+        // session is a fresh start of the game. Types with readonly statics are left alone. The initializer
+        // is called from IL: TypeInitializer.Invoke does not run it a second time.
         static void ResetStatics()
         {
             foreach (Type t in SceneBuilder.Game.GetTypes().Where(t => !t.ContainsGenericParameters && !t.Name.Contains('<') && !t.IsEnum))

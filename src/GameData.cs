@@ -10,7 +10,6 @@ public class GameData : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		DontDestroyOnLoad(gameObject);
 	}
 
 	// Sizes every array GoogleCloudSave.OnClickSaveDataButton fills.

@@ -270,6 +270,7 @@ public class GoogleCloudSave : MonoBehaviour
 			{
 			isOldDataFound=true;
 			DecodeCloudData(data);
+			if (!isOldDataFound) return;
 			bool isSomethingFromAnotherDevice = false;
 			
 			Global.LoadStarsAchievedPerLevel();
@@ -432,7 +433,7 @@ public class GoogleCloudSave : MonoBehaviour
 		cloudData.xp.text = gameData.allGameData.playerLevel + " (" + gameData.allGameData.playerExperience + "/" + gameData.allGameData.playerExperienceTarget + ")" ;
 		cloudData.coins.text = gameData.allGameData.coins.ToString();
 		cloudData.gems.text = gameData.allGameData.gems.ToString();
-		cloudData.time.text = DateTime.Now.ToString();
+		cloudData.time.text = saveGameList[0].LastModifiedTimestamp.ToString();
 		
 		
 		
@@ -594,6 +595,7 @@ public class GoogleCloudSave : MonoBehaviour
 			
 		}
 		catch (Exception) {
+			isOldDataFound = false;
 			ServerDataHandler.instance.LoadNextScene();
 			return;
 		}
@@ -1439,7 +1441,6 @@ public class GoogleCloudSave : MonoBehaviour
 				
 			}
 			//=====================
-			gameData.allGameData.starsAchievedPerChallangeLevel = new Int32[Global.starsAchievedPerChallangeLevel.Length];
 			if(gameData.allGameData.starsAchievedPerChallangeLevel != null)
 			{
 				for(int i=0; i<Global.starsAchievedPerChallangeLevel.Length; i++)

@@ -9,7 +9,6 @@ public class GooglePlayServices : MonoBehaviour
 	public static GooglePlayServices instance;
 	public static bool isiCloudLoadingFail, isLoadCalled, isLastCloudCalloutCompleted, isResetDone, isNoSyncClicked, userClickNoSave, syncSuccessShown;
 	public static string cloudStatus = string.Empty;
-	public float cloudLoadTimeOut = 15f;
 
 	void Awake()
 	{
@@ -58,7 +57,7 @@ public class GooglePlayServices : MonoBehaviour
 	public void StartGoogleCloudTimer()
 	{
 		isLastCloudCalloutCompleted = false;
-		Invoke("GoogleCloudTimerEnd", cloudLoadTimeOut);
+		Invoke("GoogleCloudTimerEnd", 15f);
 	}
 
 	public void CancelGoogleCloudTimer()

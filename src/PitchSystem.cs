@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 // Offer pitches on the street map: the starter pack (once, when the player may see it and is level 3+;
 // its offer lasts offerHours from Global.OfferTriggerTime) and the offer shown after tapping a locked
-// street without enough coins or gems. It never buys: its buy button goes to InAppPurchaseScript.
+// street without enough coins or gems. It never buys.
 public class PitchSystem : MonoBehaviour
 {
 	public static PitchSystem instance;
@@ -84,11 +84,5 @@ public class PitchSystem : MonoBehaviour
 			offerPopup.SetActive(true);
 		}
 		Save();
-	}
-
-	public void ClosePitch()
-	{
-		offerPopup.SetActive(false);
-		starterPack.SetActive(false);
 	}
 }

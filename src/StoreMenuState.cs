@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The in-app store panel, opened over the current screen (not a screen of its own): coins tab
-// (storeID 0) and gems tab (1). Buying goes through the billing stand-in, which answers unpaid.
+// (storeID 0) and gems tab (1). Nothing is bought here.
 public class StoreMenuState : MenuState
 {
 	public static bool isTwitterFollowed;
@@ -26,10 +26,5 @@ public class StoreMenuState : MenuState
 		for (int i = 0; i < storeTabs.Length; i++) {
 			storeTabs[i].SetActive(i == storeID);
 		}
-	}
-
-	public override void OnBack()
-	{
-		storePanel.SetActive(false);
 	}
 }

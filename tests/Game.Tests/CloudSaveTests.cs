@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Cloud save (GoogleCloudSave) and the start through the Splash scene: a first device saves after a
+    // level into the saves folder, a second device (another prefs file, the same folder) restores at start.
+    public class CloudSaveTests
+    {
+        const string Level = "tap CitySelectionState.OnSelectCity 0\nwait 1\ntap LevelSelection.SelectLevel 0\nwait 1\ntap MenuSystem.changeState LevelResultState";
+
+        // Signed in to Google Play before, with some progress.
+        static Dictionary<string, object> Played() => new Dictionary<string, object>
+        {
+            ["isGoogleplayLoggedinOnce"] = 1, ["TC"] = 500, ["TG"] = 20, ["PX"] = 50, ["isWelcomingOnBoardingDone"] = 1,
+        };
+
+        static string CloudFile(GameRun r) => Path.Combine(r.SavesDir, "FoodTruckgame56.bin");
+
+        // The first device: starts (signed in again, nothing in the cloud yet), has carnival stars, finishes a level.
+        static GameRun Saved()
+        {
+            var r = new GameRun(Played());
+            Assert.Equal("", r.RunAll("set Global.starsAchievedPerChallangeLevel[0] 2\n" + Level));
+            Assert.True(new FileInfo(CloudFile(r)).Length > 0);
+            return r;
+        }
+
+        // Another device: its own prefs file, the first one's saves folder.
+        static Host.Session Device(GameRun first, Dictionary<string, object> prefs, out string prefsPath)
+        {
+            prefsPath = Path.Combine(first.Dir, "device2.json");
+            File.WriteAllText(prefsPath, GameRun.PrefsJson(prefs));
+            return new Host.Session(prefsPath, first.SavesDir, false);
+        }
+
+        static Dictionary<string, object> SignedIn(int coins = 0, int xp = 0) =>
+            new Dictionary<string, object> { ["isGoogleplayLoggedinOnce"] = 1, ["TC"] = coins, ["PX"] = xp };
+
+        [Fact]
+        public void FreshStartReachesStreetMap()
+        {
+            using var r = new GameRun();
+            string s = r.Show();
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 0 | gems 0 | level 1", s);
+            Assert.Contains("cities[0].nameText: Pasta Street", s);
+        }
+
+        [Fact]
+        public void SavedPrefsShowTheirProgress()
+        {
+            using var r = new GameRun(new Dictionary<string, object> { ["TC"] = 1234, ["TG"] = 56, ["PL"] = 3 });
+            string s = r.Show();
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 1234 | gems 56 | level 3", s);
+            Assert.Contains("coinsText: 1234", s);
+        }
+
+        [Fact]
+        public void LevelResultSavesOnlySignedInAndOnline()
+        {
+            using (var r = Saved())
+                Assert.True((bool)GameRun.Value("Global.isGoogleplayLoggedinOnce"));
+            var played = Played();
+            played["isGoogleplayLoggedinOnce"] = 0;
+            using (var notSignedIn = new GameRun(played))
+            {
+                notSignedIn.RunAll(Level);
+                Assert.False(Directory.Exists(notSignedIn.SavesDir));
+            }
+            using var offline = new GameRun(Played(), offline: true);
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500", offline.Show());
+            offline.RunAll(Level);
+            Assert.False(Directory.Exists(offline.SavesDir));
+        }
+
+        [Fact]
+        public void NewDeviceRestoresFromCloud()
+        {
+            using var first = Saved();
+            var s = Device(first, SignedIn(), out string prefs);
+            Assert.Contains("scene Splash", s.Run("show"));
+            Assert.Contains("resetSyncSuccessPopUp", s.Run("show"));
+            s.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
+            s.Run("wait 1");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 20 | level 1", s.Run("show"));
+            string saved = File.ReadAllText(prefs);
+            Assert.Contains("\"PX\":50", saved);
+            Assert.Contains("\"latestLevelUnlocked\":\"2|", saved);
+            Assert.Contains("\"starsChallangeAchievedPerLevel0\":2", saved);
+        }
+
+        [Fact]
+        public void DeviceWithMoreXpWarnsBeforeCloudAndKeepsDevice()
+        {
+            using var first = Saved();
+            File.SetLastWriteTime(CloudFile(first), new DateTime(2026, 1, 2, 10, 0, 0));
+            var s = Device(first, SignedIn(100, 80), out _);
+            string popup = s.Run("show");
+            Assert.Contains("    mobileData.xp: 1 (80/100)\n    mobileData.coins: 100\n", popup);
+            Assert.Contains("    cloudData.xp: 1 (50/100)\n    cloudData.coins: 500\n    cloudData.gems: 20\n    cloudData.time: 1/2/2026 10:00:00", popup);
+            s.Run("tap GoogleCloudSave.OnClickSelectSyncOption 1");
+            s.Run("tap GoogleCloudSave.OnClickConfirm");
+            Assert.Contains("cloudConfirmationPopUp", s.Run("show"));
+            s.Run("back");
+            Assert.DoesNotContain("cloudConfirmationPopUp", s.Run("show"));
+            s.Run("tap GoogleCloudSave.OnClickSelectSyncOption 2");
+            s.Run("tap GoogleCloudSave.OnClickConfirm");
+            s.Run("wait 1");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 100 | gems 0", s.Run("show"));
+            Assert.False(File.Exists(CloudFile(first)));
+        }
+
+        [Fact]
+        public void DeviceWithLessXpTakesCloudWithoutWarning()
+        {
+            using var first = Saved();
+            var s = Device(first, SignedIn(100, 10), out _);
+            s.Run("tap GoogleCloudSave.OnClickSelectSyncOption 1");
+            s.Run("tap GoogleCloudSave.OnClickConfirm");
+            string shown = s.Run("show");
+            Assert.Contains("resetSyncSuccessPopUp", shown);
+            Assert.DoesNotContain("cloudConfirmationPopUp", shown);
+            s.Run("back");
+            s.Run("wait 1");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 20", s.Run("show"));
+        }
+
+        [Fact]
+        public void ResetProgressDeletesCloudSaves()
+        {
+            using var first = Saved();
+            var s = Device(first, SignedIn(), out _);
+            s.Run("back");
+            s.Run("wait 1");
+            s.Run("tap SettingScript.OnClickReset");
+            s.Run("wait 2");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 0 | gems 0", s.Run("show"));
+            Assert.False(File.Exists(CloudFile(first)));
+        }
+
+        [Fact]
+        public void SyncPromptsAfterRestore()
+        {
+            using var first = Saved();
+            var s = Device(first, SignedIn(), out _);
+            s.Run("back");
+            s.Run("wait 1");
+            s.Run("tap GoogleCloudSave.CheckOldData");
+            Assert.Contains("syncSuccessText: It seems like your game's progress is out of date.", s.Run("show"));
+            s.Run("tap GoogleCloudSave.OnClickNoSync");
+            s.Run("wait 1");
+            Assert.True((bool)GameRun.Value("GooglePlayServices.userClickNoSave"));
+            string map = s.Run("show");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500", map);
+            Assert.DoesNotContain("syncSuccessText", map);
+            s.Run("tap GoogleCloudSave.ShowSuccess");
+            s.Run("wait 2");
+            Assert.True((bool)GameRun.Value("GooglePlayServices.syncSuccessShown"));
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500", s.Run("show"));
+        }
+
+        [Fact]
+        public void PickerAndCoverImageGoWithASave()
+        {
+            using var r = Saved();
+            File.Delete(CloudFile(r));
+            Assert.Equal("", r.RunAll("tap GoogleCloudSave.OnClickShowUIButton\ntap GoogleCloudSave.CaptureScreenshot\ntap GoogleCloudSave.OnClickSaveDataButton"));
+            Assert.True(new FileInfo(CloudFile(r)).Length > 0);
+        }
+
+        [Fact]
+        public void BrokenOrEmptyCloudFileOpensStreetMap()
+        {
+            foreach (byte[] bytes in new[] { new byte[] { 1, 2, 3 }, new byte[0] })
+            {
+                using var first = new GameRun();
+                Directory.CreateDirectory(first.SavesDir);
+                File.WriteAllBytes(CloudFile(first), bytes);
+                var s = Device(first, SignedIn(5), out _);
+                Assert.Equal("", s.Started);
+                string shown = s.Run("show");
+                Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 5", shown);
+                Assert.DoesNotContain("resetSyncPopUp", shown);
+            }
+        }
+    }
+}
