@@ -39,7 +39,9 @@ namespace Host
         static readonly Dictionary<string, string> Inside = new[]
         {
             "CitySelectionState.citySelectionObj: *", "LevelSelection.levelSelectScreen: *", "LevelResultState.resultScreen: *",
-            "UpgradeMenuState.upgradeScreen: *", "SettingScript.settingScreen: *", "CityUnlockInfoObjects.cityLockedPopUp: *", "Stat.statScreen: *",
+            "UpgradeMenuState.upgradeScreen: *", "SettingScript.settingScreen: *", "CityUnlockInfoObjects.cityLockedPopUp: * unlockGray unlockGreen",
+            "CityUnlockInfoObjects.unlockGray: unlockInfoText", "Stat.statScreen: * challangestatScreen",
+            "Stat.challangestatScreen: chalangeText carnivalText coinReward gemReward completeLevelstext challangeTimer challangeTimerProgressBar challangeStatRoadImg",
             "Cities.itemUnlocked: nameText allStarsAchievedText totalLevelsText unlockedCityName unlockedStreetName",
             "Cities.itemLocked: lockedNameText lockedCityName lockedStreetName lockImage lockedCityBG truckForSaleText forsaleText",
             "Cities.challangeButton: challengeText carnivalText carnivalChallangeText1 carnivalChallangeText2",
@@ -50,6 +52,8 @@ namespace Host
             "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
             "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
         }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
+        // Objects that start the other way round: the cards of the unreleased streets 7..11 show their locked face.
+        static readonly Regex Flipped = new Regex(@"^cities\[([7-9]|1[01])\]\.item(Unl|L)ocked$");
         // Children the code reads by index or name, by field name.
         static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>
         {
@@ -134,7 +138,7 @@ namespace Host
                     bool own = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) && et.Assembly == Game;
                     GameObject home = owner;
                     if ((Inside.TryGetValue(t.Name + "." + f.Name, out string box) || !own && Inside.TryGetValue(t.Name + ".*", out box)) && box != f.Name)
-                        home = Plain(prefix + box, owner, IsHidden(box));
+                        home = Plain(prefix + box, Inside.TryGetValue(t.Name + "." + box, out string outer) ? Plain(prefix + outer, owner, IsHidden(outer)) : owner, IsHidden(box));
                     object v = Make(f.FieldType, f.GetValue(target), prefix + f.Name, t.Name + "." + f.Name, home, depth);
                     string full = (target is Component c ? c.gameObject.name + "." : "") + prefix + f.Name;
                     foreach (var (path, value) in Values.Where(x => Equals(v, "") && Regex.IsMatch(full, x.path)))
@@ -146,7 +150,8 @@ namespace Host
 
         static object Make(Type ft, object v, string path, string key, GameObject owner, int depth)
         {
-            if (ft == typeof(string)) return v ?? "";
+            // The locked-street popup's download line for streets 2..4: a text key whose "XX" the code fills with the size.
+            if (ft == typeof(string)) return v ?? (Regex.IsMatch(path, @"downloadingTextString\[[2-4]\]$") ? "downloadableContent" : "");
             if (ft.IsArray)
             {
                 if (ft.GetArrayRank() != 1) return v;
@@ -219,7 +224,7 @@ namespace Host
             if (made.TryGetValue((owner, path), out GameObject g)) return g;
             g = made[(owner, path)] = new GameObject(path);
             g.transform.SetParent(owner.transform);
-            if (hidden) g.SetActive(false);
+            if (hidden != Flipped.IsMatch(path)) g.SetActive(false);
             return g;
         }
     }

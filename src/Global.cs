@@ -64,8 +64,7 @@ public static class Global
 	{
 		isChallangeUnlocked = Bools("isChallangeUnlocked"); isChallangeCompleted = Bools("isChallangeCompleted"); isChallengeEnabled = Bools("isChallengeEnabled");
 		isChallangeRewardClaimed = Bools("isChallangeRewardClaimed"); latestChallangeLevelUnlocked = Ints("latestChallangeLevelUnlocked", 1);
-		cityIDForEnableChallenge = PlayerPrefs.GetInt("cityIDForEnableChallenge", -1); preCityIDForEnableChallenge = PlayerPrefs.GetInt("preCityIDForEnableChallenge", -1);
-		ChallengeTriggerTime = PlayerPrefs.GetString("ChallengeTriggerTime", ""); SettingChallengeFnshPopup = PlayerPrefsX.GetBool("SettingChallengeFnshPopup");
+		preCityIDForEnableChallenge = PlayerPrefs.GetInt("preCityIDForEnableChallenge", -1); SettingChallengeFnshPopup = PlayerPrefsX.GetBool("SettingChallengeFnshPopup");
 		ChallengeFirstTime = PlayerPrefsX.GetBool("ChallengeFirstTime", true); IsChallengeTimerStarted = PlayerPrefsX.GetBool("IsChallengeTimerStarted");
 		for (int i = 0; i < Streets; i++) notificationDateForChallenge[i] = PlayerPrefs.GetString("notificationDateForChallenge" + i, "");
 	}
@@ -73,8 +72,7 @@ public static class Global
 	{
 		Bools("isChallangeUnlocked", isChallangeUnlocked); Bools("isChallangeCompleted", isChallangeCompleted); Bools("isChallengeEnabled", isChallengeEnabled);
 		Bools("isChallangeRewardClaimed", isChallangeRewardClaimed); Ints("latestChallangeLevelUnlocked", latestChallangeLevelUnlocked);
-		PlayerPrefs.SetInt("cityIDForEnableChallenge", cityIDForEnableChallenge); PlayerPrefs.SetInt("preCityIDForEnableChallenge", preCityIDForEnableChallenge);
-		PlayerPrefs.SetString("ChallengeTriggerTime", ChallengeTriggerTime); PlayerPrefsX.SetBool("SettingChallengeFnshPopup", SettingChallengeFnshPopup);
+		PlayerPrefs.SetInt("preCityIDForEnableChallenge", preCityIDForEnableChallenge); PlayerPrefsX.SetBool("SettingChallengeFnshPopup", SettingChallengeFnshPopup);
 		PlayerPrefsX.SetBool("ChallengeFirstTime", ChallengeFirstTime); PlayerPrefsX.SetBool("IsChallengeTimerStarted", IsChallengeTimerStarted);
 	}
 
@@ -137,9 +135,12 @@ public static class Global
 
 	// Challenge ("carnival") state and dates
 	public static int challangeElapsedTime = 96, challangeLevelNumber = 1, challangeStartDate, challangeStartMonth, challangeStartYear;
-	public static string challangeStartTime = "12:0:0 AM", ChallengeTriggerTime = "";
+	public static string challangeStartTime = "12:0:0 AM";
+	// the drawn carnival street and its start, saved when set (the draw saves nothing else)
+	public static string ChallengeTriggerTime { get => GetS(); set => SetS(value); }
+	public static int cityIDForEnableChallenge { get => GetI(-1); set => SetI(value); }
 	public static bool ChallengeFirstTime = true, IsChallengeTimerStarted, SettingChallengeFnshPopup;
-	public static int cityIDForEnableChallenge = -1, preCityIDForEnableChallenge = -1;
+	public static int preCityIDForEnableChallenge = -1;
 	public static int[] challangeCurrentLevelNo = new int[Streets], challangeNextLevelNo = new int[Streets], challangeRemaingTimeForNotifiInSec = new int[Streets];
 	public static string[] challangeTimer = Fill(""), notificationDateForChallenge = Fill("");
 	public static int[] challengeCoinCost = { 1000, 1500, 2000, 2500, 3000, 3500, 4000, 4500, 5000, 5500, 6000, 6500 };
