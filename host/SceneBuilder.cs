@@ -44,6 +44,15 @@ namespace Host
             "Cities.itemLocked: lockedNameText lockedCityName lockedStreetName lockImage lockedCityBG truckForSaleText forsaleText",
             "Cities.challangeButton: challengeText carnivalText carnivalChallangeText1 carnivalChallangeText2",
             "Cities.challangeModepopup: coincost gemcost coinreward gemreward complete15LevelText TimeText challangeModeParticipateButtonEnabled challangeModeParticipateButtonDisabled",
+            "UpgradeItemDetails.itemInfo: coinForUpgrade goldForUpgrade xpText itemInfoText", "UpgradeItemDetails.lockImgObj: gemForUnlock", "InGameState.refillPopup: refillButton refillButtonGemCostText",
+            "UpgradeMenuState.upgradeScreen: autoCookerPanel autoCookerUnlockInfoPopup", "UpgradeMenuState.autoCookerPanel: timerObject autoCookerGemCost",
+            "UpgradeMenuState.timerObject: autoCookerTimerLable", "UpgradeMenuState.autoCookerUnlockInfoPopup: timerObjectUnlockInfoPopup autoCookerUnlockInfoPopupTimerLable",
+            "AutoCookerTexMex.autoCookerPanelTexMex: timerObjectTexMex autoCookerGemCostTexMex", "AutoCookerTexMex.timerObjectTexMex: autoCookerTimerLableTexMex",
+            "AutoCookerTexMex.autoCookerUnlockInfoPopupTexMex: timerObjectUnlockInfoPopupTexMex autoCookerUnlockInfoPopupTimerLableTexMex",
+            "AutoCookerAsianCafe.autoCookerPanelAsian: timerObjectAsian autoCookerGemCostAsian", "AutoCookerAsianCafe.timerObjectAsian: autoCookerTimerLableAsian",
+            "AutoCookerAsianCafe.autoCookerUnlockInfoPopupAsian: timerObjectUnlockInfoPopupAsian autoCookerUnlockInfoPopupTimerLableAsian",
+            "AutoOvenBBQ.autoOvenPanel: timerObjectBBQ autoOvenGemCostBBQ", "AutoOvenBBQ.timerObjectBBQ: autoOvenTimerLableBBQ",
+            "AutoOvenBBQ.autoOvenUnlockInfoPopupBBQ: timerObjectUnlockInfoPopupBBQ autoOvenUnlockInfoPopupTimerLableBBQ",
             "MainMenuState.textPopUp: popupText", "MainMenuState.notificationPopUp: notificationText notificationTitleText",
             "MainMenuState.playerLevelUpScreen: playerLevelUpText", "MainMenuState.newCityUnlockLevelUpScreen: newCityUnlockLevelUpText",
             "CitySelectionState.allLevelsCompletedPopUp: allLevelsCompletePopUpText", "CitySelectionState.cruiseRoyaleInfoPopUp: cruiseRoyaleUnlockInfo",
@@ -132,10 +141,7 @@ namespace Host
                     if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.IsInitOnly) continue;
                     Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                     bool own = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) && et.Assembly == Game;
-                    GameObject home = owner;
-                    if ((Inside.TryGetValue(t.Name + "." + f.Name, out string box) || !own && Inside.TryGetValue(t.Name + ".*", out box)) && box != f.Name)
-                        home = Plain(prefix + box, owner, IsHidden(box));
-                    object v = Make(f.FieldType, f.GetValue(target), prefix + f.Name, t.Name + "." + f.Name, home, depth);
+                    object v = Make(f.FieldType, f.GetValue(target), prefix + f.Name, t.Name + "." + f.Name, Home(t.Name, f.Name, own, prefix, owner), depth);
                     string full = (target is Component c ? c.gameObject.name + "." : "") + prefix + f.Name;
                     foreach (var (path, value) in Values.Where(x => Equals(v, "") && Regex.IsMatch(full, x.path)))
                         try { v = value(int.Parse(Regex.Match(full, path).Groups[1].Value)); }
@@ -143,6 +149,11 @@ namespace Host
                     if (v != null) f.SetValue(target, v);
                 }
         }
+
+        // The object the scene nests a field's object in (a box may sit in a box of its own), or the owner.
+        static GameObject Home(string type, string field, bool own, string prefix, GameObject owner) =>
+            (Inside.TryGetValue(type + "." + field, out string box) || !own && Inside.TryGetValue(type + ".*", out box)) && box != field
+                ? Plain(prefix + box, Home(type, box, true, prefix, owner), IsHidden(box)) : owner;
 
         static object Make(Type ft, object v, string path, string key, GameObject owner, int depth)
         {
@@ -219,6 +230,8 @@ namespace Host
             if (made.TryGetValue((owner, path), out GameObject g)) return g;
             g = made[(owner, path)] = new GameObject(path);
             g.transform.SetParent(owner.transform);
+            // The children read by index stay last.
+            if (Kids.TryGetValue(owner.name.Substring(owner.name.LastIndexOf('.') + 1).Split('[')[0], out string[] kids) && !kids.Contains(path)) g.transform.SetSiblingIndex(Math.Max(0, owner.transform.childCount - 1 - kids.Length));
             if (hidden) g.SetActive(false);
             return g;
         }

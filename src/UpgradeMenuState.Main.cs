@@ -160,8 +160,8 @@ public partial class UpgradeMenuState : MenuState
 		}
 	}
 
-	// Redraws the ingredient cards and the badge counting the affordable ones; a maxed dish or
-	// appliance hides its buy info.
+	// Redraws the ingredient cards and the badge counting the affordable ones, then the dish and
+	// appliance cards.
 	public void UpdateUpgradeItems()
 	{
 		availableIngredients = 0;
@@ -169,16 +169,32 @@ public partial class UpgradeMenuState : MenuState
 		UpdateIngredientsUI();
 		ProductUpgrade[] products = UpgradeManager.productUpgradePerCity[Global.cityID].productUpgrade;
 		for (int i = 0; i < products.Length; i++) {
-			if (products[i].upgradeLevel >= products[i].maxUpgradeLevel) {
-				productUpgradeDetails[0].upgradeDetailsForProduct[i].itemInfo.SetActive(false);
-			}
+			UpdateCard(productUpgradeDetails[0].upgradeDetailsForProduct[i], products[i].upgradeLevel, products[i].maxUpgradeLevel, products[i].upgradeCostCoins, products[i].upgradeCostGolds, products[i].xpRewarded);
 		}
 		ApplianceUpgrade[] appliances = UpgradeManager.applianceUpgradePerCity[Global.cityID].applianceUpgrade;
 		for (int i = 0; i < appliances.Length; i++) {
-			if (appliances[i].upgradeLevel >= appliances[i].maxUpgradeLevel) {
-				kitchenUpgradeDetails[0].upgradeDetailsForKitchen[i].itemInfo.SetActive(false);
-			}
+			UpdateCard(kitchenUpgradeDetails[0].upgradeDetailsForKitchen[i], appliances[i].upgradeLevel, appliances[i].maxUpgradeLevel, appliances[i].upgradeCostCoins, appliances[i].upgradeCostGolds, appliances[i].xpRewarded);
 		}
+	}
+
+	// A dish or appliance card as UpdateIngredientsUI draws an ingredient's: the next level's prices
+	// (a zero price hides its badge) and XP, the level pips; a maxed card hides its buy info.
+	void UpdateCard(UpgradeItemDetails card, int level, int max, int[] coins, int[] golds, int[] xp)
+	{
+		for (int j = 0; j < max; j++) {
+			card.upgradeLevelIndicator[j].transform.parent.gameObject.SetActive(true);
+			card.upgradeLevelIndicator[j].SetActive(j < level);
+		}
+		card.upgradeMaxedOut.SetActive(level >= max);
+		if (level >= max) {
+			card.itemInfo.SetActive(false);
+			return;
+		}
+		card.coinForUpgrade.text = coins[level + 1].ToString();
+		card.coinForUpgrade.transform.parent.gameObject.SetActive(coins[level + 1] != 0);
+		card.goldForUpgrade.text = golds[level + 1].ToString();
+		card.goldForUpgrade.transform.parent.gameObject.SetActive(golds[level + 1] != 0);
+		card.xpText.text = "+" + xp[level + 1];
 	}
 
 	void CheckAchievement()

@@ -54,7 +54,7 @@ public static class EngineHost
 		{
 			bool? active = g.destroyed ? false : null;
 			foreach (var c in g.comps)
-				if ((c.loops ??= Method(c.GetType(), "Start", 0) != null || Method(c.GetType(), "Update", 0) != null) && (active ??= g.activeInHierarchy)) live.Add(c);
+				if ((c.loops ??= Method(c.GetType(), "Start", 0) != null || Method(c.GetType(), "Update", 0) != null || Method(c.GetType(), "LateUpdate", 0) != null) && (active ??= g.activeInHierarchy)) live.Add(c);
 		}
 		foreach (var c in live)
 			if (c.enabledCalled && !c.started)
@@ -70,6 +70,7 @@ public static class EngineHost
 			if (t.owner?.destroyed != true) t.act();
 		}
 		foreach (var r in routines.ToArray()) if (!r.done && r.frame != frame && Ready(r)) Step(r);
+		foreach (var c in live) if (c.enabledCalled && c.started) Call(c, "LateUpdate");
 		inEof = true;
 		foreach (var r in routines.ToArray()) if (!r.done && r.wait is WaitForEndOfFrame && r.eofFrame <= frame) Step(r);
 		inEof = false;
