@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// What the files use of the in-app store: the coin target on the HUD and its gem animation flag.
-// No purchase is made here; the billing stand-in (Billing.Store) answers unpaid.
+// What the files use of the in-app store: the coin target on the HUD and its gem animation flag; no purchase is made here.
 public class InAppPurchaseScript : MonoBehaviour
 {
 	public static InAppPurchaseScript instance;
