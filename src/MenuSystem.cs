@@ -36,16 +36,12 @@ public class MenuSystem : MonoBehaviour
 		}
 	}
 
+	// The back key, before the other screens' Update (this component comes first), so the settings
+	// screen's own Escape check sees its language list still open: CitySelectionState, LevelSelection
+	// and LevelResultState read it themselves, and a screen opened during this frame does not get it too.
 	void Update()
 	{
 		gameTimer += Time.deltaTime;
-	}
-
-	// The back key, after the screens' own Update: CitySelectionState, LevelSelection and
-	// LevelResultState read it themselves, and a screen opened during this frame (by this very press)
-	// does not get it too.
-	void LateUpdate()
-	{
 		if (Input.GetKeyDown(KeyCode.Escape) && !isBackDisabled && currentState != null && currentState == backState
 			&& !(currentState is CitySelectionState || currentState is LevelSelection || currentState is LevelResultState)) {
 			currentState.OnBack();

@@ -55,7 +55,7 @@ public class SettingScript : MonoBehaviour
 
 		if (Input.GetKeyDown(KeyCode.Escape) && languageSelectPopup.activeSelf)
 		{
-			languageSelectPopup.SetActive(false);
+			OnCloseLanguageSelectionPopUp();
 		}
 		if (FB.IsLoggedIn)
 		{
