@@ -9,7 +9,7 @@ namespace Game.Tests
     // level into the saves folder, a second device (another prefs file, the same folder) restores at start.
     public class CloudSaveTests
     {
-        const string Level = "tap CitySelectionState.OnSelectCity 0\nwait 1\ntap LevelSelection.SelectLevel 0\nwait 1\ntap MenuSystem.changeState LevelResultState";
+        const string Level = "tap CitySelectionState.OnSelectCity 0\nwait 1\ntap LevelSelection.SelectLevel 0\nwait 1\nset GameManager.goldStar[0].active true\ntap MenuSystem.changeState LevelResultState";
 
         // Signed in to Google Play before, with some progress.
         static Dictionary<string, object> Played() => new Dictionary<string, object>
