@@ -52,8 +52,9 @@ namespace Host
             "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
             "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
         }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
-        // Objects that start the other way round: the cards of the unreleased streets 7..11 show their locked face.
-        static readonly Regex Flipped = new Regex(@"^cities\[([7-9]|1[01])\]\.item(Unl|L)ocked$");
+        // Objects that start the other way round: the cards of the unreleased streets 7..11 show their locked
+        // face, the cruise ship its lock until the player's level reaches it.
+        static readonly Regex Flipped = new Regex(@"^(cities\[([7-9]|1[01])\]\.item(Unl|L)ocked|cruiseRoyale(PlayButton|LockButton|ShipImage))$");
         // Children the code reads by index or name, by field name.
         static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>
         {
