@@ -10,15 +10,15 @@ using Xunit;
 namespace Game.Tests
 {
     // One start of the game, as the player does it, on a fresh temporary prefs file (optionally holding
-    // saved progress) and saves folder. Each start resets the game's statics, so set them after it.
+    // saved progress) and saves folder, or on an earlier run's folder (a restart). Each start resets the game's statics, so set them after it.
     public sealed class GameRun : IDisposable
     {
         public readonly string Dir, PrefsPath, SavesDir;
         public readonly Host.Session Session;
 
-        public GameRun(IDictionary<string, object> prefs = null, bool offline = false)
+        public GameRun(IDictionary<string, object> prefs = null, bool offline = false, string dir = null)
         {
-            Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Dir = dir ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
             PrefsPath = Path.Combine(Dir, "playerprefs.json");
             SavesDir = Path.Combine(Dir, "saves");
