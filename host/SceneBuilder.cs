@@ -39,7 +39,9 @@ namespace Host
         static readonly Dictionary<string, string> Inside = new[]
         {
             "CitySelectionState.citySelectionObj: *", "LevelSelection.levelSelectScreen: *", "LevelResultState.resultScreen: *",
-            "UpgradeMenuState.upgradeScreen: *", "SettingScript.settingScreen: *", "CityUnlockInfoObjects.cityLockedPopUp: *", "Stat.statScreen: *",
+            "UpgradeMenuState.upgradeScreen: *", "SettingScript.settingScreen: *", "CityUnlockInfoObjects.cityLockedPopUp: * unlockGray unlockGreen",
+            "CityUnlockInfoObjects.unlockGray: unlockInfoText", "Stat.statScreen: * challangestatScreen",
+            "Stat.challangestatScreen: chalangeText carnivalText coinReward gemReward completeLevelstext challangeTimer challangeTimerProgressBar challangeStatRoadImg",
             "Cities.itemUnlocked: nameText allStarsAchievedText totalLevelsText unlockedCityName unlockedStreetName",
             "Cities.itemLocked: lockedNameText lockedCityName lockedStreetName lockImage lockedCityBG truckForSaleText forsaleText",
             "Cities.challangeButton: challengeText carnivalText carnivalChallangeText1 carnivalChallangeText2",
@@ -58,7 +60,10 @@ namespace Host
             "CitySelectionState.allLevelsCompletedPopUp: allLevelsCompletePopUpText", "CitySelectionState.cruiseRoyaleInfoPopUp: cruiseRoyaleUnlockInfo",
             "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
             "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
+            "GoogleCloudSave.resetSyncPopUp: mobileData cloudData", "CitySelectionState.syncSuccess: syncSuccessText",
         }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
+        // Objects that start the other way round: the cards of the unreleased streets 7..11 show their locked face.
+        static readonly Regex Flipped = new Regex(@"^cities\[([7-9]|1[01])\]\.item(Unl|L)ocked$");
         // Children the code reads by index or name, by field name.
         static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>
         {
@@ -157,7 +162,8 @@ namespace Host
 
         static object Make(Type ft, object v, string path, string key, GameObject owner, int depth)
         {
-            if (ft == typeof(string)) return v ?? "";
+            // The locked-street popup's download line for streets 2..4: a text key whose "XX" the code fills with the size.
+            if (ft == typeof(string)) return v ?? (Regex.IsMatch(path, @"downloadingTextString\[[2-4]\]$") ? "downloadableContent" : "");
             if (ft.IsArray)
             {
                 if (ft.GetArrayRank() != 1) return v;
@@ -232,7 +238,7 @@ namespace Host
             g.transform.SetParent(owner.transform);
             // The children read by index stay last.
             if (Kids.TryGetValue(owner.name.Substring(owner.name.LastIndexOf('.') + 1).Split('[')[0], out string[] kids) && !kids.Contains(path)) g.transform.SetSiblingIndex(Math.Max(0, owner.transform.childCount - 1 - kids.Length));
-            if (hidden) g.SetActive(false);
+            if (hidden != Flipped.IsMatch(path)) g.SetActive(false);
             return g;
         }
     }
