@@ -54,7 +54,7 @@ public static class EngineHost
 		{
 			bool? active = g.destroyed ? false : null;
 			foreach (var c in g.comps)
-				if ((c.loops ??= Method(c.GetType(), "Start", 0) != null || Method(c.GetType(), "Update", 0) != null || Method(c.GetType(), "LateUpdate", 0) != null) && (active ??= g.activeInHierarchy)) live.Add(c);
+				if ((c.loops ??= Method(c.GetType(), "Start", 0) != null || Method(c.GetType(), "Update", 0) != null) && (active ??= g.activeInHierarchy)) live.Add(c);
 		}
 		foreach (var c in live)
 			if (c.enabledCalled && !c.started)
@@ -62,7 +62,8 @@ public static class EngineHost
 				c.started = true;
 				if (Call(c, "Start") is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
 			}
-		foreach (var c in live) if (c.enabledCalled && c.started) Call(c, "Update");
+		// As the engine does, a behaviour enabled during this pass gets its first Update next frame.
+		foreach (var c in live.Where(c => c.enabledCalled && c.started).ToList()) if (c.enabledCalled) Call(c, "Update");
 		foreach (var t in timed.ToArray())
 		{
 			if (t.due > time + 1e-6 || !timed.Contains(t)) continue;
@@ -70,7 +71,6 @@ public static class EngineHost
 			if (t.owner?.destroyed != true) t.act();
 		}
 		foreach (var r in routines.ToArray()) if (!r.done && r.frame != frame && Ready(r)) Step(r);
-		foreach (var c in live) if (c.enabledCalled && c.started) Call(c, "LateUpdate");
 		inEof = true;
 		foreach (var r in routines.ToArray()) if (!r.done && r.wait is WaitForEndOfFrame && r.eofFrame <= frame) Step(r);
 		inEof = false;
