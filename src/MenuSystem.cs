@@ -36,16 +36,15 @@ public class MenuSystem : MonoBehaviour
 		}
 	}
 
-	// The back key, before the other screens' Update (this component comes first); once used it is spent,
-	// so neither the settings screen's own Escape check nor a screen it opens gets it too (CitySelectionState,
-	// LevelSelection and LevelResultState read it themselves).
+	// The back key, before the other screens' Update (this component comes first), so the settings
+	// screen's own Escape check sees its language list still open: CitySelectionState, LevelSelection
+	// and LevelResultState read it themselves, and a screen opened during this frame does not get it too.
 	void Update()
 	{
 		gameTimer += Time.deltaTime;
 		if (Input.GetKeyDown(KeyCode.Escape) && !isBackDisabled && currentState != null && currentState == backState
 			&& !(currentState is CitySelectionState || currentState is LevelSelection || currentState is LevelResultState)) {
 			currentState.OnBack();
-			Input.ResetInputAxes();
 		}
 		backState = currentState;
 	}

@@ -42,7 +42,6 @@ public static class Time
 public static class Input
 {
 	public static bool GetKeyDown(KeyCode key) => key == KeyCode.Escape && EngineHost.backNow;
-	public static void ResetInputAxes() => EngineHost.backNow = false;
 }
 
 public static class Screen
