@@ -13,15 +13,12 @@ class FileSavedGameClient : ISavedGameClient
 {
 	class Metadata : ISavedGameMetadata
 	{
-		public bool IsOpen { get; set; }
 		public string Filename { get; set; }
-		public string Description { get; set; } = "";
-		public TimeSpan TotalTimePlayed { get; set; }
 		public DateTime LastModifiedTimestamp { get; set; }
 	}
 
 	static string PathOf(string filename) => Path.Combine(PlayGamesPlatform.SavesDirectory, filename + ".bin");
-	static Metadata Meta(string filename, bool open) => new Metadata { Filename = filename, IsOpen = open, LastModifiedTimestamp = File.GetLastWriteTime(PathOf(filename)) };
+	static Metadata Meta(string filename) => new Metadata { Filename = filename, LastModifiedTimestamp = File.GetLastWriteTime(PathOf(filename)) };
 
 	static SavedGameRequestStatus Status() =>
 		EngineHost.Offline ? SavedGameRequestStatus.TimeoutError : PlayGamesPlatform.Instance.IsAuthenticated() ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError;
@@ -34,7 +31,7 @@ class FileSavedGameClient : ISavedGameClient
 			Directory.CreateDirectory(PlayGamesPlatform.SavesDirectory);
 			File.WriteAllBytes(PathOf(filename), new byte[0]);
 		}
-		callback(s, s == SavedGameRequestStatus.Success ? Meta(filename, true) : null);
+		callback(s, s == SavedGameRequestStatus.Success ? Meta(filename) : null);
 	}
 
 	public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
@@ -46,10 +43,7 @@ class FileSavedGameClient : ISavedGameClient
 			return;
 		}
 		File.WriteAllBytes(PathOf(metadata.Filename), updatedBinaryData);
-		var m = Meta(metadata.Filename, false);
-		m.Description = updateForMetadata.UpdatedDescription ?? "";
-		m.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? TimeSpan.Zero;
-		callback(s, m);
+		callback(s, Meta(metadata.Filename));
 	}
 
 	public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
@@ -63,7 +57,7 @@ class FileSavedGameClient : ISavedGameClient
 		var s = Status();
 		var dir = new DirectoryInfo(PlayGamesPlatform.SavesDirectory);
 		var files = s == SavedGameRequestStatus.Success && dir.Exists ? dir.GetFiles("*.bin").OrderByDescending(f => f.LastWriteTimeUtc).ThenBy(f => f.Name) : Enumerable.Empty<FileInfo>();
-		callback(s, files.Select(f => (ISavedGameMetadata)Meta(Path.GetFileNameWithoutExtension(f.Name), false)).ToList());
+		callback(s, files.Select(f => (ISavedGameMetadata)Meta(Path.GetFileNameWithoutExtension(f.Name))).ToList());
 	}
 
 	public void ShowSelectSavedGameUI(string uiTitle, uint maxDisplayedSavedGames, bool showCreateSaveUI, bool showDeleteSaveUI, Action<SelectUIStatus, ISavedGameMetadata> callback)

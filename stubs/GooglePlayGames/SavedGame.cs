@@ -4,32 +4,24 @@ using System.Collections.Generic;
 
 namespace GooglePlayGames.BasicApi.SavedGame;
 
-public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
-public enum SelectUIStatus { SavedGameSelected = 1, UserClosedUI = 2, InternalError = -1, TimeoutError = -2, AuthenticationError = -3, BadInputError = -4 }
-public enum ConflictResolutionStrategy { UseLongestPlaytime = 1, UseOriginal = 2, UseUnmerged = 3 }
+public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, AuthenticationError = -3 }
+public enum SelectUIStatus { SavedGameSelected = 1, UserClosedUI = 2, TimeoutError = -2, AuthenticationError = -3 }
+public enum ConflictResolutionStrategy { UseLongestPlaytime = 1 }
 
 public interface ISavedGameMetadata
 {
-	bool IsOpen { get; }
 	string Filename { get; }
-	string Description { get; }
-	TimeSpan TotalTimePlayed { get; }
 	DateTime LastModifiedTimestamp { get; }
 }
 
 public struct SavedGameMetadataUpdate
 {
-	public string UpdatedDescription { get; private set; }
-	public byte[] UpdatedPngCoverImage { get; private set; }
-	public TimeSpan? UpdatedPlayedTime { get; private set; }
-
 	public struct Builder
 	{
-		SavedGameMetadataUpdate update;
-		public Builder WithUpdatedDescription(string description) { update.UpdatedDescription = description; return this; }
-		public Builder WithUpdatedPngCoverImage(byte[] newPngCoverImage) { update.UpdatedPngCoverImage = newPngCoverImage; return this; }
-		public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) { update.UpdatedPlayedTime = newPlayedTime; return this; }
-		public SavedGameMetadataUpdate Build() => update;
+		public Builder WithUpdatedDescription(string description) => this;
+		public Builder WithUpdatedPngCoverImage(byte[] newPngCoverImage) => this;
+		public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) => this;
+		public SavedGameMetadataUpdate Build() => new SavedGameMetadataUpdate();
 	}
 }
 

@@ -8,8 +8,6 @@ using System.Text;
 
 namespace UnityEngine;
 
-public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
-
 public class Texture : Object
 {
 	public int width { get; protected set; }
@@ -19,7 +17,6 @@ public class Texture : Object
 public class Texture2D : Texture
 {
 	public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 	public void ReadPixels(Rect source, int destX, int destY) { }
 	public void Apply() { }
 }
@@ -55,11 +52,7 @@ public static class ImageConversion
 	}
 }
 
-public class Sprite : Object
-{
-	public Texture2D texture { get; private set; }
-	public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
-}
+public class Sprite : Object { }
 
 public class AudioClip : Object
 {
@@ -77,28 +70,14 @@ public class TextAsset : Object
 public class AssetBundle : Object
 {
 	public static AssetBundle LoadFromFile(string path) => new AssetBundle { name = Path.GetFileName(path) };
-	public Object LoadAsset(string name) => LoadAsset<Sprite>(name);
-	public T LoadAsset<T>(string name) where T : Object => (T)Resources.Load(name, typeof(T));
 	public T[] LoadAllAssets<T>() where T : Object => new T[0];
-	public void Unload(bool unloadAllLoadedObjects) { }
 }
 
 public static class Resources
 {
-	public static Object Load(string path) => Load(path, typeof(TextAsset));
-	public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-
-	public static Object Load(string path, Type type)
+	public static Object Load(string path)
 	{
 		var name = Path.GetFileName(path);
-		if (type == typeof(GameObject)) return new GameObject(name, true, false);
-		if (typeof(Component).IsAssignableFrom(type)) return null;
-		if (type != typeof(TextAsset) && type != typeof(Object))
-		{
-			var o = type == typeof(Texture2D) ? new Texture2D(8, 8) : (Object)Activator.CreateInstance(type, true);
-			o.name = name;
-			return o;
-		}
 		var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 		var file = Directory.Exists(dir) ? Directory.GetFiles(dir, name + ".*").OrderBy(f => f).FirstOrDefault() : null;
 		return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = name };

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: coroutine handles, yield instructions and WWW (no network here: a download ends with an error, as offline).
+// Stand-in for the Unity engine: coroutine handles, yield instructions and WWW (no network here: a download ends at once with a blank texture).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +11,6 @@ public class YieldInstruction { }
 public sealed class Coroutine : YieldInstruction
 {
 	internal MonoBehaviour owner;
-	internal IEnumerator root;
 	internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 	internal object wait;
 	internal double until;
@@ -45,12 +44,8 @@ public sealed class WaitUntil : CustomYieldInstruction
 public class WWW : CustomYieldInstruction, IDisposable
 {
 	readonly int startFrame = EngineHost.frame;
-	public WWW(string url) { this.url = url; }
-	public string url { get; }
+	public WWW(string url) { }
 	public bool isDone => EngineHost.frame > startFrame;
-	public string error => isDone ? "Cannot resolve destination host" : null;
-	public string text => "";
-	public byte[] bytes => new byte[0];
 	public Texture2D texture => new Texture2D(8, 8);
 	public override bool keepWaiting => !isDone;
 	public static string EscapeURL(string s) => WebUtility.UrlEncode(s);

@@ -26,7 +26,7 @@ public static class EngineHost
 	internal static string scene = "", pending;
 	static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-	internal class Timed { public double due; public float repeat; public MonoBehaviour owner; public string name; public Action act; }
+	internal class Timed { public double due; public MonoBehaviour owner; public string name; public Action act; }
 
 	public static IEnumerable<GameObject> AllObjects => objects.Where(g => !g.destroyed).ToList();
 
@@ -67,7 +67,7 @@ public static class EngineHost
 		foreach (var t in timed.ToArray())
 		{
 			if (t.due > time + 1e-6 || !timed.Contains(t)) continue;
-			if (t.repeat < 0 || t.owner?.destroyed == true) timed.Remove(t); else t.due += t.repeat;
+			timed.Remove(t);
 			if (t.owner?.destroyed != true) t.act();
 		}
 		foreach (var r in routines.ToArray()) if (!r.done && r.frame != frame && Ready(r)) Step(r);
@@ -88,8 +88,6 @@ public static class EngineHost
 	}
 
 	public static void PressBack() => back = true;
-
-	public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
 
 	public static void Reset()
 	{
@@ -114,7 +112,6 @@ public static class EngineHost
 		Social.Active = null;
 		Facebook.Unity.FB.LogOut();
 		GooglePlayGames.PlayGamesPlatform.Reset();
-		Firebase.Analytics.FirebaseAnalytics.Logged.Clear();
 	}
 
 	internal static void Broadcast(string method, params object[] args)
@@ -146,8 +143,8 @@ public static class EngineHost
 		Console.Error.WriteLine(Verbose ? e.ToString() : e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
 	}
 
-	internal static void After(float delay, MonoBehaviour owner, string name, Action act, float repeat = -1) =>
-		timed.Add(new Timed { due = time + delay, owner = owner, name = name, act = act, repeat = repeat });
+	internal static void After(float delay, MonoBehaviour owner, string name, Action act) =>
+		timed.Add(new Timed { due = time + delay, owner = owner, name = name, act = act });
 
 	internal static void ActiveChanged(GameObject g, bool was)
 	{
@@ -207,7 +204,7 @@ public static class EngineHost
 			Debug.LogError("Coroutine couldn't be started because the game object is inactive");
 			return null;
 		}
-		var r = new Coroutine { owner = owner, root = routine };
+		var r = new Coroutine { owner = owner };
 		r.stack.Push(routine);
 		routines.Add(r);
 		Step(r);
@@ -247,37 +244,5 @@ public static class EngineHost
 			r.eofFrame = inEof ? frame + 1 : frame;
 			return;
 		}
-	}
-
-	internal static Object Clone(Object original, Transform parent)
-	{
-		if (original is GameObject g) return CloneTree(g, parent, g.name + "(Clone)");
-		if (original is Component c) return CloneTree(c.go, parent, c.go.name + "(Clone)").comps[c.go.comps.IndexOf(c)];
-		var o = original.Copy();
-		o.name = original.name + "(Clone)";
-		return o;
-	}
-
-	static GameObject CloneTree(GameObject src, Transform parent, string name)
-	{
-		bool outer = !building;
-		building = true;
-		var g = new GameObject(name, false) { tag = src.tag, self = src.self };
-		foreach (var c in src.comps)
-		{
-			var n = (Component)c.Copy();
-			n.go = g;
-			n.awoken = n.enabledCalled = n.started = false;
-			if (n is Transform t) { t.children = new List<Transform>(); t.parentT = null; g.tr = t; }
-			g.comps.Add(n);
-		}
-		foreach (var ch in src.tr.children) CloneTree(ch.go, g.tr, ch.go.name);
-		if (!(parent is null)) g.tr.SetParent(parent, false);
-		if (outer)
-		{
-			building = false;
-			if (g.activeInHierarchy) Activate(g);
-		}
-		return g;
 	}
 }

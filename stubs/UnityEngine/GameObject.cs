@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: GameObject, Transform and RectTransform (hierarchy, active state, components).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,16 +12,14 @@ public sealed class GameObject : Object
 	internal bool self = true, keep;
 
 	public string tag { get; set; } = "Untagged";
-	public int layer { get; set; }
 
 	public GameObject() : this("New Game Object") { }
-	public GameObject(string name) : this(name, true) { }
 
-	internal GameObject(string name, bool withTransform, bool register = true)
+	public GameObject(string name)
 	{
 		this.name = name;
-		if (withTransform) comps.Add(tr = new RectTransform { go = this });
-		if (register) EngineHost.objects.Add(this);
+		comps.Add(tr = new RectTransform { go = this });
+		EngineHost.objects.Add(this);
 	}
 
 	public GameObject gameObject => this;
@@ -52,22 +49,11 @@ public sealed class GameObject : Object
 	public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
 	public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
 	public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-	public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps.OfType<T>()).ToArray();
-	public bool CompareTag(string tag) => this.tag == tag;
 
-	IEnumerable<GameObject> Tree(bool includeInactive)
-	{
-		if (!includeInactive && !activeInHierarchy) return new GameObject[0];
-		return tr.children.ToArray().SelectMany(c => c.go.Tree(includeInactive)).Prepend(this);
-	}
-
-	public static GameObject Find(string name) => EngineHost.AllObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 	public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.AllObjects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-	public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 }
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
 	internal Transform parentT;
 	internal List<Transform> children = new List<Transform>();
@@ -75,7 +61,6 @@ public class Transform : Component, IEnumerable
 	public Vector3 localPosition { get; set; }
 	public Vector3 localScale { get; set; } = Vector3.one;
 	public Vector3 localEulerAngles { get; set; }
-	public Quaternion rotation { get; set; } = Quaternion.identity;
 
 	public Vector3 position
 	{
@@ -89,9 +74,6 @@ public class Transform : Component, IEnumerable
 	public Transform GetChild(int index) => children[index];
 	public Transform FindChild(string n) => Find(n);
 	public void SetAsFirstSibling() => SetSiblingIndex(0);
-	public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-	public int GetSiblingIndex() => parentT?.children.IndexOf(this) ?? 0;
-	public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	public void SetParent(Transform parent) => SetParent(parent, true);
 
 	public void SetParent(Transform parent, bool worldPositionStays)
@@ -126,5 +108,4 @@ public class Transform : Component, IEnumerable
 public class RectTransform : Transform
 {
 	public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-	public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
 }

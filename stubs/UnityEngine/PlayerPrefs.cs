@@ -57,21 +57,10 @@ public static class PlayerPrefs
 	}
 
 	public static void SetInt(string key, int value) => Put(S.ints, key, value);
-	public static void SetFloat(string key, float value) => Put(S.floats, key, value);
 	public static void SetString(string key, string value) => Put(S.strings, key, value);
 	public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out var v) ? v : defaultValue;
-	public static float GetFloat(string key, float defaultValue = 0) => S.floats.TryGetValue(key, out var v) ? v : defaultValue;
 	public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
 	public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
-	public static void Save() => Write();
-
-	public static void DeleteKey(string key)
-	{
-		S.ints.Remove(key);
-		S.floats.Remove(key);
-		S.strings.Remove(key);
-		Write();
-	}
 
 	public static void DeleteAll()
 	{
@@ -97,5 +86,4 @@ public static class JsonUtility
 	}
 
 	public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
-	public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
 }

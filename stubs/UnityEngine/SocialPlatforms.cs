@@ -5,7 +5,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IUserProfile
 	{
-		string userName { get; }
 		string id { get; }
 	}
 
@@ -18,10 +17,7 @@ namespace UnityEngine.SocialPlatforms
 	public interface ISocialPlatform
 	{
 		ILocalUser localUser { get; }
-		void ReportProgress(string achievementID, double progress, Action<bool> callback);
-		void ReportScore(long score, string board, Action<bool> callback);
 		void ShowAchievementsUI();
-		void ShowLeaderboardUI();
 	}
 }
 
@@ -30,13 +26,9 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 	public class GameCenterPlatform : ISocialPlatform, ILocalUser
 	{
 		public ILocalUser localUser => this;
-		public string userName => "";
 		public string id => "";
 		public bool authenticated => false;
 		public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
-		public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(false);
 		public void ShowAchievementsUI() { }
-		public void ShowLeaderboardUI() { }
 	}
 }
