@@ -224,7 +224,7 @@ namespace Host
             kids.RemoveAll(k => k == "");
             Text text = g.GetComponent<Text>();
             string s = text != null && !string.IsNullOrEmpty(text.text) ? ": " + text.text.Replace("\n", " / ") : "";
-            bool panel = depth > 0 && Regex.IsMatch(g.name, @"(?i)(popup|panel|screen|hint|onboarding|overlay)\d*(\[\d+\])?$");
+            bool panel = depth > 0 && Regex.IsMatch(g.name, @"(?i)(popup|panel|screen|hint|onboarding|overlay)(texmex|asian|bbq)?\d*(\[\d+\])?$");
             if (s == "" && !panel && kids.Count == 0) return "";
             if (s == "" && !panel && kids.Count == 1 && depth > 0) return Regex.Replace(kids[0], "^  ", "", RegexOptions.Multiline);
             return new string(' ', depth * 2) + g.name + s + "\n" + string.Concat(kids);

@@ -197,6 +197,47 @@ public partial class UpgradeMenuState : MenuState
 		card.xpText.text = "+" + xp[level + 1];
 	}
 
+	// An ingredient card's buy button, as OnProductsBuyClick buys a dish: ingredients cost coins only.
+	// A maxed ingredient buys nothing.
+	public void OnIngredientsBuyClick(int id)
+	{
+		IngredientUpgrade ingredient = UpgradeManager.ingredientUpgardePerCity[Global.cityID].ingredientUpgrade[id];
+		if (ingredient.upgradeLevel >= ingredient.maxUpgradeLevel) {
+			return;
+		}
+		isUpgradeProductOrIngredient = true;
+		int price = ingredient.upgradeCostCoins[ingredient.upgradeLevel + 1];
+		int xp = ingredient.xpRewarded[ingredient.upgradeLevel + 1];
+		if (GameManager.TC < price) {
+			MainMenuState.instance.DisplayTextPopUp(true, Localization.Get("notEnoughCoins"), true, 0);
+			storeOkButton.SetActive(true);
+			CitySelectionState.instance.storeID = 0;
+			Global.ctaSource = ingredient.ingredientName + "_";
+			SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP_DISABLE);
+			return;
+		}
+		GameManager.TC -= price;
+		Global.totalCoinsSpent += price;
+		CheckAchievement();
+		Global.totalXPEarned += xp;
+		PlayerExperience.PX += xp;
+		PlayerExperience.CalculatePlayerExperience();
+		if (Global.cityID == 0) {
+			UpgradeManager.ingredientUpgradeLevel[id]++;
+		} else {
+			UpgradeManager.newCitiesIngredientUpgradeLevel[Global.cityID - 1, id]++;
+		}
+		UpgradeManager.UpdateUpgradeLevelIngredients();
+		SoundManager.instance.PlaySFX(SoundState.SFX_ITEM_PURCHASE_SUCCESS);
+		UpgradeManager.SaveUpgradeLevel();
+		GenerateCollectableCoins.instance.GenerateXP(xp, ingredientUpgradeDetails[0].upgradeDetailsForIngredients[id].xpObject.position, xpHUDTargetPos.position);
+		MainMenuState.instance.UpdateTreasury();
+		if (Global.isPlayerLevelUp) {
+			StartCoroutine(MainMenuState.instance.ShowPlayerLevelUp());
+		}
+		UpdateUpgradeItems();
+	}
+
 	void CheckAchievement()
 	{
 		for (int i = 0; i < CustomAchievementsManager.noOfAchievements; i++) {
