@@ -15,7 +15,7 @@ namespace Host
     {
         public static readonly Assembly Game = typeof(GoogleCloudSave).Assembly;
         static readonly string[][] Splash = { new[] { "GoogleCloudSave", "GameData" }, new[] { "GooglePlayServices" }, new[] { "ServerDataHandler" } };
-        static readonly string[] Screens = { "MenuSystem", "MainMenuState", "CitySelectionState", "LevelSelection", "UpgradeMenuState",
+        static readonly string[] Screens = { "MenuSystem", "MainMenuState", "CitySelectionState", "LevelSelection", "UpgradeMenuState", "ExteriorUpgradeState",
             "LevelResultState", "SettingScript", "StoreMenuState", "CareerState", "AchievementsState", "PauseMenuState", "InGameState" };
         static readonly string[] Kitchens = { "KitchenManager", "PizzaKitchenManager", "MaxiconKitchenManager", "BakeryKitchenManager",
             "SandwichKitchenManager", "AsianKitchenManager", "BBQKitchenManager" };
@@ -32,6 +32,7 @@ namespace Host
             ["upgradeDetailsForIngredients"] = () => Count("UpgradeManager.ingredientUpgardePerCity[0].ingredientUpgrade"),
             ["upgradeDetailsForProduct"] = () => Count("UpgradeManager.productUpgradePerCity[0].productUpgrade"),
             ["upgradeDetailsForKitchen"] = () => Count("UpgradeManager.applianceUpgradePerCity[0].applianceUpgrade"),
+            ["exteriorUpgradeItems"] = () => Count("UpgradeManager.exteriorUpgradePerCity[0].interiorUpgrade"),
         };
         // Fields the scene nests in another field's object: a screen's content in its root, a popup's in
         // the popup, the street card's two faces. "*": all but GameObjects and the game's components.
@@ -65,6 +66,8 @@ namespace Host
             "LevelSelection.levelSelectChallangeScreen: levelSelectChallangerTimer challangeScrollGrid exteriorChallengeUpgradeButtonHighlightObject",
             "LevelSelection.levelSelectScreen: exteriorUpgradeButtonHighlightObject", "LevelSelection.exteriorChallengeUpgradeButtonHighlightObject: exteriorChallengeUpgradeButtonHighlightObjectText",
             "LevelSelection.exteriorUpgradeButtonHighlightObject: exteriorUpgradeButtonHighlightObjectText tutorialExteriorUpgradeButtonHighlightObjectText",
+            // the exterior upgrade screen, its cards' prices on their buy buttons
+            "ExteriorUpgradeState.exteriorUpgradeScreen: *", "ExteriorUpgradeItemUI.buyButton: coinText gemText",
         }.SelectMany(l => l.Split(": ")[1].Split(' ').Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(x => x.Item1, x => x.Item2);
         // Objects that start the other way round: the cards of the unreleased streets 7..11 show their locked
         // face, the cruise ship its lock until the player's level reaches it.
