@@ -170,7 +170,9 @@ namespace Game.Tests
             Assert.Equal("English", GameRun.Value("Localization.language"));
             run.RunAll("tap SettingScript.OnClickLocalizationOption\ntap SettingScript.OnClickLanguageSelect 2");
             Assert.True(Active("settingCloseButton") && !Active("languageSelectPopup"));
-            Assert.Contains("cities[1].lockedCityName: Pizzastraße", run.Show());
+            string show = run.Show();
+            Assert.Contains("cities[1].lockedCityName: Pizzastraße", show);
+            Assert.Contains("bestoffertext: Bestes Angebot", show);
             Assert.Equal("\"German\"", Pref(run, "oldLanguageSelected"));
             var again = new Host.Session(run.PrefsPath, run.SavesDir, false);
             again.Run("wait 1");
