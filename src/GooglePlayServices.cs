@@ -24,6 +24,11 @@ public class GooglePlayServices : MonoBehaviour
 			if (success)
 			{
 				Global.isGoogleplayLoggedinOnce = true;
+				// No cloud load has run this session: a save from another device is offered before this one's progress is written.
+				if (!isLoadCalled)
+				{
+					GoogleCloudSave.instance.OnClickLoadDataButton();
+				}
 			}
 			if (done != null)
 			{

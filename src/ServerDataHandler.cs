@@ -43,8 +43,7 @@ public class ServerDataHandler : MonoBehaviour
 			LoadNextScene();
 			yield break;
 		}
-		GoogleCloudSave.instance.OnClickLoadDataButton();
-		// An empty cloud file ends the load with nothing on screen: the menu opens then.
+		// LogIn started the cloud load. An empty cloud file ends the load with nothing on screen: the menu opens then.
 		yield return new WaitUntil(() => GooglePlayServices.isLastCloudCalloutCompleted);
 		yield return null;
 		GoogleCloudSave cloud = GoogleCloudSave.instance;
@@ -57,6 +56,11 @@ public class ServerDataHandler : MonoBehaviour
 	public void LoadNextScene()
 	{
 		GooglePlayServices.instance.CancelGoogleCloudTimer();
+		// A sign-in during play that found no cloud save leaves the player where they are.
+		if (SceneManager.GetActiveScene().name != "Splash" && !GooglePlayServices.isLoadCalled)
+		{
+			return;
+		}
 		SceneManager.LoadScene("MainMenu");
 	}
 }

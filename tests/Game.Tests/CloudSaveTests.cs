@@ -128,6 +128,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SignInOnStreetMapOffersCloudSaveOnce()
+        {
+            using var first = Saved();
+            var s = Device(first, new Dictionary<string, object> { ["TC"] = 100, ["PX"] = 10, ["isWelcomingOnBoardingDone"] = 1 }, out string prefs);
+            Assert.DoesNotContain("GoogleCloudSave", s.Run("show"));
+            s.Run("tap CitySelectionState.OnClickGooglePlayLogin");
+            Assert.Contains("    cloudData.xp: 1 (50/100)\n    cloudData.coins: 500\n    cloudData.gems: 20\n", s.Run("show"));
+            s.Run("tap GoogleCloudSave.OnClickSelectSyncOption 1");
+            s.Run("tap GoogleCloudSave.OnClickConfirm");
+            s.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
+            s.Run("wait 1");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 20", s.Run("show"));
+            string saved = File.ReadAllText(prefs);
+            Assert.Contains("\"PX\":50", saved);
+            Assert.Contains("\"latestLevelUnlocked\":\"2|", saved);
+            Assert.Contains("\"starsAchievedPerLevel\":\"1|", saved);
+            s.Run("tap SettingScript.SocialButtonClick 0");
+            s.Run("wait 0.5");
+            s.Run("tap CitySelectionState.OnClickGooglePlayLogin");
+            Assert.DoesNotContain("GoogleCloudSave", s.Run("show"));
+        }
+
+        [Fact]
         public void ResetProgressDeletesCloudSaves()
         {
             using var first = Saved();
