@@ -3,7 +3,7 @@ using Facebook.Unity;
 using UnityEngine;
 
 // Facebook sign-in and friends' progress. A leaderboard entry is a PlayerFbData[] holding one friend's
-// progress per street; the stand-in SDK has no friends, so the lists stay empty.
+// progress per street, from Facebook's answer after sign-in.
 public class FacebookManager : MonoBehaviour
 {
 	public static FacebookManager instance;
@@ -52,10 +52,31 @@ public class FacebookManager : MonoBehaviour
 		SetCityFriendsUI();
 	}
 
-	// The friends' scores would come from Facebook; the stand-in answers none.
 	public void GetFriendScore()
 	{
+		FB.API("me/friends?fields=first_name,last_name,picture,levels", HttpMethod.GET, OnFriendScore);
+	}
+
+	void OnFriendScore(IGraphResult result)
+	{
 		playerLeaderBoardList.Clear();
+		FacebookFriends friends = JsonUtility.FromJson<FacebookFriends>(result.RawResult);
+		foreach (FacebookFriend friend in friends.data)
+		{
+			PlayerFbData[] streets = new PlayerFbData[12];
+			for (int c = 0; c < streets.Length; c++)
+			{
+				streets[c] = new PlayerFbData();
+				streets[c].firstName = friend.first_name;
+				streets[c].lastName = friend.last_name;
+				streets[c].profilePicUrl = friend.picture;
+				if (c < friend.levels.Length)
+				{
+					streets[c].levelReached = friend.levels[c];
+				}
+			}
+			playerLeaderBoardList.Add(streets);
+		}
 		SetCityFriendsUI();
 	}
 

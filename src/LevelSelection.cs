@@ -821,7 +821,8 @@ public class LevelSelection : MenuState
 		for (int i = 0; i < CareerState.levelPlayerList.Length; i++) 
 		{
 			System.Collections.Generic.List<PlayerFbData> tempFriendDList = CareerState.levelPlayerList[i];
-			for (int j = 0; j < tempFriendDList.Count; j++) 
+			textID.Clear ();
+			for (int j = 0; j < tempFriendDList.Count && j < maxFriendsToBeShownPerCity; j++) 
 			{
 				string tempName = string.Empty;
 				int index=i*maxFriendsToBeShownPerCity+j;

@@ -1,5 +1,8 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): a local sign-in that succeeds (fails when offline); no friends, no network.
+// Stand-in for the Facebook SDK (Facebook.Unity): a local sign-in that succeeds (fails when offline), and the
+// Graph API, which answers a signed-in player online with the text of friends.json in the --saves folder (the
+// friends' progress); no file, signed out or offline: no friends. No network.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Facebook.Unity;
@@ -16,10 +19,26 @@ public interface ILoginResult : IResult
 	AccessToken AccessToken { get; }
 }
 
+public interface IGraphResult : IResult
+{
+	string RawResult { get; }
+}
+
+public enum HttpMethod
+{
+	GET
+}
+
 class LoginResult : ILoginResult
 {
 	public AccessToken AccessToken { get; set; }
 	public string Error { get; set; }
+}
+
+class GraphResult : IGraphResult
+{
+	public string Error => null;
+	public string RawResult { get; set; }
 }
 
 public class AccessToken
@@ -37,5 +56,14 @@ public static class FB
 	{
 		if (!EngineHost.Offline) AccessToken.CurrentAccessToken = new AccessToken();
 		callback?.Invoke(new LoginResult { AccessToken = AccessToken.CurrentAccessToken, Error = EngineHost.Offline ? "Network error: no connection" : null });
+	}
+
+	// Whatever the query, the answer is the friends' list: friends.json as it stands, or an empty list.
+	public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
+	{
+		string file = Path.Combine(GooglePlayGames.PlayGamesPlatform.SavesDirectory, "friends.json");
+		string raw = "{\"data\":[]}";
+		if (IsLoggedIn && !EngineHost.Offline && File.Exists(file)) raw = File.ReadAllText(file);
+		callback(new GraphResult { RawResult = raw });
 	}
 }

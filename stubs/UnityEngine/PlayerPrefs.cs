@@ -86,4 +86,5 @@ public static class JsonUtility
 	}
 
 	public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
+	public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
 }
