@@ -61,6 +61,10 @@ namespace Host
             "CitySelectionState.carnivalAnouncementTimerPopup: carnivalAnouncementTimerTextForPopup",
             "LevelSelection.challengeRewardPopup: challengeRewardCoinText challengeRewardGemText", "LevelResultState.bonusInfoPopup: bonusInfoPopupLabel", "AndroidNative.toastPopup: toastText",
             "GoogleCloudSave.resetSyncPopUp: mobileData cloudData", "CitySelectionState.syncSuccess: syncSuccessText",
+            // the carnival map's tickets and trucks; texts and buttons that close with their popup or screen
+            "LevelSelection.levelSelectChallangeScreen: challengeLevelDetails", "CitySelectionState.cityNotUnlockedPopUp: cityNotImplementedName cityNotImplementedDesc",
+            "Stat.levelRewardPopUp: infoText", "DailyRewardSystem.dailyRewardPopUp: rewardAmountText",
+            "SettingScript.settingScreen: fbLogIn fbLogOut gpsLogIn gpsLogOut bgMusicOn bgMusicOff sfxOn sfxOff settingCloseButton",
             // the level map's badges on its two maps (the carnival one with the carnival timer)
             "LevelSelection.levelSelectChallangeScreen: levelSelectChallangerTimer challangeScrollGrid exteriorChallengeUpgradeButtonHighlightObject",
             "LevelSelection.levelSelectScreen: exteriorUpgradeButtonHighlightObject", "LevelSelection.exteriorChallengeUpgradeButtonHighlightObject: exteriorChallengeUpgradeButtonHighlightObjectText",
@@ -73,6 +77,7 @@ namespace Host
         static readonly Dictionary<string, string[]> Kids = new Dictionary<string, string[]>
         {
             ["itemInfo"] = new[] { "Faster Text", "affordableMark", "levelZeroMark" }, ["indicators"] = new[] { "countText" },
+            ["claimButtonObject"] = new[] { "claimButton" },
         };
         // Objects the code finds by tag (LevelSelection's level buttons): parent field -> name, tag, count.
         static readonly Dictionary<string, (string name, string tag, Func<int> count)> Tagged = new Dictionary<string, (string, string, Func<int>)>
@@ -222,12 +227,13 @@ namespace Host
         }
 
         // The object of a GameObject or Transform field: an Image and an Animator, or a Text when named
-        // like one, since the code asks for those; and the children the code reads.
+        // like one, and a Button when named like one, since the code asks for those; and the children the code reads.
         static GameObject Plain(string path, GameObject owner, bool hidden)
         {
             GameObject g = Obj(path, owner, hidden);
             foreach (Type part in Regex.IsMatch(path, @"(?i)(text|label|lable)\d*(\[\d+\])?$") ? new[] { typeof(Text) } : new[] { typeof(Image), typeof(Animator) })
                 if (g.GetComponent(part) == null) g.AddComponent(part);
+            if (path.EndsWith("Button") && g.GetComponent<Button>() == null) g.AddComponent<Button>();
             string field = path.Substring(path.LastIndexOf('.') + 1).Split('[')[0];
             foreach (string kid in Kids.GetValueOrDefault(field, new string[0])) Plain(kid, g, false);
             if (Tagged.TryGetValue(field, out var tagged))

@@ -8,7 +8,7 @@ public static class CustSupport
 		PlayerPrefs.SetString("PlayerLostData", "TC=" + GameManager.TC + ";TG=" + GameManager.TG + ";PL=" + PlayerExperience.PL + ";PX=" + PlayerExperience.PX + ";levels=" + string.Join(",", Global.latestLevelUnlocked));
 	}
 
-	// After a cloud restore: a street's special dish is unlocked and full once its unlock level is reached.
+	// After a cloud restore or a passed level: a street's special dish is unlocked and full once its unlock level is reached.
 	public static void UnlockItemsAccordingToLevelProgressionPerCity(int cityID, int latestLevelUnlocked)
 	{
 		int slot = cityID == 0 ? 5 : cityID == 6 ? 0 : 2;

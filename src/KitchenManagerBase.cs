@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // What every street's kitchen offers the menus: restart the level's counters, announce the items a
-// level unlocks, and block the dust bin while a popup is open.
+// level unlocks (the street's special dish unlocked and full, as a cloud restore does), and block the
+// dust bin while a popup is open.
 public class KitchenManagerBase : MonoBehaviour
 {
 	public Collider2D dustBinCollider;
@@ -28,6 +29,7 @@ public class KitchenManagerBase : MonoBehaviour
 			if (item.unlockLevel == levelNumber) Debug.Log("Unlocked at level " + levelNumber + ": " + item.applianceName);
 		foreach (IngredientUpgrade item in UpgradeManager.ingredientUpgardePerCity[Global.cityID].ingredientUpgrade)
 			if (item.unlockLevel == levelNumber) Debug.Log("Unlocked at level " + levelNumber + ": " + item.ingredientName);
+		CustSupport.UnlockItemsAccordingToLevelProgressionPerCity(Global.cityID, levelNumber);
 	}
 
 	public void EnableDustBinCollider()

@@ -28,6 +28,15 @@ public class SessionHandler : MonoBehaviour
 		}
 	}
 
+	// Global.ServerTime is "now" for the screens: it follows the server time once that is fetched.
+	void Update()
+	{
+		if (isServerTimeFetched)
+		{
+			Global.ServerTime = currentTimeFromServer.ToString();
+		}
+	}
+
 	void OnApplicationQuit()
 	{
 		SaveSessionData();

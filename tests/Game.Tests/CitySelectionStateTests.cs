@@ -116,6 +116,7 @@ public class CitySelectionStateTests
         Do(r, ".OnSelectCity 5");
         Assert.Contains("cityNotImplementedName: Oriental Street", r.Show());
         r.Run("back");
+        Assert.DoesNotContain("cityNotImplemented", r.Show());
         Do(r, ".OnSelectCity 7");
         Assert.Contains("cityNotImplementedName: Breakfast Street", r.Show());
         Do(r, ".OnClickHotAirBalloon");
@@ -233,6 +234,19 @@ public class CitySelectionStateTests
         Assert.False(On("cities[1].unlockedCityName.gameObject"));
         Assert.Equal("010000000000", Saved(r, "isChallangeUnlocked"));
         Assert.Equal("0", Saved(r, "starsChallangeAchievedPerLevel15"));
+    }
+
+    [Fact]
+    public void Carnival_StartPassingWhileTheMapIsOpen_ShowsTheButtonBackOnTheMap()
+    {
+        DateTime start = DateTime.Now.AddSeconds(30);
+        using var r = Carnival(start, false, ("challangeStartTime", start.ToString("h:mm:ss tt", Us)), ("isLetsStartCookingOnBoardingDone", 1));
+        Assert.False(On("cities[1].challangeButton"));
+        r.Run("wait 32");
+        Assert.Equal("010000000000", Saved(r, "isChallangeUnlocked"));
+        Do(r, ".OnSelectCity 1\nwait 2\nback\nwait 2");
+        Assert.StartsWith("scene MainMenu | state CitySelectionState", r.Show());
+        Assert.True(On("cities[1].challangeButton"));
     }
 
     [Fact]
