@@ -8,10 +8,16 @@ public static class CustSupport
 		PlayerPrefs.SetString("PlayerLostData", "TC=" + GameManager.TC + ";TG=" + GameManager.TG + ";PL=" + PlayerExperience.PL + ";PX=" + PlayerExperience.PX + ";levels=" + string.Join(",", Global.latestLevelUnlocked));
 	}
 
-	// After a cloud restore or a passed level: a street's special dish is unlocked and full once its unlock level is reached.
+	// The street's special dish among its products: slot 5 on street 0, 0 on street 6, 2 elsewhere.
+	public static int SpecialDishSlot(int cityID)
+	{
+		return cityID == 0 ? 5 : cityID == 6 ? 0 : 2;
+	}
+
+	// After a cloud restore or on reaching the dish's level: a street's special dish is unlocked and full once its unlock level is reached.
 	public static void UnlockItemsAccordingToLevelProgressionPerCity(int cityID, int latestLevelUnlocked)
 	{
-		int slot = cityID == 0 ? 5 : cityID == 6 ? 0 : 2;
+		int slot = SpecialDishSlot(cityID);
 		if (cityID > 6 || latestLevelUnlocked < UpgradeManager.productUpgradePerCity[cityID].productUpgrade[slot].unlockLevel)
 		{
 			return;

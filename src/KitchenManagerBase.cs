@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // What every street's kitchen offers the menus: restart the level's counters, announce the items a
-// level unlocks (the street's special dish unlocked and full, as a cloud restore does), and block the
+// level unlocks (the street's special dish unlocked and full at its level, as a cloud restore does), and block the
 // dust bin while a popup is open.
 public class KitchenManagerBase : MonoBehaviour
 {
@@ -29,7 +29,8 @@ public class KitchenManagerBase : MonoBehaviour
 			if (item.unlockLevel == levelNumber) Debug.Log("Unlocked at level " + levelNumber + ": " + item.applianceName);
 		foreach (IngredientUpgrade item in UpgradeManager.ingredientUpgardePerCity[Global.cityID].ingredientUpgrade)
 			if (item.unlockLevel == levelNumber) Debug.Log("Unlocked at level " + levelNumber + ": " + item.ingredientName);
-		CustSupport.UnlockItemsAccordingToLevelProgressionPerCity(Global.cityID, levelNumber);
+		if (UpgradeManager.productUpgradePerCity[Global.cityID].productUpgrade[CustSupport.SpecialDishSlot(Global.cityID)].unlockLevel == levelNumber)
+			CustSupport.UnlockItemsAccordingToLevelProgressionPerCity(Global.cityID, levelNumber);
 	}
 
 	public void EnableDustBinCollider()
