@@ -24,7 +24,7 @@ namespace Host
         int seen, seenErrors;
 
         public string Started { get; }
-        public bool Ended => quit || EngineHost.Quit;
+        public bool Ended => quit;
 
         public Session(string prefsPath, string savesDir, bool offline)
         {
@@ -33,7 +33,6 @@ namespace Host
             EngineHost.Offline = offline;
             GooglePlayGames.PlayGamesPlatform.SavesDirectory = Path.GetFullPath(savesDir);
             EngineHost.Reset();
-            EngineHost.Quit = false;
             ResetStatics();
             EngineHost.BuildScene = SceneBuilder.Build;
             Started = Do(() =>

@@ -11,7 +11,6 @@ public static class PlayerPrefsX
 	public static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }
 
 	public static void SetIntArray(string key, int[] values) { PlayerPrefs.SetString(key, string.Join("|", values)); }
-	public static int[] GetIntArray(string key) { return GetIntArray(key, 0, 0); }
 	public static int[] GetIntArray(string key, int defaultValue, int defaultSize)
 	{
 		string s = PlayerPrefs.GetString(key, "");
@@ -19,7 +18,6 @@ public static class PlayerPrefsX
 	}
 
 	public static void SetBoolArray(string key, bool[] values) { PlayerPrefs.SetString(key, string.Concat(Array.ConvertAll(values, b => b ? "1" : "0"))); }
-	public static bool[] GetBoolArray(string key) { return GetBoolArray(key, false, 0); }
 	public static bool[] GetBoolArray(string key, bool defaultValue, int defaultSize)
 	{
 		string s = PlayerPrefs.GetString(key, "");

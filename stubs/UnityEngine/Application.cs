@@ -15,12 +15,6 @@ public static class Application
 	public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
 	public static void LoadLevel(int index) => SceneManager.LoadScene(index);
 	public static void OpenURL(string url) => EngineHost.Output.Add("OpenURL: " + url);
-
-	public static void Quit()
-	{
-		EngineHost.Quit = true;
-		EngineHost.Broadcast("OnApplicationQuit");
-	}
 }
 
 public static class Time

@@ -10,7 +10,7 @@ namespace UnityEngine;
 public static class EngineHost
 {
 	public static string PrefsPath;
-	public static bool Offline, Quit, Verbose;
+	public static bool Offline, Verbose;
 	public static Action<string> BuildScene;
 	public static List<string> Output = new List<string>();
 	public static List<string> Errors = new List<string>();
@@ -104,7 +104,7 @@ public static class EngineHost
 		Time.timeScale = 1;
 		pending = null;
 		scene = "";
-		back = backNow = building = Quit = false;
+		back = backNow = building = false;
 		Output.Clear();
 		Errors.Clear();
 		PlayerPrefs.Load();
@@ -112,12 +112,6 @@ public static class EngineHost
 		Social.Active = null;
 		Facebook.Unity.FB.LogOut();
 		GooglePlayGames.PlayGamesPlatform.Reset();
-	}
-
-	internal static void Broadcast(string method, params object[] args)
-	{
-		foreach (var g in AllObjects)
-			foreach (var c in g.comps.ToArray()) if (c.awoken) Call(c, method, args);
 	}
 
 	internal static MethodInfo Method(Type t, string name, int n)

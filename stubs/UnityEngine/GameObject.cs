@@ -13,8 +13,6 @@ public sealed class GameObject : Object
 
 	public string tag { get; set; } = "Untagged";
 
-	public GameObject() : this("New Game Object") { }
-
 	public GameObject(string name)
 	{
 		this.name = name;

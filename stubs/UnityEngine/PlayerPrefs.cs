@@ -14,11 +14,10 @@ public static class PlayerPrefs
 	class Store
 	{
 		public Dictionary<string, int> ints = new Dictionary<string, int>();
-		public Dictionary<string, float> floats = new Dictionary<string, float>();
 		public Dictionary<string, string> strings = new Dictionary<string, string>();
 	}
 
-	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals };
+	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 	static Store store;
 	static FileStream file;
 	static Store S => store ??= Read();
@@ -50,7 +49,6 @@ public static class PlayerPrefs
 	static void Put<T>(Dictionary<string, T> d, string key, T value)
 	{
 		S.ints.Remove(key);
-		S.floats.Remove(key);
 		S.strings.Remove(key);
 		d[key] = value;
 		Write();
@@ -60,7 +58,7 @@ public static class PlayerPrefs
 	public static void SetString(string key, string value) => Put(S.strings, key, value);
 	public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out var v) ? v : defaultValue;
 	public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
-	public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
+	public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.strings.ContainsKey(key);
 
 	public static void DeleteAll()
 	{

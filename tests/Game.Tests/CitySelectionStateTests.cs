@@ -38,7 +38,7 @@ public class CitySelectionStateTests
     static string Saved(GameRun r, string key)
     {
         using var doc = JsonDocument.Parse(File.ReadAllText(r.PrefsPath));
-        foreach (string kind in new[] { "ints", "floats", "strings" })
+        foreach (string kind in new[] { "ints", "strings" })
             if (doc.RootElement.GetProperty(kind).TryGetProperty(key, out JsonElement v)) return v.ToString();
         return null;
     }
