@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -34,14 +33,6 @@ public class CitySelectionStateTests
     static string Date(DateTime d) => d.ToString("M/d/yyyy h:mm:ss tt", Us);
     // Whether the object at that path (of the street map when it starts lower-case) is active.
     static bool On(string path) => (bool)GameRun.Value((char.IsLower(path[0]) ? Cs : "") + path + ".activeSelf");
-
-    static string Saved(GameRun r, string key)
-    {
-        using var doc = JsonDocument.Parse(File.ReadAllText(r.PrefsPath));
-        foreach (string kind in new[] { "ints", "strings" })
-            if (doc.RootElement.GetProperty(kind).TryGetProperty(key, out JsonElement v)) return v.ToString();
-        return null;
-    }
 
     // Street 1 bought and played far enough for the carnival; a carnival on it that started at `start`.
     static GameRun Carnival(DateTime start, bool enabled, params (string, object)[] more)
@@ -132,8 +123,8 @@ public class CitySelectionStateTests
         Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 2", s);
         Assert.Contains("cities[1].nameText: Pizza Street", s);
         Assert.Contains("stats.statsScreenHeading: Pizza Street", s);
-        Assert.Equal("110000000000", Saved(r, "citiesUnlocked"));
-        Assert.Equal("1", Saved(r, "LatestUnlockedCityID"));
+        Assert.Equal("110000000000", r.Pref("citiesUnlocked"));
+        Assert.Equal("1", r.Pref("LatestUnlockedCityID"));
         Assert.True(On("cities[1].cityHighlight"));
     }
 
@@ -147,7 +138,7 @@ public class CitySelectionStateTests
         Assert.Contains("popupText: " + text, r.Show());
         Do(r, ".OnStoreClick");
         Assert.True(On("StoreMenuState.storePanel") && On("StoreMenuState.storeTabs[" + tab + "]") && !On("StoreMenuState.storeTabs[" + (1 - tab) + "]"));
-        Assert.Null(Saved(r, "citiesUnlocked"));
+        Assert.Null(r.Pref("citiesUnlocked"));
     }
 
     [Fact]
@@ -193,7 +184,7 @@ public class CitySelectionStateTests
         string s = r.Show();
         Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 80", s);
         Assert.Contains("stats.dailyBonusTimer: 23:59:5", s);
-        Assert.True((DateTime.Now - Convert.ToDateTime(Saved(r, "dailyBonusTimer0"), Us)).TotalMinutes < 1);
+        Assert.True((DateTime.Now - Convert.ToDateTime(r.Pref("dailyBonusTimer0"), Us)).TotalMinutes < 1);
     }
 
     [Fact]
@@ -214,11 +205,11 @@ public class CitySelectionStateTests
     public void Carnival_DrawSavesStreetAndFirstThursday()
     {
         using var r = Player(7, ("isCruiseRoyaleOnBoardingDone", 1), ("citiesUnlocked", "110000000000"), ("latestLevelUnlocked", "1|25|1|1|1|1|1|1|1|1|1|1"));
-        Assert.Equal("1", Saved(r, "cityIDForEnableChallenge"));
-        DateTime start = Convert.ToDateTime(Saved(r, "ChallengeTriggerTime"), Us);
+        Assert.Equal("1", r.Pref("cityIDForEnableChallenge"));
+        DateTime start = Convert.ToDateTime(r.Pref("ChallengeTriggerTime"), Us);
         Assert.Equal(DayOfWeek.Thursday, start.DayOfWeek);
         Assert.True(start.Day <= 7 || start.Day >= 15 && start.Day <= 21);
-        Assert.Equal(start.Day.ToString(), Saved(r, "challangeStartDate"));
+        Assert.Equal(start.Day.ToString(), r.Pref("challangeStartDate"));
         // A restart keeps the drawn street and its date.
         new Host.Session(r.PrefsPath, r.SavesDir, false);
         Assert.Equal(1, GameRun.Value("Global.cityIDForEnableChallenge"));
@@ -231,8 +222,8 @@ public class CitySelectionStateTests
         using var r = Carnival(DateTime.Today.AddDays(-1), false, ("starsChallangeAchievedPerLevel15", 3));
         Assert.True(On("cities[1].challangeButton"));
         Assert.False(On("cities[1].unlockedCityName.gameObject"));
-        Assert.Equal("010000000000", Saved(r, "isChallangeUnlocked"));
-        Assert.Equal("0", Saved(r, "starsChallangeAchievedPerLevel15"));
+        Assert.Equal("010000000000", r.Pref("isChallangeUnlocked"));
+        Assert.Equal("0", r.Pref("starsChallangeAchievedPerLevel15"));
     }
 
     [Fact]
@@ -245,7 +236,7 @@ public class CitySelectionStateTests
         string s = r.Show();
         Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 0", s);
         Assert.Contains("stats.challangestatScreen\n        stats.chalangeText: Challenge\n        stats.carnivalText: Carnival\n        stats.coinReward: 6000", s);
-        Assert.Equal("010000000000", Saved(r, "isChallengeEnabled"));
+        Assert.Equal("010000000000", r.Pref("isChallengeEnabled"));
         Assert.False(On("cities[1].challangeButton"));
     }
 
@@ -266,15 +257,15 @@ public class CitySelectionStateTests
         Assert.True(On("cities[1].challangeButton"));
         r.Run("wait 6");
         Assert.Contains("ChallangeModeFineshPopup", r.Show());
-        Assert.Equal("-1", Saved(r, "cityIDForEnableChallenge"));
-        Assert.Equal("1", Saved(r, "preCityIDForEnableChallenge"));
-        Assert.Equal("1", Saved(r, "isChallangedtimerEnd1"));
+        Assert.Equal("-1", r.Pref("cityIDForEnableChallenge"));
+        Assert.Equal("1", r.Pref("preCityIDForEnableChallenge"));
+        Assert.Equal("1", r.Pref("isChallangedtimerEnd1"));
         Assert.False(On("cities[1].challangeButton"));
         r.Run("back");
         Assert.DoesNotContain("ChallangeModeFineshPopup", r.Show());
         // After closing, a new draw (on a month's first Thursday the same street opens again instead).
         bool firstThursday = DateTime.Now.DayOfWeek == DayOfWeek.Thursday && DateTime.Now.Day <= 7;
-        Assert.Equal(firstThursday ? 1 : 0, Saved(r, "challangeTimer1").Length == 0 ? 0 : 1);
+        Assert.Equal(firstThursday ? 1 : 0, r.Pref("challangeTimer1").Length == 0 ? 0 : 1);
         Assert.Equal(firstThursday ? -1 : 1, GameRun.Value("Global.cityIDForEnableChallenge"));
         Assert.Equal(true, GameRun.Value("CitySelectionState.isChallengeForCurrentWeekCompleted"));
     }
@@ -286,15 +277,15 @@ public class CitySelectionStateTests
         using var r = Carnival(DateTime.Today.AddDays(-1), true, stars);
         Do(r, ".SetStatScreen 1\nwait 2");
         Assert.Contains("stats.completeLevelstext: 15/15", r.Show());
-        Assert.Equal("010000000000", Saved(r, "isChallangeCompleted"));
+        Assert.Equal("010000000000", r.Pref("isChallangeCompleted"));
         Assert.False(On(Cs + "ChallangeModeFineshPopup"));
 
         using var q = Carnival(DateTime.Today.AddDays(-1), true);
         Do(q, "set Global.cityID 1\n.ResetChallenge");
         Assert.Equal(1, GameRun.Value("Global.cityIDForEnableChallenge"));
         Do(q, "set Global.cityID 0\n.ResetChallenge");
-        Assert.Equal("-1", Saved(q, "cityIDForEnableChallenge"));
-        Assert.Equal("000000000000", Saved(q, "isChallengeEnabled"));
+        Assert.Equal("-1", q.Pref("cityIDForEnableChallenge"));
+        Assert.Equal("000000000000", q.Pref("isChallengeEnabled"));
     }
 
     [Fact]
@@ -309,7 +300,7 @@ public class CitySelectionStateTests
         Assert.False(On("stats.statScreen"));
         r.Run("back");
         Assert.Contains("toastText: Press back again to exit", r.Show());
-        Assert.NotNull(Saved(r, "sessionStartTime"));
+        Assert.NotNull(r.Pref("sessionStartTime"));
     }
 
     [Fact]
@@ -343,7 +334,7 @@ public class CitySelectionStateTests
         Assert.Contains("cruiseRoyaleUnlockInfo: Requires experience level 7 to unlock", r.Show());
         Do(r, ".OnClickCloseCruiseRoyale\n.OnClickCruiseRoyale");
         Assert.StartsWith("scene MainMenu | state SlotMachineState", r.Show());
-        Assert.Equal("1", Saved(r, "isCruiseRoyaleOnBoardingDone"));
+        Assert.Equal("1", r.Pref("isCruiseRoyaleOnBoardingDone"));
 
         using var q = Player(6);
         Assert.True(!On("cruiseRoyalePlayButton") && On("cruiseRoyaleLockButton"));
@@ -367,7 +358,7 @@ public class CitySelectionStateTests
         Assert.DoesNotContain("cityLockedPopUp", s);
         Do(r, ".OnSelectCity 0\nwait 2");
         Assert.StartsWith("scene MainMenu | state LevelSelectionState", r.Show());
-        Assert.Equal("1", Saved(r, "isWelcomingOnBoardingDone"));
+        Assert.Equal("1", r.Pref("isWelcomingOnBoardingDone"));
     }
 
     [Fact]
@@ -389,7 +380,7 @@ public class CitySelectionStateTests
         using var r = Player(3, ("starsAchievedPerLevel", Stars(0, Enumerable.Repeat(2, 40).ToArray())));
         Do(r, "set Global.allLevelComplete true\n.ShowAllLevelsCompletePopUp");
         Assert.Contains("allLevelsCompletePopUpText: You completed every level of Pasta Street!", r.Show());
-        Assert.Equal("100000000000", Saved(r, "lastLevelPopUpShowedPerCity"));
+        Assert.Equal("100000000000", r.Pref("lastLevelPopUpShowedPerCity"));
         Do(r, "back\nset Global.allLevelComplete true\n.ShowAllLevelsCompletePopUp");
         Assert.False(On("allLevelsCompletedPopUp"));
     }

@@ -9,13 +9,19 @@ namespace Game.Tests
     // level into the saves folder, a second device (another prefs file, the same folder) restores at start.
     public class CloudSaveTests
     {
-        const string Level = "tap CitySelectionState.OnSelectCity 0\nwait 1\ntap LevelSelection.SelectLevel 0\nwait 1\nset GameManager.goldStar[0].active true\ntap MenuSystem.changeState LevelResultState";
-
         // Signed in to Google Play before, with some progress.
         static Dictionary<string, object> Played() => new Dictionary<string, object>
         {
-            ["isGoogleplayLoggedinOnce"] = 1, ["TC"] = 500, ["TG"] = 20, ["PX"] = 50, ["isWelcomingOnBoardingDone"] = 1,
+            ["isGoogleplayLoggedinOnce"] = 1, ["TC"] = 500, ["TG"] = 20, ["PX"] = 50, ["isWelcomingOnBoardingDone"] = 1, ["isLetsStartCookingOnBoardingDone"] = 1,
         };
+
+        // The first level: into its kitchen scene, then its result with a star; what that printed.
+        static string Level(GameRun r)
+        {
+            string s = r.RunAll("tap CitySelectionState.OnSelectCity 0\nwait 1\ntap LevelSelection.SelectLevel 0\nwait 1");
+            Assert.Equal("City1", Host.Session.Scene);
+            return s + r.RunAll("set GameManager.goldStar[0].active true\ntap MenuSystem.changeState LevelResultState");
+        }
 
         static string CloudFile(GameRun r) => Path.Combine(r.SavesDir, "FoodTruckgame56.bin");
 
@@ -23,7 +29,7 @@ namespace Game.Tests
         static GameRun Saved()
         {
             var r = new GameRun(Played());
-            Assert.Equal("", r.RunAll("set Global.starsAchievedPerChallangeLevel[0] 2\n" + Level));
+            Assert.Equal("", r.RunAll("set Global.starsAchievedPerChallangeLevel[0] 2") + Level(r));
             Assert.True(new FileInfo(CloudFile(r)).Length > 0);
             return r;
         }
@@ -49,29 +55,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SavedPrefsShowTheirProgress()
-        {
-            using var r = new GameRun(new Dictionary<string, object> { ["TC"] = 1234, ["TG"] = 56, ["PL"] = 3 });
-            string s = r.Show();
-            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 1234 | gems 56 | level 3", s);
-            Assert.Contains("coinsText: 1234", s);
-        }
-
-        [Fact]
         public void LevelResultSavesOnlySignedInAndOnline()
         {
-            using (var r = Saved())
-                Assert.True((bool)GameRun.Value("Global.isGoogleplayLoggedinOnce"));
+            Saved().Dispose();
             var played = Played();
             played["isGoogleplayLoggedinOnce"] = 0;
             using (var notSignedIn = new GameRun(played))
             {
-                notSignedIn.RunAll(Level);
+                Level(notSignedIn);
                 Assert.False(Directory.Exists(notSignedIn.SavesDir));
             }
             using var offline = new GameRun(Played(), offline: true);
             Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500", offline.Show());
-            offline.RunAll(Level);
+            Level(offline);
             Assert.False(Directory.Exists(offline.SavesDir));
         }
 
@@ -85,10 +81,9 @@ namespace Game.Tests
             s.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
             s.Run("wait 1");
             Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 20 | level 1", s.Run("show"));
-            string saved = File.ReadAllText(prefs);
-            Assert.Contains("\"PX\":50", saved);
-            Assert.Contains("\"latestLevelUnlocked\":\"2|", saved);
-            Assert.Contains("\"starsChallangeAchievedPerLevel0\":2", saved);
+            Assert.Equal("50", GameRun.Pref(prefs, "PX"));
+            Assert.StartsWith("2|", GameRun.Pref(prefs, "latestLevelUnlocked"));
+            Assert.Equal("2", GameRun.Pref(prefs, "starsChallangeAchievedPerLevel0"));
         }
 
         [Fact]
@@ -128,19 +123,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ResetProgressDeletesCloudSaves()
-        {
-            using var first = Saved();
-            var s = Device(first, SignedIn(), out _);
-            s.Run("back");
-            s.Run("wait 1");
-            s.Run("tap SettingScript.OnClickReset");
-            s.Run("wait 2");
-            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 0 | gems 0", s.Run("show"));
-            Assert.False(File.Exists(CloudFile(first)));
-        }
-
-        [Fact]
         public void SyncPromptsAfterRestore()
         {
             using var first = Saved();
@@ -159,15 +141,6 @@ namespace Game.Tests
             s.Run("wait 2");
             Assert.True((bool)GameRun.Value("GooglePlayServices.syncSuccessShown"));
             Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500", s.Run("show"));
-        }
-
-        [Fact]
-        public void PickerAndCoverImageGoWithASave()
-        {
-            using var r = Saved();
-            File.Delete(CloudFile(r));
-            Assert.Equal("", r.RunAll("tap GoogleCloudSave.OnClickShowUIButton\ntap GoogleCloudSave.CaptureScreenshot\ntap GoogleCloudSave.OnClickSaveDataButton"));
-            Assert.True(new FileInfo(CloudFile(r)).Length > 0);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using Xunit;
 
 // Game statics and the engine stand-in are shared by the whole process: one test at a time.
@@ -42,6 +43,17 @@ namespace Game.Tests
             ints = prefs.Where(p => p.Value is int || p.Value is bool).ToDictionary(p => p.Key, p => Convert.ToInt32(p.Value)),
             strings = prefs.Where(p => p.Value is string).ToDictionary(p => p.Key, p => (string)p.Value),
         });
+
+        // A key's value in this run's prefs file (or another one), as text; null when it holds no such key.
+        public string Pref(string key) => Pref(PrefsPath, key);
+
+        public static string Pref(string prefsPath, string key)
+        {
+            using var doc = JsonDocument.Parse(File.ReadAllText(prefsPath));
+            foreach (string kind in new[] { "ints", "strings" })
+                if (doc.RootElement.GetProperty(kind).TryGetProperty(key, out JsonElement v)) return v.ToString();
+            return null;
+        }
 
         public void Dispose()
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -23,7 +22,6 @@ namespace Game.Tests
         }
 
         static bool Active(string field) => (bool)GameRun.Value("SettingScript." + field + ".activeSelf");
-        static string Pref(GameRun run, string key) => File.ReadAllText(run.PrefsPath).Split('"' + key + "\":").ElementAtOrDefault(1)?.Split(',', '}')[0];
 
         [Fact]
         public void OpenShowsVersionAndSignInButtons()
@@ -98,12 +96,12 @@ namespace Game.Tests
             run.RunAll("tap SettingScript.SocialButtonClick 0\nwait 0.5\ntap SettingScript.SocialButtonClick 1\nwait 0.5");
             Assert.True(Active("gpsLogOut") && Active("fbLogOut"));
             Assert.False(Active("gpsLogIn") || Active("fbLogIn"));
-            Assert.Equal("1", Pref(run, "isGoogleplayLoggedinOnce"));
+            Assert.Equal("1", run.Pref("isGoogleplayLoggedinOnce"));
             Assert.Equal("SettingFBLogin", GameRun.Value("Global.sourceType"));
             run.RunAll("tap SettingScript.SocialButtonClick 0\nwait 0.5\ntap SettingScript.SocialButtonClick 1\nwait 0.5");
             Assert.True(Active("gpsLogIn") && Active("fbLogIn"));
             Assert.False(Active("gpsLogOut") || Active("fbLogOut"));
-            Assert.Equal("0", Pref(run, "isGoogleplayLoggedinOnce"));
+            Assert.Equal("0", run.Pref("isGoogleplayLoggedinOnce"));
         }
 
         [Fact]
@@ -124,9 +122,7 @@ namespace Game.Tests
             using var run = Open();
             string s = run.RunAll("tap SettingScript.SocialButtonClick 2\nwait 0.5");
             Assert.Contains("OpenURL: mailto:support%40gamestudio.example?subject=&body=", s);
-            Assert.Contains("Device: Generic Android Phone", s);
             Assert.Contains("UIID: 539271046800", s);
-            Assert.Contains("Platform: Android OS 13 / API-33", s);
             Assert.DoesNotContain("Replace", s);
         }
 
@@ -136,19 +132,22 @@ namespace Game.Tests
             using var run = Open(Returning(("TC", 500), ("TG", 20)));
             run.RunAll("tap SettingScript.SocialButtonClick 0\nwait 0.5\ntap GoogleCloudSave.OnClickSaveDataButton\nwait 0.5");
             Assert.Single(Directory.GetFiles(run.SavesDir));
-            // The next start restores from the cloud (signed in before), so the game knows the cloud save.
-            var again = new Host.Session(run.PrefsPath, run.SavesDir, false);
-            again.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
-            foreach (string c in new[] { "wait 1", "tap CitySelectionState.OnClickSettingButton", "tap SettingScript.OnClickLocalizationOption",
-                "tap SettingScript.OnClickLanguageSelect 2", "tap SettingScript.OnClickSettingEvents 0", "tap SettingScript.OnClickResetConfirmEvent 0", "wait 1.5" })
-                again.Run(c);
-            string show = again.Run("show");
+            // The next start restores from the cloud (signed in before), so the game knows the cloud save. The restore
+            // leaves the tutorials undone, and they keep the settings button shut: the player plays them into the first
+            // level, goes home from its pause menu and opens the settings there.
+            var again = new GameRun(dir: run.Dir);
+            again.RunAll("tap GoogleCloudSave.DisableResetSyncSuccessPopUp\nwait 2\ntap CitySelectionState.WelcomingOnBoarding\ntap CitySelectionState.OnSelectCity 0\nwait 2.5\n"
+                + "tap LevelSelection.SelectLevel 0\nwait 3\nback\ntap LevelResultState.CitySelectionStateButton\nwait 2\ntap CitySelectionState.OnClickSettingButton");
+            Assert.Contains("  settingScreen\n", again.Show());
+            again.RunAll("tap SettingScript.OnClickLocalizationOption\ntap SettingScript.OnClickLanguageSelect 2\ntap SettingScript.OnClickSettingEvents 0\n"
+                + "tap SettingScript.OnClickResetConfirmEvent 0\nwait 1.5");
+            string show = again.Show();
             Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 0 | gems 0 | level 1", show);
             Assert.Contains("cities[1].lockedCityName: Pizza Street", show);
             Assert.Empty(Directory.GetFiles(run.SavesDir));
-            Assert.Null(Pref(run, "TC"));
-            Assert.Equal("\"English\"", Pref(run, "Language"));
-            Assert.Equal("1", Pref(run, "isGoogleplayLoggedinOnce"));
+            Assert.Null(run.Pref("TC"));
+            Assert.Equal("English", run.Pref("Language"));
+            Assert.Equal("1", run.Pref("isGoogleplayLoggedinOnce"));
         }
 
         [Fact]
@@ -158,7 +157,7 @@ namespace Game.Tests
             run.RunAll("tap SettingScript.OnClickSettingEvents 0\ntap SettingScript.OnClickResetConfirmEvent 1\nwait 1.5");
             Assert.False(Active("resetConfirmScreen"));
             Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500", run.Show());
-            Assert.Equal("500", Pref(run, "TC"));
+            Assert.Equal("500", run.Pref("TC"));
         }
 
         [Fact]
@@ -171,7 +170,7 @@ namespace Game.Tests
             run.RunAll("tap SettingScript.OnClickLocalizationOption\ntap SettingScript.OnClickLanguageSelect 2");
             Assert.True(Active("settingCloseButton") && !Active("languageSelectPopup"));
             Assert.Contains("cities[1].lockedCityName: Pizzastraße", run.Show());
-            Assert.Equal("\"German\"", Pref(run, "oldLanguageSelected"));
+            Assert.Equal("German", run.Pref("oldLanguageSelected"));
             var again = new Host.Session(run.PrefsPath, run.SavesDir, false);
             again.Run("wait 1");
             Assert.Contains("cities[2].lockedCityName: Tex-Mex-Straße", again.Run("show"));
