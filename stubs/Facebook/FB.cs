@@ -11,12 +11,10 @@ public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
 public interface IResult
 {
-	string Error { get; }
 }
 
 public interface ILoginResult : IResult
 {
-	AccessToken AccessToken { get; }
 }
 
 public interface IGraphResult : IResult
@@ -31,13 +29,10 @@ public enum HttpMethod
 
 class LoginResult : ILoginResult
 {
-	public AccessToken AccessToken { get; set; }
-	public string Error { get; set; }
 }
 
 class GraphResult : IGraphResult
 {
-	public string Error => null;
 	public string RawResult { get; set; }
 }
 
@@ -55,7 +50,7 @@ public static class FB
 	public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 	{
 		if (!EngineHost.Offline) AccessToken.CurrentAccessToken = new AccessToken();
-		callback?.Invoke(new LoginResult { AccessToken = AccessToken.CurrentAccessToken, Error = EngineHost.Offline ? "Network error: no connection" : null });
+		callback?.Invoke(new LoginResult());
 	}
 
 	// Whatever the query, the answer is the friends' list: friends.json as it stands, or an empty list.
