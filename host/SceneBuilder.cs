@@ -82,6 +82,8 @@ namespace Host
             ["itemInfo"] = new[] { "Faster Text", "affordableMark", "levelZeroMark" }, ["indicators"] = new[] { "countText" },
             ["claimButtonObject"] = new[] { "claimButton" },
         };
+        // Arrays whose i-th elements share a frame of their own, hidden until the code shows it: a friend slot's name and picture.
+        static readonly Dictionary<string, string> Frames = new Dictionary<string, string> { ["FbFriendUI.name"] = "friendSlot", ["FbFriendUI.profilePics"] = "friendSlot" };
         // Objects the code finds by tag (LevelSelection's level buttons): parent field -> name, tag, count.
         static readonly Dictionary<string, (string name, string tag, Func<int> count)> Tagged = new Dictionary<string, (string, string, Func<int>)>
         {
@@ -182,9 +184,11 @@ namespace Host
                 if (ft.GetArrayRank() != 1) return v;
                 Type et = ft.GetElementType();
                 Array a = (Array)v ?? Array.CreateInstance(et, Length(key));
-                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)) owner = Obj(path, owner, false);
+                bool framed = Frames.TryGetValue(key, out string frame);
+                if ((et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)) && !framed) owner = Obj(path, owner, false);
                 if (!et.IsValueType)
-                    for (int i = 0; i < a.Length; i++) a.SetValue(Make(et, a.GetValue(i), path + "[" + i + "]", key, owner, depth), i);
+                    for (int i = 0; i < a.Length; i++)
+                        a.SetValue(Make(et, a.GetValue(i), path + "[" + i + "]", key, framed ? Obj(path.Substring(0, path.LastIndexOf('.') + 1) + frame + "[" + i + "]", owner, true) : owner, depth), i);
                 return a;
             }
             if (v is Object o ? o != null : v != null)
