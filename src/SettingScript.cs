@@ -361,10 +361,8 @@ public class SettingScript : MonoBehaviour
 				TimeSpan timeSpan = dateTime - DateTime.Now;
 				double totalSeconds2 = timeSpan.TotalSeconds;
 				text = text.Replace("ReplaceOptimalTime", string.Empty + Convert.ToString(DateTime.Now.AddSeconds(totalSeconds2)));
-				// Only the recipient address is URL-escaped; the subject and body are appended to
-				// the mailto link as they are.
 				string escapedString = WWW.EscapeURL(sendMailTo);
-				Application.OpenURL("mailto:" + escapedString + "?subject=" + mailSubject + "&body=" + text);
+				Application.OpenURL("mailto:" + escapedString + "?subject=" + WWW.EscapeURL(mailSubject).Replace("+", "%20") + "&body=" + WWW.EscapeURL(text).Replace("+", "%20"));
 				break;
 			}
 		}

@@ -643,8 +643,7 @@ public partial class UpgradeMenuState : MenuState
 		}
 		
 		/// <summary>
-		/// Cities 0 and 1 have no re-enable call here, even though DisableDustBinCollider covers
-		/// them. Each kitchen manager is null-checked because only the current city's kitchen may
+		/// Each kitchen manager is null-checked because only the current city's kitchen may
 		/// be loaded.
 		/// </summary>
 		private void EnableDustBinCollider ()
@@ -652,8 +651,14 @@ public partial class UpgradeMenuState : MenuState
 				UnityEngine.MonoBehaviour.print (" Global.cityID " + Global.cityID);
 				switch (Global.cityID) {
 				case 0:
+						if (KitchenManager.instance != null) {
+								KitchenManager.instance.EnableDustBinCollider ();
+						}
 						break;
 				case 1:
+						if (PizzaKitchenManager.instance != null) {
+								PizzaKitchenManager.instance.EnableDustBinCollider ();
+						}
 						break;
 				case 2:
 						if (MaxiconKitchenManager.instance != null) {

@@ -122,7 +122,7 @@ namespace Game.Tests
             using var run = Open();
             string s = run.RunAll("tap SettingScript.SocialButtonClick 2\nwait 0.5");
             Assert.Contains("OpenURL: mailto:support%40gamestudio.example?subject=&body=", s);
-            Assert.Contains("UIID: 539271046800", s);
+            Assert.Contains("UIID%3A%20539271046800", s);
             Assert.DoesNotContain("Replace", s);
         }
 
