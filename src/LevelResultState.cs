@@ -312,7 +312,7 @@ public class LevelResultState : MenuState
         // key appears.
         if (starAchieved == 3)
         {
-            if (!Global.isChallengeEnabled[Global.cityID] && !Global.isChallangeUnlocked[Global.cityID])
+            if (!(Global.isChallengeEnabled[Global.cityID] && Global.isChallangeUnlocked[Global.cityID]))
             {
                 if (!Global.levelAllStars.ContainsKey(Global.cityID))
                 {
@@ -1059,6 +1059,9 @@ public class LevelResultState : MenuState
                 case 2:
 
                     MaxiconKitchenManager.instance.CheckForItemUnlocking(Global.levelNumber + 1);
+                    break;
+                case 3:
+                    BakeryKitchenManager.instance.CheckForItemUnlocking(Global.levelNumber + 1);
                     break;
               
                 case 4:
