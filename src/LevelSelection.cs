@@ -485,7 +485,7 @@ public class LevelSelection : MenuState
 		Vector2 tempPos = Vector2.zero;
 
 		tempPos = new Vector2(challengeLevelDetails[Global.challangeCurrentLevelNo[Global.cityID]].truckObj.transform.localPosition.x,
-							  levelDetails[Global.challangeCurrentLevelNo[Global.cityID]].truckObj.transform.localPosition.y+26);
+							  challengeLevelDetails[Global.challangeCurrentLevelNo[Global.cityID]].truckObj.transform.localPosition.y+26);
 		teleportEffect.transform.parent = challengeLevelDetails[Global.challangeNextLevelNo[Global.cityID]].truckObj.transform.parent;
 		teleportEffect.transform.localPosition = tempPos;
 		teleportEffect.gameObject.SetActive(true);
@@ -981,6 +981,7 @@ public class LevelSelection : MenuState
 
 		//Set profile pic texture
 		fbFriendUI.profilePics [index].texture = www.texture;
+		www.Dispose ();
 	}
 
 	public void SetItemUnlockUI(int cityID)
