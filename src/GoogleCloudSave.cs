@@ -92,6 +92,7 @@ public class GoogleCloudSave : MonoBehaviour
 	{
 		if (!isSaveCalled) {
 			isSaveCalled = true;
+			saveCounter = 0;
 			if (Social.Active.localUser.authenticated && !GooglePlayServices.isiCloudLoadingFail) {
 			
 				GooglePlayServices.cloudStatus = "Saving progress to the cloud = ";
@@ -145,10 +146,14 @@ public class GoogleCloudSave : MonoBehaviour
 			saveCounter++;
 			isSaveCalled = true;
 			GooglePlayServices.cloudStatus = "Error Saving Game: " + status;
-			((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution ("SavedGame"+saveCounter, 
+			((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution (gameKey, 
 				DataSource.ReadCacheOrNetwork, 
 				ConflictResolutionStrategy.UseLongestPlaytime, 
 				SaveGameStateToCloudCallback);
+		}
+		else
+		{
+			isSaveCalled = false;
 		}
 	}
 
