@@ -207,6 +207,7 @@ public class GoogleCloudSave : MonoBehaviour
 	public void LoadLatestGameFromCloud()
 	{
 		GooglePlayServices.cloudStatus = "LoadLatestGameFromCloud Start";
+		saveGameList.Sort((a, b) => b.LastModifiedTimestamp.CompareTo(a.LastModifiedTimestamp));
 		((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution (saveGameList [0].Filename, 
 			DataSource.ReadCacheOrNetwork,
 			ConflictResolutionStrategy.UseLongestPlaytime, 

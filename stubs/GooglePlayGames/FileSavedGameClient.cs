@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games saved-games service: each saved game is the file <PlayGamesPlatform.SavesDirectory>/<name>.bin; offline answers TimeoutError.
+// Stand-in for the Google Play Games saved-games service: each saved game is the file <PlayGamesPlatform.SavesDirectory>/<name>.bin; FetchAllSavedGames lists them by name, as the service promises no order; offline answers TimeoutError.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,7 +56,7 @@ class FileSavedGameClient : ISavedGameClient
 	{
 		var s = Status();
 		var dir = new DirectoryInfo(PlayGamesPlatform.SavesDirectory);
-		var files = s == SavedGameRequestStatus.Success && dir.Exists ? dir.GetFiles("*.bin").OrderByDescending(f => f.LastWriteTimeUtc).ThenBy(f => f.Name) : Enumerable.Empty<FileInfo>();
+		var files = s == SavedGameRequestStatus.Success && dir.Exists ? dir.GetFiles("*.bin").OrderBy(f => f.Name) : Enumerable.Empty<FileInfo>();
 		callback(s, files.Select(f => (ISavedGameMetadata)Meta(Path.GetFileNameWithoutExtension(f.Name))).ToList());
 	}
 

@@ -87,6 +87,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NewDeviceRestoresLatestOfTwoCloudFiles()
+        {
+            using var first = Saved();
+            byte[] older = File.ReadAllBytes(CloudFile(first));
+            first.RunAll("set GameManager.TC 900\ntap GoogleCloudSave.OnClickSaveDataButton");
+            string later = Path.Combine(first.SavesDir, "SavedGame1.bin");
+            File.Move(CloudFile(first), later);
+            File.WriteAllBytes(CloudFile(first), older);
+            File.SetLastWriteTime(CloudFile(first), new DateTime(2026, 1, 1, 10, 0, 0));
+            File.SetLastWriteTime(later, new DateTime(2026, 1, 2, 10, 0, 0));
+            var s = Device(first, SignedIn(), out _);
+            s.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
+            s.Run("wait 1");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 900 | gems 20", s.Run("show"));
+        }
+
+        [Fact]
         public void DeviceWithMoreXpWarnsBeforeCloudAndKeepsDevice()
         {
             using var first = Saved();
