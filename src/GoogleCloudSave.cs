@@ -1174,22 +1174,34 @@ public class GoogleCloudSave : MonoBehaviour
 				case 0:
 					for(int j=0; j<UpgradeManager.productUpgradeLevel.Length; j++)
 					{
-						UpgradeManager.productUpgradeLevel[j] = gameData.allGameData.city[i].products[j].level;
+						if(gameData.allGameData.city[i].products != null && gameData.allGameData.city[i].products[j]!=null)
+						{
+							UpgradeManager.productUpgradeLevel[j] = gameData.allGameData.city[i].products[j].level;
+						}
 					}
 					
 					for(int j=0; j<UpgradeManager.applianceUpgradeLevel.Length; j++)
 					{
-						UpgradeManager.applianceUpgradeLevel[j] = gameData.allGameData.city[i].appliances[j].level;
+						if(gameData.allGameData.city[i].appliances != null && gameData.allGameData.city[i].appliances[j]!=null)
+						{
+							UpgradeManager.applianceUpgradeLevel[j] = gameData.allGameData.city[i].appliances[j].level;
+						}
 					}
 					
 					for(int j=0; j<UpgradeManager.ingredientUpgradeLevel.Length; j++)
 					{
-						UpgradeManager.ingredientUpgradeLevel[j] = gameData.allGameData.city[i].ingredients[j].level;
+						if(gameData.allGameData.city[i].ingredients != null && gameData.allGameData.city[i].ingredients[j]!=null)
+						{
+							UpgradeManager.ingredientUpgradeLevel[j] = gameData.allGameData.city[i].ingredients[j].level;
+						}
 					}
 					
 					for(int j=0; j<UpgradeManager.exteriorUpgradePerCity[i].interiorUpgrade.Length; j++)
 					{
-						UpgradeManager.exteriorUpgradePerCity[i].interiorUpgrade[j].upgradeLevel = gameData.allGameData.city[i].exteriorUpgrades[j].level;
+						if(gameData.allGameData.city[i].exteriorUpgrades != null && gameData.allGameData.city[i].exteriorUpgrades[j]!=null)
+						{
+							UpgradeManager.exteriorUpgradePerCity[i].interiorUpgrade[j].upgradeLevel = gameData.allGameData.city[i].exteriorUpgrades[j].level;
+						}
 					}
 					break;
 					
@@ -1429,7 +1441,7 @@ public class GoogleCloudSave : MonoBehaviour
 			{
 				for(int i=0;i<CustomAchievementsManager.noOfAchievements;i++)
 				{
-					if (gameData.allGameData.saveCityAchievements != null && gameData.allGameData.saveCityAchievements[i] != null) {
+					if (gameData.allGameData.saveCityAchievements != null && i < gameData.allGameData.saveCityAchievements.Length && gameData.allGameData.saveCityAchievements[i] != null) {
 						CustomAchievementsManager.customAchievements [i].isUnlocked = gameData.allGameData.saveCityAchievements [i].isUnlocked;
 						CustomAchievementsManager.customAchievements [i].isClaimed = gameData.allGameData.saveCityAchievements [i].isClaimed;
 					}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
 namespace Game.Tests
@@ -101,6 +102,27 @@ namespace Game.Tests
             s.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
             s.Run("wait 1");
             Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 900 | gems 20", s.Run("show"));
+        }
+
+        // A save from an older version, whose Pasta Street holds no upgrade arrays.
+        [Fact]
+        public void NewDeviceRestoresOlderSaveWithoutUpgrades()
+        {
+            using var first = Saved();
+            var bf = new BinaryFormatter();
+            AllGameData data;
+            using (var file = File.OpenRead(CloudFile(first)))
+                data = (AllGameData)bf.Deserialize(file);
+            data.city[0].products = null;
+            data.city[0].exteriorUpgrades = null;
+            using (var file = File.Create(CloudFile(first)))
+                bf.Serialize(file, data);
+            var s = Device(first, SignedIn(), out string prefs);
+            s.Run("tap GoogleCloudSave.DisableResetSyncSuccessPopUp");
+            s.Run("wait 1");
+            Assert.StartsWith("scene MainMenu | state CitySelectionState | coins 500 | gems 20", s.Run("show"));
+            Assert.StartsWith("2|", GameRun.Pref(prefs, "latestLevelUnlocked"));
+            Assert.StartsWith("1|", GameRun.Pref(prefs, "starsAchievedPerLevel"));
         }
 
         [Fact]
