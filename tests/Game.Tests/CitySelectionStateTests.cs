@@ -289,6 +289,10 @@ public class CitySelectionStateTests
     {
         var stars = Enumerable.Range(15, 15).Select(i => ("starsChallangeAchievedPerLevel" + i, (object)1)).ToArray();
         using var r = Carnival(DateTime.Today.AddDays(-1), true, stars);
+        // Completed while street 0's panel is open: street 1 is marked, not street 0.
+        Do(r, ".SetStatScreen 1\n.OnClickHideStatButton\n.SetStatScreen 0\nwait 2");
+        Assert.Equal("010000000000", r.Pref("isChallangeCompleted"));
+        Do(r, ".OnClickHideStatButton");
         Do(r, ".SetStatScreen 1\nwait 2");
         Assert.Contains("stats.completeLevelstext: 15/15", r.Show());
         Assert.Equal("010000000000", r.Pref("isChallangeCompleted"));
