@@ -3038,7 +3038,7 @@ public class CitySelectionState : MenuState
         if (!string.IsNullOrEmpty(Global.ChallengeTriggerTime))
         {
             DateTime tempDate = Convert.ToDateTime(Global.ChallengeTriggerTime);
-            if (nextChallangeStartDate.Month < tempDate.Month)
+            if (nextChallangeStartDate.Year == tempDate.Year && nextChallangeStartDate.Month < tempDate.Month)
             {
                 previousMonth = tempDate.Month;
             }

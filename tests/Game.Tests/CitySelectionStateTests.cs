@@ -218,6 +218,16 @@ public class CitySelectionStateTests
     }
 
     [Fact]
+    public void Carnival_NextDateInJanuaryAfterADecemberOne_KeepsJanuary()
+    {
+        using var r = Carnival(DateTime.Today.AddDays(-1), false);
+        // Last carnival on 17 December; the server says 28 December, so the next is January's first Thursday.
+        Do(r, "set Global.ChallengeTriggerTime 12/17/2026 12:0:0 AM\nset Global.ServerTime 12/28/2026 10:00:00 AM\n.CalculateChallengeEnableDate");
+        Assert.StartsWith("1/7/2027 ", r.Pref("ChallengeTriggerTime"));
+        Assert.Equal("1", r.Pref("challangeStartMonth"));
+    }
+
+    [Fact]
     public void Carnival_InsideItsWindowOnline_UnlocksShowsButtonAndResetsScores()
     {
         using var r = Carnival(DateTime.Today.AddDays(-1), false, ("starsChallangeAchievedPerLevel15", 3));
