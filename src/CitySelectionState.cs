@@ -3118,7 +3118,7 @@ public class CitySelectionState : MenuState
         {
             DateTime notificationTime = Convert.ToDateTime(Global.notificationDateForChallenge[Global.cityIDForEnableChallenge]);
             TimeSpan timeToEnableCookOffButton;
-            if (MenuSystem.CheckInternetConnection())
+            if (MenuSystem.CheckInternetConnection() && !string.IsNullOrEmpty(Global.ServerTime))
             {
                 timeToEnableCookOffButton = notificationTime - Convert.ToDateTime(Global.ServerTime);
             }
