@@ -957,8 +957,7 @@ public class CitySelectionState : MenuState
                 }
                 else
                 {
-                    // The name's case differs from the method ResetExitValue scheduled above.
-                    CancelInvoke("resetExitValue");
+                    CancelInvoke("ResetExitValue");
                     AndroidNative.instance.CancelToast();
                     Invoke("ExitGame", 1);
 
@@ -1934,10 +1933,10 @@ public class CitySelectionState : MenuState
                 stats.statsScreenHeading.text = Localization.Get("bbqStreet");
                 break;
             case 7:
-                stats.statsScreenHeading.text = Localization.Get("bbqStreet");
+                stats.statsScreenHeading.text = Localization.Get("breakfastStreet");
                 break;
             case 8:
-                stats.statsScreenHeading.text = Localization.Get("bbqStreet");
+                stats.statsScreenHeading.text = Localization.Get("waffleStreet");
                 break;
             case 9:
                 stats.statsScreenHeading.text = Localization.Get("bbqStreet");
@@ -2686,7 +2685,7 @@ public class CitySelectionState : MenuState
                 if (MenuSystem.instance.CurrentStateID == StateID.CitySelectionState)
                 {
                     stats.challangeTimer.text = timeRemaining;
-                    cities[Global.cityID].TimeText.text = timeRemaining;
+                    cities[cityID].TimeText.text = timeRemaining;
                     stats.challangeTimerProgressBar.fillAmount = totalTimeInSecond / registerIdleBonusDurationInSec;
                 }
                 if (MenuSystem.instance.CurrentStateID == StateID.LevelSelectionState || MenuSystem.instance.CurrentStateID == StateID.UpgradeMenuState)
@@ -3248,10 +3247,9 @@ public class CitySelectionState : MenuState
                 {
                     if (string.IsNullOrEmpty(Global.challangeTimer[i]))
                     {
-                        // A missing timer is filled for cityIDForEnableChallenge, not for street
-                        // i. It holds the scheduled opening time.
-                        Global.challangeTimer[Global.cityIDForEnableChallenge] = (Global.challangeStartMonth + "/" + Global.challangeStartDate + "/" + Global.challangeStartYear + " " + Global.challangeStartTime).ToString();
-                        Global.SaveChallangeTimer(Global.cityIDForEnableChallenge);
+                        // A missing timer is filled with the scheduled opening time.
+                        Global.challangeTimer[i] = (Global.challangeStartMonth + "/" + Global.challangeStartDate + "/" + Global.challangeStartYear + " " + Global.challangeStartTime).ToString();
+                        Global.SaveChallangeTimer(i);
                     }
                     if (!isChallangedtimerstarted && !string.IsNullOrEmpty(Global.challangeTimer[i]))
                     {
@@ -3327,7 +3325,7 @@ public class CitySelectionState : MenuState
                     citiesUnlocked = citiesUnlocked + i + ",";
                 }
             }
-            if (Global.isChallengeEnabled[Global.cityID] == true)
+            if (Global.isChallengeEnabled[i] == true)
             {
                 if (!Global.Lfirebase_Enabled[i])
                 {
