@@ -5,7 +5,7 @@ using UnityEngine.UI;
 // The upgrade shop's main part: its cards, the auto-cooker widgets and the screen's life cycle. A card
 // unlocks when the street's latest unlocked level reaches the item's unlockLevel (a special dish also
 // by its early gem unlock); the shop of streets 0, 2, 5 and 6 offers an auto cooker (oven) for 72
-// hours once enough levels are starred (UpgradeMenuState.3.cs).
+// hours once enough levels are starred (UpgradeMenuState.AutoCookers.cs).
 public partial class UpgradeMenuState : MenuState
 {
 	public GameObject upgradeScreen;
