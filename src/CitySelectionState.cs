@@ -2444,13 +2444,13 @@ public class CitySelectionState : MenuState
             if (!string.IsNullOrEmpty(Global.dailyBonusTimer[cityID]))
             {
                 isDailyBonustimerstarted[cityID] = true;
-                DateTime serverTime = Convert.ToDateTime(Global.dailyBonusTimer[cityID]);
+                DateTime periodStart = Convert.ToDateTime(Global.dailyBonusTimer[cityID]);
                 TimeSpan totalTime = TimeSpan.FromHours(24);
 
-                TimeSpan remaingTime = (DateTime.Now - serverTime);
+                TimeSpan elapsedTime = (DateTime.Now - periodStart);
                 // The fields of a negative span are all zero or negative, so a period that ended
                 // while the app was closed reaches the end check on the first tick.
-                TimeSpan timeLeft = totalTime - remaingTime;
+                TimeSpan timeLeft = totalTime - elapsedTime;
                 int hourRemaing = timeLeft.Hours;
                 int minRemaing = timeLeft.Minutes;
                 int secRemaing = timeLeft.Seconds;
@@ -2458,8 +2458,8 @@ public class CitySelectionState : MenuState
                 string timeRemaining = string.Format("{0:00}:{1:00}:{2:00}", hourRemaing, minRemaing, secRemaing);
                 // Hours, minutes and seconds only, without days, so elapsed time past 24 hours
                 // wraps around in the bar.
-                float totalTimeInSecond = (remaingTime.Hours * 3600 + remaingTime.Minutes * 60 + remaingTime.Seconds);
-                float dailyBonusBonusDurationInSec = 24 * 3600;
+                float elapsedSeconds = (elapsedTime.Hours * 3600 + elapsedTime.Minutes * 60 + elapsedTime.Seconds);
+                float dailyBonusDurationInSec = 24 * 3600;
                 if (stats.dailyBonusTimer != null)
                 {
                     stats.dailyBonusTimer.text = timeRemaining;
@@ -2467,7 +2467,7 @@ public class CitySelectionState : MenuState
 
                 if (stats.dailyBonusTimerProgressBar != null)
                 {
-                    stats.dailyBonusTimerProgressBar.fillAmount = totalTimeInSecond / dailyBonusBonusDurationInSec;
+                    stats.dailyBonusTimerProgressBar.fillAmount = elapsedSeconds / dailyBonusDurationInSec;
                 }
 
                 // The loop keeps running after the end. Only the claim or a reload stops it.
@@ -2658,21 +2658,21 @@ public class CitySelectionState : MenuState
                 DateTime latestChallangeTime = Convert.ToDateTime(Global.challangeTimer[cityID]);
 
                 TimeSpan totalTime = TimeSpan.FromHours(Global.challangeElapsedTime);
-                TimeSpan remaingTime;
+                TimeSpan elapsedTime;
 
                 if (MenuSystem.CheckInternetConnection())
                 {
                     // Online, the session's server time is used so that a changed device clock
                     // cannot stretch the window.
-                    remaingTime = SessionHandler.instance.currentTimeFromServer - latestChallangeTime;
+                    elapsedTime = SessionHandler.instance.currentTimeFromServer - latestChallangeTime;
                 }
                 else
                 {
-                    remaingTime = DateTime.Now - latestChallangeTime;
+                    elapsedTime = DateTime.Now - latestChallangeTime;
                 }
 
-                timeFromChallengeUnlockedForAnalytic = remaingTime.Hours;
-                TimeSpan timeLeft = totalTime - remaingTime;
+                timeFromChallengeUnlockedForAnalytic = elapsedTime.Hours;
+                TimeSpan timeLeft = totalTime - elapsedTime;
 
                 // Days are folded into hours, so a 96-hour window shows as 95:59:59 and not
                 // 23:59:59.
@@ -2680,13 +2680,13 @@ public class CitySelectionState : MenuState
                 int min = timeLeft.Minutes;
                 int sec = timeLeft.Seconds;
                 string timeRemaining = string.Format("{0:00}:{1:00}:{2:00}", hour, min, sec);
-                float totalTimeInSecond = (hour * 3600 + min * 60 + sec);
-                float registerIdleBonusDurationInSec = Global.challangeElapsedTime * 3600;
+                float remainingSeconds = (hour * 3600 + min * 60 + sec);
+                float challengeDurationInSec = Global.challangeElapsedTime * 3600;
                 if (MenuSystem.instance.CurrentStateID == StateID.CitySelectionState)
                 {
                     stats.challangeTimer.text = timeRemaining;
                     cities[cityID].TimeText.text = timeRemaining;
-                    stats.challangeTimerProgressBar.fillAmount = totalTimeInSecond / registerIdleBonusDurationInSec;
+                    stats.challangeTimerProgressBar.fillAmount = remainingSeconds / challengeDurationInSec;
                 }
                 if (MenuSystem.instance.CurrentStateID == StateID.LevelSelectionState || MenuSystem.instance.CurrentStateID == StateID.UpgradeMenuState)
                 {
@@ -3036,15 +3036,15 @@ public class CitySelectionState : MenuState
         int previousMonth = 0;
         if (!string.IsNullOrEmpty(Global.ChallengeTriggerTime))
         {
-            DateTime tempDate = Convert.ToDateTime(Global.ChallengeTriggerTime);
-            if (nextChallangeStartDate.Year == tempDate.Year && nextChallangeStartDate.Month < tempDate.Month)
+            DateTime lastTriggerDate = Convert.ToDateTime(Global.ChallengeTriggerTime);
+            if (nextChallangeStartDate.Year == lastTriggerDate.Year && nextChallangeStartDate.Month < lastTriggerDate.Month)
             {
-                previousMonth = tempDate.Month;
+                previousMonth = lastTriggerDate.Month;
             }
             // The same day as the last trigger means that slot is used up, so the date moves 14
             // days on. If that lands on the 21st or later, it rolls to next month's first
             // Thursday.
-            if (nextChallangeStartDate.Day == tempDate.Day)
+            if (nextChallangeStartDate.Day == lastTriggerDate.Day)
             {
                 nextChallangeStartDate = nextChallangeStartDate.AddDays(14);
                 if (nextChallangeStartDate.Day >= 21)
@@ -3190,31 +3190,31 @@ public class CitySelectionState : MenuState
         {
             if (Global.cityIDForEnableChallenge != -1)
             {
-                TimeSpan remaingTime;
-                DateTime tempTime = default(DateTime);
+                TimeSpan elapsedTime;
+                DateTime challengeStart = default(DateTime);
 
                 if (string.IsNullOrEmpty(Global.ChallengeTriggerTime) && !string.IsNullOrEmpty(Global.challangeTimer[Global.cityIDForEnableChallenge]))
                 {
-                    tempTime = Convert.ToDateTime(Global.challangeTimer[Global.cityIDForEnableChallenge]);
+                    challengeStart = Convert.ToDateTime(Global.challangeTimer[Global.cityIDForEnableChallenge]);
                 }
 
                 else if (!string.IsNullOrEmpty(Global.ChallengeTriggerTime))
                 {
-                    tempTime = Convert.ToDateTime(Global.ChallengeTriggerTime);
+                    challengeStart = Convert.ToDateTime(Global.ChallengeTriggerTime);
                 }
 
-                if (tempTime.Year != 1)
+                if (challengeStart.Year != 1)
                 {
 
                     if (MenuSystem.CheckInternetConnection() && !string.IsNullOrEmpty(Global.ServerTime))
                     {
-                        remaingTime = Convert.ToDateTime(Global.ServerTime) - tempTime;
+                        elapsedTime = Convert.ToDateTime(Global.ServerTime) - challengeStart;
                     }
                     else
                     {
-                        remaingTime = DateTime.Now - tempTime;
+                        elapsedTime = DateTime.Now - challengeStart;
                     }
-                    if ((remaingTime.TotalDays >= 0 && remaingTime.TotalDays < 4) && Global.isChallangeUnlocked[Global.cityIDForEnableChallenge] && !Global.isChallengeEnabled[Global.cityIDForEnableChallenge])
+                    if ((elapsedTime.TotalDays >= 0 && elapsedTime.TotalDays < 4) && Global.isChallangeUnlocked[Global.cityIDForEnableChallenge] && !Global.isChallengeEnabled[Global.cityIDForEnableChallenge])
                     {
 
                         if (MenuSystem.instance.CurrentStateID == StateID.CitySelectionState)
@@ -3308,7 +3308,7 @@ public class CitySelectionState : MenuState
         }
 
         string challangeUnlockedCityIDs = string.Empty;
-        string citiesUnlocked = string.Empty;
+        string eligibleCityIDList = string.Empty;
 
         for (int i = 0; i < Global.citiesUnlocked.Length; i++)
         {
@@ -3322,7 +3322,7 @@ public class CitySelectionState : MenuState
                 }
                 if (!Global.isChallangeCompleted[i] && !Global.isChallengeEnabled[i] && i <= Global.totalCitiesImplemented)
                 {
-                    citiesUnlocked = citiesUnlocked + i + ",";
+                    eligibleCityIDList = eligibleCityIDList + i + ",";
                 }
             }
             if (Global.isChallengeEnabled[i] == true)
@@ -3358,23 +3358,23 @@ public class CitySelectionState : MenuState
             // The ID list ends with a comma, so Split leaves an empty last entry. Random.Range's
             // int form excludes its upper bound, so Length - 1 picks only among the real IDs.
             string[] unlockedCityIDs = challangeUnlockedCityIDs.Split(new Char[] { ',' });
-            string[] citytempIDs = citiesUnlocked.Split(new Char[] { ',' });
-            int randomNumber = UnityEngine.Random.Range(0, unlockedCityIDs.Length - 1);
-            if (randomNumber <= Global.totalCitiesImplementedForChallengeMode && randomNumber>=0)
+            string[] eligibleCityIDs = eligibleCityIDList.Split(new Char[] { ',' });
+            int randomIndex = UnityEngine.Random.Range(0, unlockedCityIDs.Length - 1);
+            if (randomIndex <= Global.totalCitiesImplementedForChallengeMode && randomIndex>=0)
             {
-                Global.cityIDForEnableChallenge = System.Int32.Parse(unlockedCityIDs[randomNumber]);
+                Global.cityIDForEnableChallenge = System.Int32.Parse(unlockedCityIDs[randomIndex]);
                 if (Global.cityIDForEnableChallenge != -1)
                 {
                     CalculateChallengeEnableDate();
                 }
             }
-            int city = 0;
+            int segSlot = 0;
 
-            for (int i = 0; i < citytempIDs.Length; i++)
+            for (int i = 0; i < eligibleCityIDs.Length; i++)
             {
-                if (!string.IsNullOrEmpty(citytempIDs[i]))
+                if (!string.IsNullOrEmpty(eligibleCityIDs[i]))
                 {
-                    int cityID = int.Parse(citytempIDs[i]);
+                    int cityID = int.Parse(eligibleCityIDs[i]);
 
                     if (cityID <= Global.totalCitiesImplemented && cityID >= 0 && Global.cityIDForEnableChallenge != -1)
                     {
@@ -3382,16 +3382,16 @@ public class CitySelectionState : MenuState
                         // slots map straight to street IDs.
                         if (cityID == 6)
                         {
-                            city = 23;
+                            segSlot = 23;
                         }
                         else
                         {
-                            city = cityID;
+                            segSlot = cityID;
                         }
-                        if (!Global.Lfirebase_Unlocked[cityID] && !Global.seg_container[city])
+                        if (!Global.Lfirebase_Unlocked[cityID] && !Global.seg_container[segSlot])
                         {
-                            Global.seg_container[city] = true;
-                            Global.seg_temp_container[city] = true;
+                            Global.seg_container[segSlot] = true;
+                            Global.seg_temp_container[segSlot] = true;
 
                             switch (cityID)
                             {
@@ -3549,14 +3549,14 @@ public class CitySelectionState : MenuState
         for (int i = 0; i < UpgradeManager.exteriorUpgradePerCity[Global.cityID].interiorUpgrade.Length; i++)
         {
             InteriorUpgrade currentUpgrade = UpgradeManager.exteriorUpgradePerCity[Global.cityID].interiorUpgrade[i];
-            int index = currentUpgrade.upgradeLevel;
-            int totalLevel = currentUpgrade.maxUpgradeLevel;
-            if (index < totalLevel)
+            int currentLevel = currentUpgrade.upgradeLevel;
+            int maxLevel = currentUpgrade.maxUpgradeLevel;
+            if (currentLevel < maxLevel)
             {
                 allUpgradeDone = false;
-                // The cost for the next level sits at index + 1, so each cost array needs
+                // The cost for the next level sits at currentLevel + 1, so each cost array needs
                 // maxUpgradeLevel + 1 entries.
-                if (currentUpgrade.upgradeCostCoins[index + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[index + 1] <= GameManager.TG)
+                if (currentUpgrade.upgradeCostCoins[currentLevel + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[currentLevel + 1] <= GameManager.TG)
                 {
                     indicatorCount++;
                     break;
@@ -3588,12 +3588,12 @@ public class CitySelectionState : MenuState
         for (int i = 0; i < UpgradeManager.ingredientUpgardePerCity[Global.cityID].ingredientUpgrade.Length; i++)
         {
             IngredientUpgrade currentUpgrade = UpgradeManager.ingredientUpgardePerCity[Global.cityID].ingredientUpgrade[i];
-            int index = currentUpgrade.upgradeLevel;
-            int totalLevel = currentUpgrade.maxUpgradeLevel;
-            if (index < totalLevel)
+            int currentLevel = currentUpgrade.upgradeLevel;
+            int maxLevel = currentUpgrade.maxUpgradeLevel;
+            if (currentLevel < maxLevel)
             {
                 allUpgradeDone = false;
-                if (currentUpgrade.upgradeCostCoins[index + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[index + 1] <= GameManager.TG)
+                if (currentUpgrade.upgradeCostCoins[currentLevel + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[currentLevel + 1] <= GameManager.TG)
                 {
                     indicatorCount++;
                     break;
@@ -3603,22 +3603,22 @@ public class CitySelectionState : MenuState
 
         for (int i = 0; i < UpgradeManager.productUpgradePerCity[Global.cityID].productUpgrade.Length; i++)
         {
-            int index_ = i;
+            int productIndex = i;
             if (Global.cityID == 0)
             {
                 // On street 0, products 2, 3 and 4 are left out of the food indicator.
                 if (i == 2 || i == 3 || i == 4)
-                    index_ = -1;
+                    productIndex = -1;
             }
-            if(index_ != -1)
+            if(productIndex != -1)
             {
-                ProductUpgrade currentUpgrade = UpgradeManager.productUpgradePerCity[Global.cityID].productUpgrade[index_];
-                int index = currentUpgrade.upgradeLevel;
-                int totalLevel = currentUpgrade.maxUpgradeLevel;
-                if (index < totalLevel)
+                ProductUpgrade currentUpgrade = UpgradeManager.productUpgradePerCity[Global.cityID].productUpgrade[productIndex];
+                int currentLevel = currentUpgrade.upgradeLevel;
+                int maxLevel = currentUpgrade.maxUpgradeLevel;
+                if (currentLevel < maxLevel)
                 {
                     allUpgradeDone = false;
-                    if (currentUpgrade.upgradeCostCoins[index + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[index + 1] <= GameManager.TG)
+                    if (currentUpgrade.upgradeCostCoins[currentLevel + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[currentLevel + 1] <= GameManager.TG)
                     {
                         indicatorCount++;
                         break;
@@ -3630,12 +3630,12 @@ public class CitySelectionState : MenuState
         for (int i = 0; i < UpgradeManager.applianceUpgradePerCity[Global.cityID].applianceUpgrade.Length; i++)
         {
             ApplianceUpgrade currentUpgrade = UpgradeManager.applianceUpgradePerCity[Global.cityID].applianceUpgrade[i];
-            int index = currentUpgrade.upgradeLevel;
-            int totalLevel = currentUpgrade.maxUpgradeLevel;
-            if (index < totalLevel)
+            int currentLevel = currentUpgrade.upgradeLevel;
+            int maxLevel = currentUpgrade.maxUpgradeLevel;
+            if (currentLevel < maxLevel)
             {
                 allUpgradeDone = false;
-                if (currentUpgrade.upgradeCostCoins[index + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[index + 1] <= GameManager.TG)
+                if (currentUpgrade.upgradeCostCoins[currentLevel + 1] <= GameManager.TC && currentUpgrade.upgradeCostGolds[currentLevel + 1] <= GameManager.TG)
                 {
                     indicatorCount++;
                     break;
@@ -3671,23 +3671,23 @@ public class CitySelectionState : MenuState
         {
             int startIndex = Global.cityID * Global.totalLevelsPerCity[Global.cityID];
             int threeStars = 0;
-            int totalLevel = 0;
+            int completedLevels = 0;
             for (int i = startIndex; i < startIndex + Global.totalLevelsPerCity[Global.cityID]; i++)
             {
                 switch (Global.starsAchievedPerLevel[i])
                 {
                     case 3:
                         threeStars++;
-                        totalLevel++;
+                        completedLevels++;
                         break;
                     case 2:
                     case 1:
-                        totalLevel++;
+                        completedLevels++;
                         break;
                 }
 
             }
-            if (totalLevel == Global.totalLevelsPerCity[Global.cityID])
+            if (completedLevels == Global.totalLevelsPerCity[Global.cityID])
             {
                 // The plain-completion popup is skipped when everything is already three-star, so
                 // that case shows the three-star popup instead.
@@ -3990,12 +3990,12 @@ public class CitySelectionState : MenuState
         Global.LoadMonth();
         Global.LoadYear();
         Global.LoadTime();
-        string tempChallengeUnlockTime = (Global.challangeStartMonth + "/" + Global.challangeStartDate + "/" + Global.challangeStartYear + " " + Global.challangeStartTime).ToString();
+        string challengeUnlockTime = (Global.challangeStartMonth + "/" + Global.challangeStartDate + "/" + Global.challangeStartYear + " " + Global.challangeStartTime).ToString();
         // A zero month, day or year means no date is saved, and the announcement is skipped.
-        if (Global.cityIDForEnableChallenge != -1  && !string.IsNullOrEmpty(tempChallengeUnlockTime) &&Global.challangeStartMonth!=0 && Global.challangeStartDate!=0 && Global.challangeStartYear!=0)
+        if (Global.cityIDForEnableChallenge != -1  && !string.IsNullOrEmpty(challengeUnlockTime) &&Global.challangeStartMonth!=0 && Global.challangeStartDate!=0 && Global.challangeStartYear!=0)
         {
-            startDateCarnivalAnnouncement = Convert.ToDateTime(tempChallengeUnlockTime).AddDays(-3);
-            endDateCarnivalAnnouncement = Convert.ToDateTime(tempChallengeUnlockTime);
+            startDateCarnivalAnnouncement = Convert.ToDateTime(challengeUnlockTime).AddDays(-3);
+            endDateCarnivalAnnouncement = Convert.ToDateTime(challengeUnlockTime);
             
 
             if (MenuSystem.CheckInternetConnection())
@@ -4044,7 +4044,7 @@ public class CitySelectionState : MenuState
                 remaingTime = endDateCarnivalAnnouncement - DateTime.Now;
             }
 
-            int hour = remaingTime.Hours + ((int)remaingTime.Days * 24);
+            int hour = remaingTime.Hours + (remaingTime.Days * 24);
             int min = remaingTime.Minutes;
             int sec = remaingTime.Seconds;
             string timeRemaining = string.Format("{0:00}:{1:00}:{2:00}", hour, min, sec);
