@@ -319,7 +319,7 @@ public class GoogleCloudSave : MonoBehaviour
 	bool IsCityDataSame()
 	{
 		Global.LoadCityDetails ();
-		bool isSomethingFromAnotherDevice = true;
+		bool isCityDataSame = true;
 		int cloudCitiesUnlocked = 0, localCitiesUnlocked = 0;
 		for(int i=0; i<Global.citiesUnlocked.Length; i++)
 		{
@@ -348,15 +348,15 @@ public class GoogleCloudSave : MonoBehaviour
 				
 				if(gameData.allGameData.city[k].unlockedLevels-Global.latestLevelUnlocked[k]!=0)
 				{
-					isSomethingFromAnotherDevice = false;
+					isCityDataSame = false;
 				}
 			}
 		}
 		else
 		{
-			isSomethingFromAnotherDevice = false;
+			isCityDataSame = false;
 		}
-		return isSomethingFromAnotherDevice;
+		return isCityDataSame;
 	}
 	
 	public void DisableResetSyncSuccessPopUp()
@@ -597,7 +597,7 @@ public class GoogleCloudSave : MonoBehaviour
 		try {
 
 			gameData.allGameData = bf.Deserialize(ms) as AllGameData;
-			string cloudAchievement = JsonUtility.ToJson(gameData.allGameData);
+			string cloudDataJson = JsonUtility.ToJson(gameData.allGameData);
 			
 		}
 		catch (Exception) {
@@ -1526,7 +1526,7 @@ public class GoogleCloudSave : MonoBehaviour
 				}
 			}
 			
-			if(Global.citiesUnlocked[1])
+			if(Global.citiesUnlocked[(int)CityID.Pizza_Street])
 			{
 				Global.IsCityUnlockOnBoardingDone = true;
 			}
