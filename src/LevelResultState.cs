@@ -323,8 +323,7 @@ public class LevelResultState : MenuState
                 }
                 else
                 {
-                    List<string> levels = new List<string>();
-                    levels = Global.levelAllStars[Global.cityID];
+                    List<string> levels = Global.levelAllStars[Global.cityID];
                     if (!levels.Contains(CitySelectionState.instance.cityStateID + "_" + GameManager.levelNumber))
                     {
                         levels.Add(CitySelectionState.instance.cityStateID + "_" + GameManager.levelNumber);
@@ -397,7 +396,7 @@ public class LevelResultState : MenuState
             // The rating prompt is shown once, only for Pasta Street, when the server enables it
             // and Pasta Street's latest unlocked level is exactly 5. The HUD is hidden while it is
             // shown.
-            if (Global.isRateEnabledFromServer && Global.cityID == (int)CityID.Pasta_Street && Global.latestLevelUnlocked[0] == 5)
+            if (Global.isRateEnabledFromServer && Global.cityID == (int)CityID.Pasta_Street && Global.latestLevelUnlocked[(int)CityID.Pasta_Street] == 5)
             {
                
                     menuHUD.SetActive(false);
@@ -1130,7 +1129,7 @@ public class LevelResultState : MenuState
 
         // When leaving from the pause menu, the level counts as an attempt. Stars already lit in
         // gameplay are counted for the event, and a challenge level reports zero.
-        if (MenuSystem.instance.CurrentStateID == StateID.PauseMenuState)//NH-61 ANALYTICS EVENT
+        if (MenuSystem.instance.CurrentStateID == StateID.PauseMenuState)//ANALYTICS EVENT
         {
            
             Global.gcSourced = GameManager.coinsCollected.ToString();

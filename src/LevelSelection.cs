@@ -215,8 +215,7 @@ public class LevelSelection : MenuState
 							Global.nextLevelNo[Global.cityID]  = i-tempIndex;
 							
 							//Setting the Glow
-							Vector2 tempPos = Vector2.zero;
-							tempPos = new Vector2(levelGlow.localPosition.x, levelGlow.localPosition.y);
+							Vector2 tempPos = new Vector2(levelGlow.localPosition.x, levelGlow.localPosition.y);
 							levelGlow.parent = levelButtons[i-tempIndex].transform.parent;
 							levelGlow.SetAsFirstSibling();
 							levelGlow.localPosition = tempPos;
@@ -249,8 +248,7 @@ public class LevelSelection : MenuState
 						Global.nextLevelNo[Global.cityID] = Global.currentLevelNo[Global.cityID] = 0;
 						if(!OnBoarding.instance.onBoardingPlaying){
 							//glow
-							Vector2 tempPos = Vector2.zero;
-							tempPos = new Vector2(levelGlow.localPosition.x, levelGlow.localPosition.y);
+							Vector2 tempPos = new Vector2(levelGlow.localPosition.x, levelGlow.localPosition.y);
 							levelGlow.parent = levelButtons[i-tempIndex].transform.parent;
 							levelGlow.SetAsFirstSibling();
 							levelGlow.localPosition = tempPos;
@@ -272,8 +270,7 @@ public class LevelSelection : MenuState
 					Global.currentLevelNo[Global.cityID] = Global.nextLevelNo[Global.cityID]-1;
 				}
 
-				Vector2 tempPos = Vector2.zero;//pos of the smoke effect
-				tempPos = new Vector2(smokeEffect.localPosition.x, smokeEffect.localPosition.y);
+				Vector2 tempPos = new Vector2(smokeEffect.localPosition.x, smokeEffect.localPosition.y);//pos of the smoke effect
 				smokeEffect.parent = levelDetails[Global.currentLevelNo[Global.cityID]].truckObj.transform;
 				smokeEffect.localPosition = tempPos;//becs smoke child of truck--> for containing spawned level
 				smokeEffect.gameObject.SetActive(true);
@@ -336,8 +333,7 @@ public class LevelSelection : MenuState
 							Global.challangeNextLevelNo [Global.cityID] = i - tempIndex;
 
 							//Setting the Glow
-							Vector2 tempPos = Vector2.zero;
-							tempPos = new Vector2 (levelGlow.localPosition.x, levelGlow.localPosition.y);
+							Vector2 tempPos = new Vector2 (levelGlow.localPosition.x, levelGlow.localPosition.y);
 							levelGlow.parent = levelButtonsChallenge [i - tempIndex].transform.parent;
 							levelGlow.SetAsFirstSibling ();
 							levelGlow.localPosition = tempPos;
@@ -366,8 +362,7 @@ public class LevelSelection : MenuState
 						Global.challangeNextLevelNo [Global.cityID] = Global.challangeCurrentLevelNo [Global.cityID] = 0;
 						if (!OnBoarding.instance.onBoardingPlaying) {
 						//glow
-							Vector2 tempPos = Vector2.zero;
-							tempPos = new Vector2 (levelGlow.localPosition.x, levelGlow.localPosition.y);
+							Vector2 tempPos = new Vector2 (levelGlow.localPosition.x, levelGlow.localPosition.y);
 							levelGlow.parent = levelButtonsChallenge [i - tempIndex].transform.parent;
 							levelGlow.SetAsFirstSibling ();
 							levelGlow.localPosition = tempPos;
@@ -386,8 +381,7 @@ public class LevelSelection : MenuState
 				Global.challangeCurrentLevelNo [Global.cityID] = Global.challangeNextLevelNo [Global.cityID] - 1;
 			}
 
-			Vector2 tempPos = Vector2.zero;//pos of the smoke effect
-			tempPos = new Vector2 (smokeEffect.localPosition.x, smokeEffect.localPosition.y);
+			Vector2 tempPos = new Vector2 (smokeEffect.localPosition.x, smokeEffect.localPosition.y);//pos of the smoke effect
 			smokeEffect.parent = challengeLevelDetails [Global.challangeCurrentLevelNo [Global.cityID]].truckObj.transform;
 			smokeEffect.localPosition = tempPos;//becs smoke child of truck--> for containing spawned level
 			smokeEffect.gameObject.SetActive (true);
@@ -428,8 +422,7 @@ public class LevelSelection : MenuState
 			
 		Global.currentLevelNo[Global.cityID] = Global.nextLevelNo[Global.cityID];		
 
-		Vector2 tempPos = Vector2.zero;
-		tempPos = new Vector2(levelDetails[Global.currentLevelNo[Global.cityID]].truckObj.transform.localPosition.x,
+		Vector2 tempPos = new Vector2(levelDetails[Global.currentLevelNo[Global.cityID]].truckObj.transform.localPosition.x,
 							  levelDetails[Global.currentLevelNo[Global.cityID]].truckObj.transform.localPosition.y+26);
 		teleportEffect.transform.parent = levelDetails[Global.nextLevelNo[Global.cityID]].truckObj.transform.parent;
 		teleportEffect.transform.localPosition = tempPos;
@@ -482,9 +475,7 @@ public class LevelSelection : MenuState
 			
 		Global.challangeCurrentLevelNo[Global.cityID] = Global.challangeNextLevelNo[Global.cityID];		
 
-		Vector2 tempPos = Vector2.zero;
-
-		tempPos = new Vector2(challengeLevelDetails[Global.challangeCurrentLevelNo[Global.cityID]].truckObj.transform.localPosition.x,
+		Vector2 tempPos = new Vector2(challengeLevelDetails[Global.challangeCurrentLevelNo[Global.cityID]].truckObj.transform.localPosition.x,
 							  challengeLevelDetails[Global.challangeCurrentLevelNo[Global.cityID]].truckObj.transform.localPosition.y+26);
 		teleportEffect.transform.parent = challengeLevelDetails[Global.challangeNextLevelNo[Global.cityID]].truckObj.transform.parent;
 		teleportEffect.transform.localPosition = tempPos;
@@ -820,29 +811,29 @@ public class LevelSelection : MenuState
 	{
 		for (int i = 0; i < CareerState.levelPlayerList.Length; i++) 
 		{
-			System.Collections.Generic.List<PlayerFbData> tempFriendDList = CareerState.levelPlayerList[i];
+			System.Collections.Generic.List<PlayerFbData> levelFriends = CareerState.levelPlayerList[i];
 			textID.Clear ();
-			for (int j = 0; j < tempFriendDList.Count && j < maxFriendsToBeShownPerCity; j++) 
+			for (int j = 0; j < levelFriends.Count && j < maxFriendsToBeShownPerCity; j++) 
 			{
 				string tempName = string.Empty;
 				int index=i*maxFriendsToBeShownPerCity+j;
-				if(tempFriendDList.Count<=maxFriendsToBeShownPerCity)
+				if(levelFriends.Count<=maxFriendsToBeShownPerCity)
 				{
-					tempName = tempFriendDList [j].firstName + " " + tempFriendDList [j].lastName;
+					tempName = levelFriends [j].firstName + " " + levelFriends [j].lastName;
 					if(tempName.Length>11)
 						tempName = tempName.Substring(0,7) + "...";
 					fbFriendUI.name[index].text = tempName;
-					StartCoroutine (ConverUrlToTexture (tempFriendDList[j].profilePicUrl, index, tempFriendDList[j].levelReached, j, tempName));
+					StartCoroutine (ConverUrlToTexture (levelFriends[j].profilePicUrl, index, levelFriends[j].levelReached, j, tempName));
 					
 				}
 				else
 				{
-					int  randomInt = GetRandomNo(0, tempFriendDList.Count);
-					tempName = tempFriendDList [randomInt].firstName + " " + tempFriendDList [randomInt].lastName;
+					int  randomInt = GetRandomNo(0, levelFriends.Count);
+					tempName = levelFriends [randomInt].firstName + " " + levelFriends [randomInt].lastName;
 					if(tempName.Length > 11)
 						tempName = tempName.Substring(0, 7) + "...";
 					
-					StartCoroutine (ConverUrlToTexture (tempFriendDList [randomInt].profilePicUrl, index, tempFriendDList[randomInt].levelReached,j, tempName));
+					StartCoroutine (ConverUrlToTexture (levelFriends [randomInt].profilePicUrl, index, levelFriends[randomInt].levelReached,j, tempName));
 				}
 			}
 		}
@@ -987,8 +978,8 @@ public class LevelSelection : MenuState
 	public void SetItemUnlockUI(int cityID)
 	{
 		int noOfLevelCompleted = 0;
-		int index1 = Global.cityID * Global.totalLevelsPerCity [Global.cityID];
-		for (int i = index1; i < index1 + Global.totalLevelsPerCity [Global.cityID]; i++)   {
+		int cityStartLevel = Global.cityID * Global.totalLevelsPerCity [Global.cityID];
+		for (int i = cityStartLevel; i < cityStartLevel + Global.totalLevelsPerCity [Global.cityID]; i++)   {
 			switch (Global.starsAchievedPerLevel [i]) {
 			case 3:
 			case 2:
@@ -997,18 +988,18 @@ public class LevelSelection : MenuState
 				break;
 			}
 		}
-		int[] index = new int[6];
+		int[] itemUnlockLevels = new int[6];
 		switch (cityID) {
 		case 0:
-			index = new int[] { 4,8,11,12,18,22 };
+			itemUnlockLevels = new int[] { 4,8,11,12,18,22 };
 			itemUnlockDetails.itemUnlockImage[0].GetComponent<RectTransform>().localScale = new Vector3(1f, 1.4f, 1f);
 			itemUnlockDetails.itemUnlockImage[0].GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 0);
 			break;
 		case 1:
-			index = new int[] { 5,9,13,15,20,23 };
+			itemUnlockLevels = new int[] { 5,9,13,15,20,23 };
 			break;
 		case 2:
-			index = new int[] { 6,9,16,22,23,25 };
+			itemUnlockLevels = new int[] { 6,9,16,22,23,25 };
 			for (int j=0; j<itemUnlockDetails.itemSpritesName.Length; j++) {
 				if (Game.spriteDict [Global.cityID].ContainsKey (itemUnlockDetails.itemSpritesName [j])) {
 					if (j == 0){
@@ -1021,7 +1012,7 @@ public class LevelSelection : MenuState
 			}
 			break;
 		case 3:
-			index = new int[] { 4,7,12,18,24,25,29 };
+			itemUnlockLevels = new int[] { 4,7,12,18,24,25,29 };
 			for (int j=0; j<itemUnlockDetails.itemSpritesName.Length; j++) {
 				if (Game.spriteDict [Global.cityID].ContainsKey (itemUnlockDetails.itemSpritesName [j])) {
 					if (j == 0){
@@ -1037,7 +1028,7 @@ public class LevelSelection : MenuState
 			}
 			break;
 		case 4:
-			index = new int[] { 4, 7, 11, 16, 21, 37 };
+			itemUnlockLevels = new int[] { 4, 7, 11, 16, 21, 37 };
 			for (int j=0; j<itemUnlockDetails.itemSpritesName.Length; j++) {
 				if (Game.spriteDict [Global.cityID].ContainsKey (itemUnlockDetails.itemSpritesName [j])) {
 					if (j == 0){
@@ -1049,7 +1040,7 @@ public class LevelSelection : MenuState
 			}
 			break;
 		case 5:
-			index = new int[] { 5, 7, 17,26 };
+			itemUnlockLevels = new int[] { 5, 7, 17,26 };
 			for (int j=0; j<itemUnlockDetails.itemSpritesName.Length; j++) {
 				if (Game.spriteDict [Global.cityID].ContainsKey (itemUnlockDetails.itemSpritesName [j])) {
 					itemUnlockDetails.itemSprites [j] = Game.spriteDict [Global.cityID] [itemUnlockDetails.itemSpritesName [j]];
@@ -1057,7 +1048,7 @@ public class LevelSelection : MenuState
 			}
 			break;
 		case 6:
-			index = new int[] { 3, 5, 7, 9, 11, 15, 17, 20, 22, 27, 30 };
+			itemUnlockLevels = new int[] { 3, 5, 7, 9, 11, 15, 17, 20, 22, 27, 30 };
 			for (int j=0; j<itemUnlockDetails.itemSpritesName.Length; j++) {
 				if (j == 0){
 					itemUnlockDetails.itemUnlockImage [0].transform.localScale = new Vector3(1f, 1f, 1f);
@@ -1073,10 +1064,10 @@ public class LevelSelection : MenuState
 
 
 
-		for (int i = 0; i < index.Length; i++) {			
-			if (noOfLevelCompleted + 1 < index [i]) {
+		for (int i = 0; i < itemUnlockLevels.Length; i++) {			
+			if (noOfLevelCompleted + 1 < itemUnlockLevels [i]) {
 				itemUnlockDetails.itemUnlockParent [i].gameObject.SetActive (true);
-				itemUnlockDetails.itemUnlockParent [i].SetParent (levelButtons [index [i] - 1].transform);
+				itemUnlockDetails.itemUnlockParent [i].SetParent (levelButtons [itemUnlockLevels [i] - 1].transform);
 				itemUnlockDetails.itemUnlockParent [i].localPosition = new Vector3 (40, 50, itemUnlockDetails.itemUnlockParent [i].localPosition.z);
 
 				itemUnlockDetails.itemUnlockImage [i].sprite = itemUnlockDetails.itemSprites [i];
@@ -1090,13 +1081,13 @@ public class LevelSelection : MenuState
 			img.sprite = autoCookerCallOutImg;
 
 			if (Global.IsSpecialItem_2_Unlocked != 0) {
-				itemUnlockDetails.itemUnlockParent [index.Length - 1].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 1].gameObject.SetActive (false);
 			}
 		}
 		if (cityID == 1)
 		{
 			if (Global.ChocolateTruffleUnlocked != 0) {
-				itemUnlockDetails.itemUnlockParent [index.Length - 3].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 3].gameObject.SetActive (false);
 			}
 		}
 		if (cityID == 2) {
@@ -1105,28 +1096,28 @@ public class LevelSelection : MenuState
 
 			if (Global.ChurrosUnlocked != 0) {
 				
-				itemUnlockDetails.itemUnlockParent [index.Length - 1].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 1].gameObject.SetActive (false);
 			}
 		}
 		if (cityID == 3) {
 			if ( Global.DonutUnlocked != 0) {
-				itemUnlockDetails.itemUnlockParent [index.Length - 2].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 2].gameObject.SetActive (false);
 			}
 		}
 
 		if (cityID == 4) {
 			if (Global.CookiesUnlocked != 0) {
-				itemUnlockDetails.itemUnlockParent [index.Length - 1].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 1].gameObject.SetActive (false);
 			}
 		}
 		if (cityID == 5) {
 			if (Global.AsianPuddingUnlocked != 0) {
-				itemUnlockDetails.itemUnlockParent [index.Length - 1].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 1].gameObject.SetActive (false);
 			}
 		}
 		if (cityID == 6) {
 			if (Global.BBQKeyLimePieUnlock != 0) {
-				itemUnlockDetails.itemUnlockParent [index.Length - 1].gameObject.SetActive (false);
+				itemUnlockDetails.itemUnlockParent [itemUnlockLevels.Length - 1].gameObject.SetActive (false);
 			}
 		}
 		SetUnlockImagePosition ();
@@ -1276,7 +1267,7 @@ public class LevelSelection : MenuState
 		try {
 		if (Global.isChallangeCompleted [Global.cityIDForEnableChallenge] && !Global.isChallangeRewardClaimed [Global.cityIDForEnableChallenge]) {
 			Global.levelGamedata = null;
-			//Task Analytics
+			//Analytics
 			AnalyticsManager.instance.SendAnalyticsEvent(AnalyticsManager.AnalyticsEventName.challenge_completed);
 			Global.isChallengeEnabled [Global.cityIDForEnableChallenge] = false;
 			Global.isChallangeUnlocked [Global.cityIDForEnableChallenge] = false;
