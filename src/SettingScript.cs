@@ -290,77 +290,76 @@ public class SettingScript : MonoBehaviour
 				string text = textAsset.text;
 				// Keeps only the digits of the device identifier and splits them into 8-digit
 				// chunks with a '|' after each full chunk. Each insert shifts later positions by
-				// one, hence num * (i + 1) + i. Example: 20 digits give num2 = 2, with separators
-				// at 8 and 17, so the chunks are 8, 8 and 4 digits long.
-				string text2 = new string(SystemInfo.deviceUniqueIdentifier.ToCharArray().Where(char.IsDigit).ToArray());
-				int num = 8;
-				int num2 = text2.Length / num;
-				for (int i = 0; i < num2; i++)
+				// one, hence chunkLength * (i + 1) + i. Example: 20 digits give chunkCount = 2,
+				// with separators at 8 and 17, so the chunks are 8, 8 and 4 digits long.
+				string deviceDigits = new string(SystemInfo.deviceUniqueIdentifier.ToCharArray().Where(char.IsDigit).ToArray());
+				int chunkLength = 8;
+				int chunkCount = deviceDigits.Length / chunkLength;
+				for (int i = 0; i < chunkCount; i++)
 				{
-					int num3 = num * (i + 1) + i;
+					int separatorIndex = chunkLength * (i + 1) + i;
 					// When the digit count is an exact multiple of 8, the last computed position
 					// equals the string length and is skipped. Example: with 16 digits the first
 					// insert makes the length 17, and position 17 is not below 17, so no empty
 					// trailing chunk is produced.
-					if (num3 < text2.Length)
+					if (separatorIndex < deviceDigits.Length)
 					{
-						text2 = text2.Insert(num3, "|");
+						deviceDigits = deviceDigits.Insert(separatorIndex, "|");
 					}
 				}
-				string[] array = text2.Split('|');
+				string[] chunks = deviceDigits.Split('|');
 				// Only the first four chunks are stored; any further chunks are parsed but dropped
 				// by the switch.
-				for (int j = 0; j < array.Length; j++)
+				for (int j = 0; j < chunks.Length; j++)
 				{
 					// Each chunk passes through a double, so leading zeros are not kept. For
 					// example, "00123456" becomes 123456 in the joined identifier.
-					double num4 = double.Parse(array[j]);
+					double chunkValue = double.Parse(chunks[j]);
 					switch (j)
 					{
 					case 0:
-						Global.udidForAmazonaPart1 = num4;
+						Global.udidForAmazonaPart1 = chunkValue;
 						break;
 					case 1:
-						Global.udidForAmazonaPart2 = num4;
+						Global.udidForAmazonaPart2 = chunkValue;
 						break;
 					case 2:
-						Global.udidForAmazonaPart3 = num4;
+						Global.udidForAmazonaPart3 = chunkValue;
 						break;
 					case 3:
-						Global.udidForAmazonaPart4 = num4;
+						Global.udidForAmazonaPart4 = chunkValue;
 						break;
 					}
 				}
-				string empty = string.Empty;
 				// The identifier put in the mail is rebuilt from the four stored Global parts, not
-				// from text2. Parts not set by this run keep whatever value Global already held.
-				empty = Global.udidForAmazonaPart1.ToString() + Global.udidForAmazonaPart2.ToString() + Global.udidForAmazonaPart3.ToString() + Global.udidForAmazonaPart4.ToString();
+				// from deviceDigits. Parts not set by this run keep whatever value Global already held.
+				string udid = Global.udidForAmazonaPart1.ToString() + Global.udidForAmazonaPart2.ToString() + Global.udidForAmazonaPart3.ToString() + Global.udidForAmazonaPart4.ToString();
 				// Each placeholder token in the MailText resource is replaced by plain text
 				// substitution. A token missing from the resource is simply left out of the mail.
 				text = text.Replace("ReplaceTime", DateTime.Now.ToString());
 				text = text.Replace("ReplaceGameVersion", ServerDataHandler.instance.buildVersionNumber.ToString());
 				text = text.Replace("ReplacePlatform", string.Empty + SystemInfo.operatingSystem);
 				text = text.Replace("ReplaceDevice", string.Empty + SystemInfo.deviceModel);
-				text = text.Replace("ReplaceUIID", string.Empty + empty);
+				text = text.Replace("ReplaceUIID", string.Empty + udid);
 				text = text.Replace("ReplaceFBID", string.Empty + FacebookManager.userId);
 				text = text.Replace("ReplaceGoogleID", string.Empty + Social.localUser.id);
 				text = text.Replace("ReplaceFCMRegisterationID", string.Empty + FirebaseAnalyticsEvents.FirebaseToken);
 				text = text.Replace("ReplaceOSVersion", string.Empty + SystemInfo.operatingSystem);
-				Debug.Log("clintID :" + empty);
+				Debug.Log("clintID :" + udid);
 				// Session data is saved before the optimal time is calculated, so the calculation
 				// works on the saved state.
 				SessionHandler.instance.SaveSessionData();
-				double num9 = (double)SessionHandler.instance.CalculateOptimalTime(DateTime.Now.AddDays(1.0));
+				double optimalDelaySeconds = (double)SessionHandler.instance.CalculateOptimalTime(DateTime.Now.AddDays(1.0));
 				DateTime now = DateTime.Now;
-				DateTime dateTime = now.AddSeconds(num9);
+				DateTime optimalTime = now.AddSeconds(optimalDelaySeconds);
 				TimeSpan utcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
 				double totalSeconds = utcOffset.TotalSeconds;
-				// timeSpan is dateTime minus a later DateTime.Now, so totalSeconds2 is num9 less
-				// the few ticks that passed in between. The printed time is therefore about now
-				// plus num9 seconds.
-				TimeSpan timeSpan = dateTime - DateTime.Now;
-				double totalSeconds2 = timeSpan.TotalSeconds;
-				text = text.Replace("ReplaceOptimalTime", string.Empty + Convert.ToString(DateTime.Now.AddSeconds(totalSeconds2)));
+				// timeSpan is optimalTime minus a later DateTime.Now, so secondsUntilOptimal is
+				// optimalDelaySeconds less the few ticks that passed in between. The printed time
+				// is therefore about now plus optimalDelaySeconds seconds.
+				TimeSpan timeSpan = optimalTime - DateTime.Now;
+				double secondsUntilOptimal = timeSpan.TotalSeconds;
+				text = text.Replace("ReplaceOptimalTime", string.Empty + Convert.ToString(DateTime.Now.AddSeconds(secondsUntilOptimal)));
 				string escapedString = WWW.EscapeURL(sendMailTo);
 				Application.OpenURL("mailto:" + escapedString + "?subject=" + WWW.EscapeURL(mailSubject).Replace("+", "%20") + "&body=" + WWW.EscapeURL(text).Replace("+", "%20"));
 				break;
@@ -520,9 +519,9 @@ public class SettingScript : MonoBehaviour
 		Global.customersComingOrederInAsianStreat = 0;
 		Global.isCollectTipFromEveryCustomerInAsian = false;
 		// Starts at 1, so the first city always stays unlocked.
-		for (int j = 1; j < Global.citiesUnlocked.Length; j++)
+		for (int i = 1; i < Global.citiesUnlocked.Length; i++)
 		{
-			Global.citiesUnlocked[j] = false;
+			Global.citiesUnlocked[i] = false;
 		}
 		Global.isCollectTipFromEveryCustomerInBBQ = false;
 		Global.noOfLevelsClearedWithoutLosingCustomerConsecutivelyBBQ = 0;
@@ -545,99 +544,99 @@ public class SettingScript : MonoBehaviour
 		CitySelectionState.isChallengeOverPopUpShown = false;
 		MenuSystem.instance.changeState(StateID.MainMenuState, false);
 		SoundManager.instance.StopBGSound();
-		for (int k = 0; k < UpgradeManager.ingredientUpgradeLevel.Length; k++)
+		for (int i = 0; i < UpgradeManager.ingredientUpgradeLevel.Length; i++)
 		{
-			UpgradeManager.ingredientUpgradeLevel[k] = 0;
+			UpgradeManager.ingredientUpgradeLevel[i] = 0;
 		}
-		for (int l = 0; l < UpgradeManager.applianceUpgradeLevel.Length; l++)
+		for (int i = 0; i < UpgradeManager.applianceUpgradeLevel.Length; i++)
 		{
-			UpgradeManager.applianceUpgradeLevel[l] = 0;
+			UpgradeManager.applianceUpgradeLevel[i] = 0;
 		}
-		for (int m = 0; m < UpgradeManager.productUpgradeLevel.Length; m++)
+		for (int i = 0; i < UpgradeManager.productUpgradeLevel.Length; i++)
 		{
-			UpgradeManager.productUpgradeLevel[m] = 0;
+			UpgradeManager.productUpgradeLevel[i] = 0;
 		}
-		// Runs over every city but the last and stops once n passes totalCitiesImplemented. Each
+		// Runs over every city but the last and stops once city passes totalCitiesImplemented. Each
 		// city has 10 appliance, ingredient and product slots in the 2D arrays.
-		for (int n = 0; n < Global.totalNumberOfCities - 1; n++)
+		for (int city = 0; city < Global.totalNumberOfCities - 1; city++)
 		{
-			if (n > Global.totalCitiesImplemented)
+			if (city > Global.totalCitiesImplemented)
 			{
 				break;
 			}
-			for (int num = 0; num < 10; num++)
+			for (int i = 0; i < 10; i++)
 			{
-				UpgradeManager.newCitiesApplianceUpgradeLevel[n, num] = 0;
+				UpgradeManager.newCitiesApplianceUpgradeLevel[city, i] = 0;
 			}
-			for (int num2 = 0; num2 < 10; num2++)
+			for (int i = 0; i < 10; i++)
 			{
-				UpgradeManager.newCitiesIngredientUpgradeLevel[n, num2] = 0;
+				UpgradeManager.newCitiesIngredientUpgradeLevel[city, i] = 0;
 			}
-			for (int num3 = 0; num3 < 10; num3++)
+			for (int i = 0; i < 10; i++)
 			{
-				UpgradeManager.newCitiesProductUpgradeLevel[n, num3] = 0;
+				UpgradeManager.newCitiesProductUpgradeLevel[city, i] = 0;
 			}
-			for (int num4 = 0; num4 < UpgradeManager.applianceUpgradePerCity[n].applianceUpgrade.Length; num4++)
+			for (int i = 0; i < UpgradeManager.applianceUpgradePerCity[city].applianceUpgrade.Length; i++)
 			{
-				UpgradeManager.applianceUpgradePerCity[n].applianceUpgrade[num4].upgradeLevel = 0;
+				UpgradeManager.applianceUpgradePerCity[city].applianceUpgrade[i].upgradeLevel = 0;
 			}
-			for (int num5 = 0; num5 < UpgradeManager.productUpgradePerCity[n].productUpgrade.Length; num5++)
+			for (int i = 0; i < UpgradeManager.productUpgradePerCity[city].productUpgrade.Length; i++)
 			{
-				UpgradeManager.productUpgradePerCity[n].productUpgrade[num5].upgradeLevel = 0;
+				UpgradeManager.productUpgradePerCity[city].productUpgrade[i].upgradeLevel = 0;
 			}
-			for (int num6 = 0; num6 < UpgradeManager.ingredientUpgardePerCity[n].ingredientUpgrade.Length; num6++)
+			for (int i = 0; i < UpgradeManager.ingredientUpgardePerCity[city].ingredientUpgrade.Length; i++)
 			{
-				UpgradeManager.ingredientUpgardePerCity[n].ingredientUpgrade[num6].upgradeLevel = 0;
+				UpgradeManager.ingredientUpgardePerCity[city].ingredientUpgrade[i].upgradeLevel = 0;
 			}
-			for (int num7 = 0; num7 < UpgradeManager.exteriorUpgradePerCity[n].interiorUpgrade.Length; num7++)
+			for (int i = 0; i < UpgradeManager.exteriorUpgradePerCity[city].interiorUpgrade.Length; i++)
 			{
-				UpgradeManager.exteriorUpgradePerCity[n].interiorUpgrade[num7].upgradeLevel = 0;
-				UpgradeManager.exteriorUpgradePerCity[n].interiorUpgrade[num7].timeProgress = 0f;
-				UpgradeManager.exteriorUpgradePerCity[n].interiorUpgrade[num7].isUpgradeStarted = false;
-				UpgradeManager.exteriorUpgradePerCity[n].interiorUpgrade[num7].startDate = string.Empty;
-				UpgradeManager.exteriorUpgradePerCity[n].interiorUpgrade[num7].timeRemaining = string.Empty;
+				UpgradeManager.exteriorUpgradePerCity[city].interiorUpgrade[i].upgradeLevel = 0;
+				UpgradeManager.exteriorUpgradePerCity[city].interiorUpgrade[i].timeProgress = 0f;
+				UpgradeManager.exteriorUpgradePerCity[city].interiorUpgrade[i].isUpgradeStarted = false;
+				UpgradeManager.exteriorUpgradePerCity[city].interiorUpgrade[i].startDate = string.Empty;
+				UpgradeManager.exteriorUpgradePerCity[city].interiorUpgrade[i].timeRemaining = string.Empty;
 			}
 		}
-		for (int num8 = 0; num8 < MissionSystemManager.missionSet1.Length; num8++)
+		for (int i = 0; i < MissionSystemManager.missionSet1.Length; i++)
 		{
-			MissionSystemManager.missionSet1[num8].isUnlocked = false;
-			MissionSystemManager.missionSet1[num8].isClaimed = false;
-			MissionSystemManager.missionSet1[num8].currentProgress = 0;
+			MissionSystemManager.missionSet1[i].isUnlocked = false;
+			MissionSystemManager.missionSet1[i].isClaimed = false;
+			MissionSystemManager.missionSet1[i].currentProgress = 0;
 		}
-		for (int num9 = 0; num9 < MissionSystemManager.missionSet2.Length; num9++)
+		for (int i = 0; i < MissionSystemManager.missionSet2.Length; i++)
 		{
-			MissionSystemManager.missionSet2[num9].isUnlocked = false;
-			MissionSystemManager.missionSet2[num9].isClaimed = false;
-			MissionSystemManager.missionSet2[num9].currentProgress = 0;
+			MissionSystemManager.missionSet2[i].isUnlocked = false;
+			MissionSystemManager.missionSet2[i].isClaimed = false;
+			MissionSystemManager.missionSet2[i].currentProgress = 0;
 		}
-		for (int num10 = 0; num10 < MissionSystemManager.missionSet3.Length; num10++)
+		for (int i = 0; i < MissionSystemManager.missionSet3.Length; i++)
 		{
-			MissionSystemManager.missionSet3[num10].isUnlocked = false;
-			MissionSystemManager.missionSet3[num10].isClaimed = false;
-			MissionSystemManager.missionSet3[num10].currentProgress = 0;
+			MissionSystemManager.missionSet3[i].isUnlocked = false;
+			MissionSystemManager.missionSet3[i].isClaimed = false;
+			MissionSystemManager.missionSet3[i].currentProgress = 0;
 		}
-		for (int num11 = 0; num11 < MissionSystemManager.missionSet4.Length; num11++)
+		for (int i = 0; i < MissionSystemManager.missionSet4.Length; i++)
 		{
-			MissionSystemManager.missionSet4[num11].isUnlocked = false;
-			MissionSystemManager.missionSet4[num11].isClaimed = false;
-			MissionSystemManager.missionSet4[num11].currentProgress = 0;
+			MissionSystemManager.missionSet4[i].isUnlocked = false;
+			MissionSystemManager.missionSet4[i].isClaimed = false;
+			MissionSystemManager.missionSet4[i].currentProgress = 0;
 		}
-		for (int num12 = 0; num12 < MissionSystemManager.missionSet5.Length; num12++)
+		for (int i = 0; i < MissionSystemManager.missionSet5.Length; i++)
 		{
-			MissionSystemManager.missionSet5[num12].isUnlocked = false;
-			MissionSystemManager.missionSet5[num12].isClaimed = false;
-			MissionSystemManager.missionSet5[num12].currentProgress = 0;
+			MissionSystemManager.missionSet5[i].isUnlocked = false;
+			MissionSystemManager.missionSet5[i].isClaimed = false;
+			MissionSystemManager.missionSet5[i].currentProgress = 0;
 		}
-		for (int num13 = 0; num13 < MissionSystemManager.missionSet6.Length; num13++)
+		for (int i = 0; i < MissionSystemManager.missionSet6.Length; i++)
 		{
-			MissionSystemManager.missionSet6[num13].isUnlocked = false;
-			MissionSystemManager.missionSet6[num13].isClaimed = false;
-			MissionSystemManager.missionSet6[num13].currentProgress = 0;
+			MissionSystemManager.missionSet6[i].isUnlocked = false;
+			MissionSystemManager.missionSet6[i].isClaimed = false;
+			MissionSystemManager.missionSet6[i].currentProgress = 0;
 		}
 		// Every city restarts at level 1, not 0.
-		for (int num14 = 0; num14 < Global.latestLevelUnlocked.Length; num14++)
+		for (int i = 0; i < Global.latestLevelUnlocked.Length; i++)
 		{
-			Global.latestLevelUnlocked[num14] = 1;
+			Global.latestLevelUnlocked[i] = 1;
 		}
 		// Upgrade levels are saved after all the resets above, so the stored values are the zeroed
 		// ones.
@@ -663,9 +662,9 @@ public class SettingScript : MonoBehaviour
 		DailyRewardSystem.firstLaunchDate = DateTime.Now;
 		// Segment data is copied back from seg_temp_container; both arrays are expected to be the
 		// same length.
-		for (int num15 = 0; num15 < Global.seg_container.Length; num15++)
+		for (int i = 0; i < Global.seg_container.Length; i++)
 		{
-			Global.seg_container[num15] = Global.seg_temp_container[num15];
+			Global.seg_container[i] = Global.seg_temp_container[i];
 		}
 		print("here");
 		// Reloading the main menu scene rebuilds every object from the reset statics and the empty
@@ -719,9 +718,9 @@ public class SettingScript : MonoBehaviour
 		languageSelectPopup.SetActive(true);
 		settingCloseButton.SetActive(false);
 		string text = "English";
-		int num = (int)SettingScript.languageSelected;
+		int languageIndex = (int)SettingScript.languageSelected;
 		SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP);
-		switch (num)
+		switch (languageIndex)
 		{
 		case 0:
 			Localization.language = "English";
@@ -885,7 +884,7 @@ public class SettingScript : MonoBehaviour
 		notificationManager.SetNotifications();
 		// The offer text exists only when a PitchSystem is loaded, so both the instance and its
 		// text are checked.
-		if ((UnityEngine.Object)PitchSystem.instance != (UnityEngine.Object)null && (UnityEngine.Object)PitchSystem.instance.bestoffertext != (UnityEngine.Object)null)
+		if (PitchSystem.instance != null && PitchSystem.instance.bestoffertext != null)
 		{
 			PitchSystem.instance.bestoffertext.text = Localization.Get("bestValue");
 		}
