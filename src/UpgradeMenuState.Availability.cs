@@ -12,7 +12,7 @@ public partial class UpgradeMenuState : MenuState
 		ingredientUpgradeDetails [0].upgradeDetailsForIngredients [ingredientID].itemInfo.SetActive (availability);
 		// City 6 also toggles the image's parent for ingredients 1, 2 and 8, so their frame hides
 		// together with the image.
-		if (Global.cityID == 6) {
+		if (Global.cityID == (int)CityID.BBQ_Street) {
 			if (ingredientID == 1 || ingredientID == 8 || ingredientID == 2) {
 				ingredientUpgradeDetails [0].upgradeDetailsForIngredients [ingredientID].itemImage.transform.parent.gameObject.SetActive (availability);
 			} else {

@@ -4,7 +4,7 @@ public partial class UpgradeMenuState : MenuState
 		{
 				// In city 1 the button that sends slot 5 maps to the item stored at slot 2, so
 				// both the data lookup and the UI row below use 2.
-				if (Global.cityID == 1 && id == 5) {
+				if (Global.cityID == (int)CityID.Pizza_Street && id == 5) {
 						id = 2;
 				}
 				this.isUpgradeProductOrIngredient = true;
@@ -15,11 +15,11 @@ public partial class UpgradeMenuState : MenuState
 				// Costs and XP for the next purchase are read at upgradeLevel + 1. Index 0 holds
 				// the unlock price (see UnlockSpecialItems), so an item at its last level has no
 				// next entry and this lookup would index past the array.
-				int num = productUpgrade.upgradeCostCoins [upgradeLevel + 1];
-				int num2 = productUpgrade.upgradeCostGolds [upgradeLevel + 1];
+				int coinCost = productUpgrade.upgradeCostCoins [upgradeLevel + 1];
+				int gemCost = productUpgrade.upgradeCostGolds [upgradeLevel + 1];
 				// Coins are checked before gems, so when both are short only the coins popup
 				// shows. storeID 0 points the store at coins and 1 at gems.
-				if (GameManager.TC < num) {
+				if (GameManager.TC < coinCost) {
 						MainMenuState.instance.DisplayTextPopUp (true, Localization.Get ("notEnoughCoins"), true, 0);
 						this.storeOkButton.SetActive (true);
 						CitySelectionState.instance.storeID = 0;
@@ -27,7 +27,7 @@ public partial class UpgradeMenuState : MenuState
 						// product name followed by an underscore.
 						Global.ctaSource = productUpgrade.productName + "_";
 						SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP_DISABLE);
-				} else if (GameManager.TG < num2) {
+				} else if (GameManager.TG < gemCost) {
 						MainMenuState.instance.DisplayTextPopUp (true, Localization.Get ("notEnoughGems"), true, 0);
 						this.storeOkButton.SetActive (true);
 						CitySelectionState.instance.storeID = 1;
@@ -36,17 +36,17 @@ public partial class UpgradeMenuState : MenuState
 				} else {
 						// Both currencies are deducted only after both checks pass, so a failed
 						// purchase never charges partially.
-						GameManager.TC -= num;
-						GameManager.TG -= num2;
+						GameManager.TC -= coinCost;
+						GameManager.TG -= gemCost;
 						// The mission reads upgradeCostForMission, so that value must be set
 						// before CheckMissionSet2 runs. Only city 1 reports upgrade purchases to
 						// this mission.
-						if (Global.cityID == 1) {
-								Global.upgradeCostForMission = num;
+						if (Global.cityID == (int)CityID.Pizza_Street) {
+								Global.upgradeCostForMission = coinCost;
 								MissionSystemManager.instance.CheckMissionSet2 (Mission2Ids.purchaseAnUpgradeWorthAtLeast4000Coins);
 						}
-						Global.totalCoinsSpent += num;
-						Global.totalGemsSpent += num2;
+						Global.totalCoinsSpent += coinCost;
+						Global.totalGemsSpent += gemCost;
 						this.CheckAchievement ();
 						// XP is added before CalculatePlayerExperience so the level-up flag
 						// checked further down reflects this purchase.
@@ -177,38 +177,38 @@ public partial class UpgradeMenuState : MenuState
 				// onboarding off, every slot is allowed.
 				if (id == 2 && OnBoarding.instance.onBoardingPlaying || !OnBoarding.instance.onBoardingPlaying) {
 						// In city 1 the button that sends slot 6 maps to appliance slot 0.
-						if (Global.cityID == 1 && id == 6) {
+						if (Global.cityID == (int)CityID.Pizza_Street && id == 6) {
 								id = 0;
 						}
 						this.isUpgradeAppliance = true;
 						ApplianceUpgrade applianceUpgrade = UpgradeManager.applianceUpgradePerCity [Global.cityID].applianceUpgrade [id];
 						int upgradeLevel = applianceUpgrade.upgradeLevel;
-						int num = applianceUpgrade.upgradeCostCoins [upgradeLevel + 1];
-						int num2 = applianceUpgrade.upgradeCostGolds [upgradeLevel + 1];
-						if (GameManager.TC < num) {
+						int coinCost = applianceUpgrade.upgradeCostCoins [upgradeLevel + 1];
+						int gemCost = applianceUpgrade.upgradeCostGolds [upgradeLevel + 1];
+						if (GameManager.TC < coinCost) {
 								MainMenuState.instance.DisplayTextPopUp (true, Localization.Get ("notEnoughCoins"), true, 0);
 								this.storeOkButton.SetActive (true);
 								CitySelectionState.instance.storeID = 0;
 								Global.ctaSource = applianceUpgrade.applianceName + "_";
 								SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP_DISABLE);
-						} else if (GameManager.TG < num2) {
+						} else if (GameManager.TG < gemCost) {
 								MainMenuState.instance.DisplayTextPopUp (true, Localization.Get ("notEnoughGems"), true, 0);
 								this.storeOkButton.SetActive (true);
 								CitySelectionState.instance.storeID = 1;
 								Global.ctaSource = applianceUpgrade.applianceName + "_";
 								SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP_DISABLE);
 						} else {
-								GameManager.TC -= num;
-								GameManager.TG -= num2;
+								GameManager.TC -= coinCost;
+								GameManager.TG -= gemCost;
 								// Unlike the product path, the treasury display is refreshed right
 								// after the deduction.
 								MainMenuState.instance.UpdateTreasury ();
-								if (Global.cityID == 1) {
-										Global.upgradeCostForMission = num;
+								if (Global.cityID == (int)CityID.Pizza_Street) {
+										Global.upgradeCostForMission = coinCost;
 										MissionSystemManager.instance.CheckMissionSet2 (Mission2Ids.purchaseAnUpgradeWorthAtLeast4000Coins);
 								}
-								Global.totalCoinsSpent += num;
-								Global.totalGemsSpent += num2;
+								Global.totalCoinsSpent += coinCost;
+								Global.totalGemsSpent += gemCost;
 								this.CheckAchievement ();
 								Global.totalXPEarned += applianceUpgrade.xpRewarded [upgradeLevel + 1];
 								PlayerExperience.PX += applianceUpgrade.xpRewarded [upgradeLevel + 1];
@@ -292,26 +292,26 @@ public partial class UpgradeMenuState : MenuState
 		{						
 				UnityEngine.Debug.Log ("CID:" + Global.cityID);
 				// This uses the same city 1 slot remap as OnProductsBuyClick.
-				if (Global.cityID == 1 && itemIndex == 5) {
+				if (Global.cityID == (int)CityID.Pizza_Street && itemIndex == 5) {
 						itemIndex = 2;
 				}
 				ProductUpgrade productUpgrade = UpgradeManager.productUpgradePerCity [Global.cityID].productUpgrade [itemIndex];
 				// City 6 always unlocks the item at slot 0, whatever index is passed.
-				if (Global.cityID == 6) {
+				if (Global.cityID == (int)CityID.BBQ_Street) {
 					productUpgrade = UpgradeManager.productUpgradePerCity [Global.cityID].productUpgrade [0];
 				}
-				int num = productUpgrade.upgradeCostGolds [0];
+				int gemCost = productUpgrade.upgradeCostGolds [0];
 				// This log reads indices 0 to 2, so every unlockable item needs at least three gem
 				// cost entries.
-				UnityEngine.Debug.Log ("goldCost " + num + " [0] " + productUpgrade.upgradeCostGolds [0] + " [1] " + productUpgrade.upgradeCostGolds [1] + " [2] " + productUpgrade.upgradeCostGolds [2]);
-				if (GameManager.TG < num) {
+				UnityEngine.Debug.Log ("goldCost " + gemCost + " [0] " + productUpgrade.upgradeCostGolds [0] + " [1] " + productUpgrade.upgradeCostGolds [1] + " [2] " + productUpgrade.upgradeCostGolds [2]);
+				if (GameManager.TG < gemCost) {
 						MainMenuState.instance.DisplayTextPopUp (true, Localization.Get ("notEnoughGems"), true, 0);
 						CitySelectionState.instance.storeID = 1;
 						SoundManager.instance.PlaySFX(SoundState.SFX_BUTTON_TAP_DISABLE);
 				} else {
 						UnityEngine.Debug.Log ("Before GameManager.TG " + GameManager.TG);
-						GameManager.TG -= num;
-						Global.totalGemsSpent += num;
+						GameManager.TG -= gemCost;
+						Global.totalGemsSpent += gemCost;
 						UnityEngine.Debug.Log ("After GameManager.TG " + GameManager.TG);
 						this.CheckAchievement ();
 						MainMenuState.instance.UpdateTreasury ();
