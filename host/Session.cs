@@ -127,7 +127,7 @@ namespace Host
                 return "";
             }
             string name = target.Substring(cut + 1);
-            object obj = cut == target.IndexOf('.') ? Start(target.Substring(0, cut), name) : Value(target.Substring(0, cut));
+            object obj = cut == target.IndexOf('.') ? Root(target.Substring(0, cut), name) : Value(target.Substring(0, cut));
             if (obj is GameObject g && name == "active") g.SetActive(bool.Parse(value));
             else SetValue(obj, name, value);
             return "";
@@ -137,7 +137,7 @@ namespace Host
         public static object Value(string path)
         {
             string[] segs = path.Split('.');
-            object obj = Start(segs[0], segs[1].Split('[')[0]);
+            object obj = Root(segs[0], segs[1].Split('[')[0]);
             foreach (string seg in segs.Skip(1))
             {
                 Match m = Regex.Match(seg, @"^(\w+)((\[\d+\])*)$");
@@ -148,7 +148,7 @@ namespace Host
         }
 
         // The live component of the type, or the type itself when the member is static.
-        static object Start(string type, string member)
+        static object Root(string type, string member)
         {
             Type t = FindType(type);
             MemberInfo m = Member(t, member);

@@ -38,16 +38,16 @@ public class CustomAchievementsManager : MonoBehaviour
 		return count;
 	}
 
-	int Progress(int i)
+	int Progress(CustomAchievementsIDs id)
 	{
-		switch (i)
+		switch (id)
 		{
-		case 0: case 1: return LevelsWithStars(1);
-		case 2: return LevelsWithStars(3);
-		case 3: return Global.totalCoinsSpent;
-		case 4: return Global.totalGemsSpent;
-		case 5: return Global.totalCoinsEarnedThroughoutTheGame;
-		case 6: return Global.totalNumberOfItemsUnlocked;
+		case CustomAchievementsIDs.completeFirstLevel: case CustomAchievementsIDs.complete25Levels: return LevelsWithStars(1);
+		case CustomAchievementsIDs.get3StarsIn10Levels: return LevelsWithStars(3);
+		case CustomAchievementsIDs.spend10000Coins: return Global.totalCoinsSpent;
+		case CustomAchievementsIDs.spend100Gems: return Global.totalGemsSpent;
+		case CustomAchievementsIDs.earn50000Coins: return Global.totalCoinsEarnedThroughoutTheGame;
+		case CustomAchievementsIDs.unlock10Items: return Global.totalNumberOfItemsUnlocked;
 		default: return Global.totalNoOfCustomersServed;
 		}
 	}
@@ -56,7 +56,7 @@ public class CustomAchievementsManager : MonoBehaviour
 	{
 		CustomAchievement a = customAchievements[(int)id];
 		if (a.isUnlocked || a.isClaimed) return;
-		a.currentProgress = Mathf.Min(Progress((int)id), a.targetProgress);
+		a.currentProgress = Mathf.Min(Progress(id), a.targetProgress);
 		a.isUnlocked = a.currentProgress >= a.targetProgress;
 	}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// What the files use of the in-app store: the coin target on the HUD and its gem animation flag; no purchase is made here.
+// What the screens use of the in-app store: the coin target on the HUD and its gem animation flag; no purchase is made here.
 public class InAppPurchaseScript : MonoBehaviour
 {
 	public static InAppPurchaseScript instance;

@@ -28,8 +28,8 @@ public static class Localization
         {
             return key;
         }
-        int i = Array.IndexOf(languages, language);
-        return i > 0 && i < row.Length && row[i] != string.Empty ? row[i] : row[1];
+        int column = Array.IndexOf(languages, language);
+        return column > 0 && column < row.Length && row[column] != string.Empty ? row[column] : row[1];
     }
 
     public static string ReplaceLocalize(string key, string oldValue, string newValue)

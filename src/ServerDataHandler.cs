@@ -35,10 +35,10 @@ public class ServerDataHandler : MonoBehaviour
 	IEnumerator RestoreFromCloud()
 	{
 		GooglePlayServices.instance.StartGoogleCloudTimer();
-		int signedIn = 0;
-		GooglePlayServices.instance.LogIn(ok => signedIn = ok ? 1 : 2);
-		yield return new WaitUntil(() => signedIn != 0);
-		if (signedIn == 2)
+		int signInResult = 0;
+		GooglePlayServices.instance.LogIn(ok => signInResult = ok ? 1 : 2);
+		yield return new WaitUntil(() => signInResult != 0);
+		if (signInResult == 2)
 		{
 			LoadNextScene();
 			yield break;

@@ -71,12 +71,12 @@ public static class UpgradeManager
         }
         for (int c = 0; c < 12; c++)
         {
-            int f = c + 1;
+            int scale = c + 1;
             ingredientUpgardePerCity[c] = new IngredientUpgradePerCity { ingredientUpgrade = new IngredientUpgrade[ingredientNames.Length] };
             for (int j = 0; j < ingredientNames.Length; j++)
             {
                 ingredientUpgardePerCity[c].ingredientUpgrade[j] = new IngredientUpgrade { ingredientName = ingredientNames[j], maxUpgradeLevel = maxLevel, unlockLevel = ingredientUnlock[j],
-                    upgradeCostCoins = Prices(100 * f), upgradeCostGolds = new int[maxLevel + 1], xpRewarded = Prices(10 * f) };
+                    upgradeCostCoins = Prices(100 * scale), upgradeCostGolds = new int[maxLevel + 1], xpRewarded = Prices(10 * scale) };
             }
             productUpgradePerCity[c] = new ProductUpgradePerCity { productUpgrade = new ProductUpgrade[6] };
             for (int j = 0; j < 6; j++)
@@ -84,20 +84,20 @@ public static class UpgradeManager
                 // The street's special dish: Tiramisu and Cheese Cake on street 0, slot 0 on street 6, slot 2 elsewhere.
                 bool special = c == 0 ? j >= 4 : c == 6 ? j == 0 : j == 2;
                 productUpgradePerCity[c].productUpgrade[j] = new ProductUpgrade { productName = dishNames[System.Math.Min(c, 6)][j], productID = j, maxUpgradeLevel = maxLevel,
-                    unlockLevel = special ? (j == 5 ? 12 : 8) : productUnlock[j], upgradeCostCoins = Prices(150 * f),
-                    upgradeCostGolds = new int[] { special ? 20 : 0, 0, 0, 0 }, xpRewarded = Prices(15 * f) };
+                    unlockLevel = special ? (j == 5 ? 12 : 8) : productUnlock[j], upgradeCostCoins = Prices(150 * scale),
+                    upgradeCostGolds = new int[] { special ? 20 : 0, 0, 0, 0 }, xpRewarded = Prices(15 * scale) };
             }
             applianceUpgradePerCity[c] = new ApplianceUpgradePerCity { applianceUpgrade = new ApplianceUpgrade[applianceNames.Length] };
             for (int j = 0; j < applianceNames.Length; j++)
             {
                 applianceUpgradePerCity[c].applianceUpgrade[j] = new ApplianceUpgrade { applianceName = applianceNames[j], maxUpgradeLevel = maxLevel, unlockLevel = applianceUnlock[j],
-                    upgradeCostCoins = Prices(100 * f), upgradeCostGolds = new int[] { 0, 0, 0, 5 }, xpRewarded = Prices(15 * f) };
+                    upgradeCostCoins = Prices(100 * scale), upgradeCostGolds = new int[] { 0, 0, 0, 5 }, xpRewarded = Prices(15 * scale) };
             }
             exteriorUpgradePerCity[c] = new ExteriorUpgradePerCity { interiorUpgrade = new InteriorUpgrade[exteriorNames.Length] };
             for (int j = 0; j < exteriorNames.Length; j++)
             {
                 exteriorUpgradePerCity[c].interiorUpgrade[j] = new InteriorUpgrade { name = exteriorNames[j], maxUpgradeLevel = maxLevel,
-                    upgradeCostCoins = Prices(500 * f), upgradeCostGolds = new int[] { 0, 0, 0, 10 }, startDate = string.Empty, timeRemaining = string.Empty };
+                    upgradeCostCoins = Prices(500 * scale), upgradeCostGolds = new int[] { 0, 0, 0, 10 }, startDate = string.Empty, timeRemaining = string.Empty };
             }
         }
         LoadUpgradeLevel();
