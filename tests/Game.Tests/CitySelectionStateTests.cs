@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests;
 
-// The street map (CitySelectionState), job by job, on saved progress given as a prefs file.
+// The street map (CitySelectionState): its buttons, panels, popups and the carnival, on saved progress given as a prefs file.
 public class CitySelectionStateTests
 {
     const string Cs = "CitySelectionState.";

@@ -38,7 +38,7 @@ namespace Game.Tests
         public static object Value(string path) => Host.Session.Value(path);
 
         // The PlayerPrefs file format of the engine stand-in: ints (and bools as 0/1) and strings by key.
-        public static string PrefsJson(IDictionary<string, object> prefs) => System.Text.Json.JsonSerializer.Serialize(new
+        public static string PrefsJson(IDictionary<string, object> prefs) => JsonSerializer.Serialize(new
         {
             ints = prefs.Where(p => p.Value is int || p.Value is bool).ToDictionary(p => p.Key, p => Convert.ToInt32(p.Value)),
             strings = prefs.Where(p => p.Value is string).ToDictionary(p => p.Key, p => (string)p.Value),

@@ -62,7 +62,7 @@ namespace Game.Tests
             Assert.Equal("CitySelectionState", GameRun.Value("MenuSystem.instance.CurrentStateID").ToString());
         }
 
-        // The mended slip: one back with the language list open closes only the list (street map and pause menu).
+        // One back with the language list open closes only the list (street map and pause menu).
         [Fact]
         public void BackWithLanguageListOpenClosesOnlyTheList()
         {
